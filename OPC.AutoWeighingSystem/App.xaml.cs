@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace OPC.AutoWeighingSystem
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace ScreenMonitor
+{
+    public partial class App : Application
+    {
+    }
+}
