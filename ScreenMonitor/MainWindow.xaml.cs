@@ -1,4 +1,5 @@
 using System.Windows;
+using ScreenMonitor.MModule.tMC;
 
 namespace ScreenMonitor
 {
@@ -7,6 +8,7 @@ namespace ScreenMonitor
         public MainWindow()
         {
             InitializeComponent();
+            monitorMain.LineNoStr = "#" + AppSetting.LineNo;
         }
     }
 }

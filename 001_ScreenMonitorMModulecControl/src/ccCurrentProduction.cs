@@ -289,7 +289,7 @@ namespace ScreenMonitor.MModule.cControl
             }
             catch (Exception e2)
             {
-                Common.Log.GetIns().WriteErrorLog(e2, Common.Log.LogType.Trace);
+                global::Common.Log.GetIns().WriteErrorLog(e2, global::Common.Log.LogType.Trace);
             }
         }
         #endregion

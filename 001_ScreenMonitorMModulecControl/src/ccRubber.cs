@@ -155,7 +155,7 @@ namespace ScreenMonitor.MModule.cControl
                 }
                 catch (Exception ex)
                 {
-                    Common.Log.GetIns().WriteErrorLog(ex);
+                    global::Common.Log.GetIns().WriteErrorLog(ex);
                 }
             }
         }
@@ -196,7 +196,7 @@ namespace ScreenMonitor.MModule.cControl
             }
             catch (Exception e)
             {
-                Common.Log.GetIns().WriteErrorLog(e);
+                global::Common.Log.GetIns().WriteErrorLog(e);
             }
         }
     }

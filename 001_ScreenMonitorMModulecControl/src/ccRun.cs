@@ -1,6 +1,6 @@
 namespace ScreenMonitor.MModule.cControl
 {
-    using Common;
+    using global::Common;
     using CustomControl;
     using ICMQTT;
     using MQTTJsonFormat;

@@ -68,7 +68,7 @@ namespace ScreenMonitor.MModule.cControl
                 {
                     // Only failures while setting up the task reach here; errors inside the loop
                     // do not.
-                    Common.Log.GetIns().WriteErrorLog(ex);
+                    global::Common.Log.GetIns().WriteErrorLog(ex);
                 }
             }
         }
