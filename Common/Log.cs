@@ -14,11 +14,11 @@ namespace Common
         {
             All, Biz, BLL, Business, CustomControlsEx, DAL, Debug, DEBUG, DeviceMachineMeasuring, Dev, EMAIL, ErrorLog, Error, ERROR,
             Exceptions, Exception, EXCEPTION, HardwareCommunication, HighMixerStationExProcess, HighMixerStationEx, Implement, INF, KEYLOG,
-            Logic, Log, MachineNotify, Machine, MainForm, ManualInterface, MARK, MESSAGE, MES接口, OPC, Operate, OperationRecord, P5,
+            Logic, Log, MachineNotify, Machine, MainForm, ManualInterface, MARK, MESSAGE, MES接口, MyApp, OPC, Operate, OperationRecord, P5,
             PC交握日志, PLC, PLC交握日志, PROCESSDETAIL, PROCESS, ProgramStart, ReadmeExportLog, RemotelyLog, RunningLog, SoftwareLog,
             StockReadme, SYSTEM_ERROR, SystemError, SystemLog, System, TimeLog, Trace, UCmanualInterfaceP1Ex, USER_ERROR, WorkItemFor,
             WPFPage, 俊达控制提示日志, 信息, 外部调用, 工艺, 工艺过程, 异常, 指示灯, 操作异常日志, 数据库, 数据库操作日志, 数据库相关, 机台, 机组料仓,
-            现地设备日志, 监控界面, 程序, 系统, 运行警报日志, 通讯日志, 默认日志, 生产日志, 异常日志, 配方日志
+            现地设备日志, 监控界面, 程序, 系统, 运行警报日志, 通讯日志, 默认日志, 生产日志, 异常日志, 配方日志, DataChange
         }
 
         private static readonly Log ins = new Log();

@@ -4,6 +4,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Xml;
+using System.Xml.Serialization;
+using Common;
 using ModbusTCP.DTC;
 using DeviceService;
 
@@ -55,11 +57,19 @@ namespace ModbusInterface
             try
             {
 
+                xmlFilePath = AppDomain.CurrentDomain.BaseDirectory + "\\DeviceService.xml";
+                xd.Load(xmlFilePath);
+                dsm = ((List<DeviceServiceModel>)new XmlSerializer(typeof(List<DeviceServiceModel>)).Deserialize(new XmlNodeReader(xd))).First(o => o.Name == DeviceServiceName);
+
                 //接受Modbus命令
                 ms = new mbtServer();
                 ms.CustomFunCodeRefreshWOEvent += new mbtServer.ParamEventArgs3(CustomFunCodeRefreshWO);
 
                 ms.RunSocketServer();
+
+                ScanThread = new Thread(StartScan0) { IsBackground = true };
+                ScanThread.Start();
+                blWO.ListChanged += blWO_ListChanged;
 
             }
             catch

@@ -4,9 +4,9 @@ using System.Threading;
 using System.Timers;
 using System.Collections;
 using System.Collections.Generic;
-using NorteFen.Log;
+using Log = Common;
 using DriverServiceEx;
-using DriverServiceEx.Device;
+using DeviceServiceEx.Device;
 
 namespace NorteFen
 {
@@ -96,7 +96,7 @@ namespace NorteFen
         /// <summary>
         /// 点位参数列表
         /// </summary>
-        internal List<DriverServiceEx.Device.Item> Items { get; set; }
+        internal List<DeviceServiceEx.Device.Item> Items { get; set; }
         /// <summary>
         /// 组名称
         /// </summary>
@@ -107,7 +107,7 @@ namespace NorteFen
         /// <summary>
         /// PLC
         /// </summary>
-        public Group<DriverServiceEx.Device.Item> DeviceGroup { get; set; }
+        public Group<DeviceServiceEx.Device.Item> DeviceGroup { get; set; }
         #endregion
         #region 初始化子组数据参数
 
@@ -174,7 +174,7 @@ namespace NorteFen
         /// <summary>
         /// 异步写执行方法
         /// </summary>
-        public void AsyncWrite(DriverServiceEx.Device.Item[] ItemValues, object requestHandle)
+        public void AsyncWrite(DeviceServiceEx.Device.Item[] ItemValues, object requestHandle)
         {
             try
             {
@@ -289,7 +289,7 @@ namespace NorteFen
         /// <summary>
         /// 异步读执行方法
         /// </summary>
-        public void AsyncRead(DriverServiceEx.Device.Item[] ItemValues, object requestHandle)
+        public void AsyncRead(DeviceServiceEx.Device.Item[] ItemValues, object requestHandle)
         {
             try
             {
@@ -495,7 +495,7 @@ namespace NorteFen
                                     // OldValue is updated before the point is queued, so each
                                     // change is reported once even if the callback throws.
                                     item.OldValue = item.Value;
-                                    newItems.Add(new DriverServiceEx.Device.Item() { Path = item.Path, Value = item.Value, ByteValue = item.ByteValue, DecimalValue = item.DecimalValue, BooleanValue = item.BooleanValue, ClientHandle = item.ClientHandle, DecimalDigit = item.DecimalDigit, ResultID = true });
+                                    newItems.Add(new DeviceServiceEx.Device.Item() { Path = item.Path, Value = item.Value, ByteValue = item.ByteValue, DecimalValue = item.DecimalValue, BooleanValue = item.BooleanValue, ClientHandle = item.ClientHandle, DecimalDigit = item.DecimalDigit, ResultID = true });
                                 }
                             }
                             // All changes from one pass go out in a single DataChanged call, using
@@ -569,7 +569,7 @@ namespace NorteFen
                         if (item.Value != null && !item.Value.Equals(item.OldValue))
                         {
                             item.OldValue = item.Value;
-                            newItems.Add(new DriverServiceEx.Device.Item() { Path = item.Path, Value = item.Value, ByteValue = item.ByteValue, DecimalValue = item.DecimalValue, BooleanValue = item.BooleanValue, ClientHandle = item.ClientHandle, DecimalDigit = item.DecimalDigit, ResultID = true });
+                            newItems.Add(new DeviceServiceEx.Device.Item() { Path = item.Path, Value = item.Value, ByteValue = item.ByteValue, DecimalValue = item.DecimalValue, BooleanValue = item.BooleanValue, ClientHandle = item.ClientHandle, DecimalDigit = item.DecimalDigit, ResultID = true });
                         }
                     }
                     if (fun_DataChanged != null && newItems.Count > 0)
