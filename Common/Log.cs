@@ -34,7 +34,7 @@ namespace Common
             Write(logType, null, ex.ToString());
         }
 
-        public void WriteReadmeLog(ArrayList arrLog, LogType logType, string logName = null)
+        public void WriteReadmeLog(ArrayList arrLog, LogType logType = LogType.Log, string logName = null)
         {
             StringBuilder sb = new StringBuilder();
             foreach (object line in arrLog)

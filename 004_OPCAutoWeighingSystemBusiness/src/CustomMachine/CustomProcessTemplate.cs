@@ -1,7 +1,7 @@
 using AutoScale.Model.AWS;
 using Common;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using OPC.AutoWeighingSystem.Business.CustomModel;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 using System;

@@ -3,7 +3,6 @@ using AutoScale.Model;
 using AutoScale.Model.AWS;
 using AutoScale.Model.XML;
 using Common;
-using DeviceService;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.CustomModel;
 using System;

@@ -6,22 +6,15 @@ using System.Windows;
 using System.Windows.Controls;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.Common;
-using AutoScale.Common;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
-using OPC.AutoWeighingSystem.Business.CustomControls;
 using OPC.AutoWeighingSystem.Business.CustomModel;
-using AutoScale.Model.SystemManage;
 using AutoScale.Model;
 using AutoScale.Model.AWS;
 using System.Data;
 using DeviceOpcNetEx;
-using AutoScale.BLL.SystemManage;
 using Common;
 using AutoScale.BLL.AWS;
-using DeviceOpcNet;
-using OPC.AutoWeighingSystem.Business.ProcessStrategy;
 using OPC.AutoWeighingSystem.Business.CustomScale;
-using OPC.AutoWeighingSystem.Business.LiquidProcessStrategy;
 
 namespace OPC.AutoWeighingSystem.Business.CustomMachine
 {

@@ -21,6 +21,7 @@ using OPC.AutoWeighingSystem.Business.SystemConfig;
 using AutoScale.BLL.AWS;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 using System.Reflection;
+using TankNotify = OPC.AutoWeighingSystem.Business.PropertyUI.TankNotify;
 
 namespace OPC.AutoWeighingSystem.Business.CustomMachine
 {

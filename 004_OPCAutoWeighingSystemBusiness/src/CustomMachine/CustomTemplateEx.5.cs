@@ -5,26 +5,19 @@ using System.Windows.Controls;
 using AutoScale.BLL;
 using DeviceServiceEx;
 using System.Collections;
-using OPC.AutoWeighingSystem.Business.CustomHelper;
 using OPC.AutoWeighingSystem.Business.Common;
 using Common;
 using DeviceServiceEx.Device;
-using OPC.AutoWeighingSystem.Business.BLLModel;
 using OPC.AutoWeighingSystem.Business.CustomScale;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 using System.ComponentModel;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
-using OPC.AutoWeighingSystem.Business.BLLMaterialGrettingTask;
 using AutoScale.Model;
 
 namespace OPC.AutoWeighingSystem.Business.CustomMachine
 {
     public partial class CustomTemplateEx : Control
     {
-        /// <summary>
-        /// OPCServer实体
-        /// </summary>
-        protected IOPCServer IOPCServer;
 
         #region 交握
 

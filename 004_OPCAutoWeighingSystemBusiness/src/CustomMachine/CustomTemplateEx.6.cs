@@ -1,5 +1,6 @@
 using System;
 using DeviceServiceEx;
+using Device = DeviceServiceEx.Device;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 namespace OPC.AutoWeighingSystem.Business.CustomMachine
 {

@@ -1,17 +1,10 @@
 using System;
 using System.Windows.Controls;
-using OPC.Common.Interface;
-using OPC.AutoWeighingSystem.Common;
 using DeviceServiceEx.Device;
 using Common;
 using NetModule.Operation;
-using OPC.AutoWeighingSystem.UI;
-using OPC.AutoWeighingSystem.Model;
 using System.Windows;
-using OPC.AutoWeighingSystem.UI.UserControls;
-using OPC.AutoWeighingSystem.Business.SingleBusiness;
 using System.Windows.Media.Animation;
-using user = UserAuthority.Models;
 using UserAuthority;
 using System.Data.SqlClient;
 using System.Windows.Media.Effects;

@@ -11,17 +11,10 @@ using LogType = Common.Log.LogType;
 using DeviceServiceEx;
 using DeviceServiceEx.Device;
 using DeviceServiceEx.Handshake;
-using AutoScale.Common;
-using AutoScale.Common.Camera;
-using AutoScale.Common.Camera.Device;
-using AutoScale.Common.WorkOrder;
 using AutoScale.Model;
 using CustomControl;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.CustomModel;
-using OPC.AutoWeighingSystem.Business.CustomModel.MixingOrder;
-using OPC.AutoWeighingSystem.Business.DeviceLogic;
-using OPC.AutoWeighingSystem.Business.DeviceLogic.Model;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 
 namespace OPC.AutoWeighingSystem.Business.CustomMachine

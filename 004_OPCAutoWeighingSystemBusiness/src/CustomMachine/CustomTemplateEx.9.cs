@@ -373,6 +373,14 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
             }
         }
 
+        /// <summary>
+        /// PLC 校秤交握启动信号 OFF，此时可以进行新一次交互
+        /// </summary>
+        /// <param name="ActionEventArgs"></param>
+        private void IPLCRepuestHandshakeAutoCheck_StartOFFComplete(object ActionEventArgs)
+        {
+        }
+
 
         /// <summary>
         /// 初始化所有支线支线

@@ -12,32 +12,22 @@ using System.Windows.Media.Animation;
 using Common;
 
 //自定义类控件工厂命名空间
-using OPC.AutoWeighingSystem.Business.PropertyFactory;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
-using OPC.AutoWeighingSystem.Business.NotifyModel;
 
 //公共类工厂命名空间
-using OPC.AutoWeighingSystem.Business.Common.ModbusCfg;
-using OPC.AutoWeighingSystem.Business.Common.DataConvert;
-using OPC.AutoWeighingSystem.Business.Common.Audio;
 
 //公共帮助类命名空间
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.Helper;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.Watching;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 
 //权限管理控件命名空间
-using OPC.AutoWeighingSystem.Business.UserManage;
-using OPC.AutoWeighingSystem.Business.UserManage.Class;
 
 //自定义称重控件工厂命名空间
 using OPC.AutoWeighingSystem.Business.CustomScale;
 using OPC.AutoWeighingSystem.Business.CustomModel;
 
 ///料批ID自动发生器
-using OPC.AutoWeighingSystem.Business.Common.Guid;
 
 //opc数据交互命名空间
 using DeviceServiceEx;
@@ -48,17 +38,10 @@ using System.Timers;
 ///条码扫描命名空间
 using OPC.AutoWeighingSystem.Business.ScanBarcodeProofing;
 //投料复判称量工厂命名空间
-using OPC.AutoWeighingSystem.Business.PlanningTrial;
-using OPC.AutoWeighingSystem.Business.PlanningTrial.PlanningTrialDataAccess;
 
 //系统设置类命名空间
 using OPC.AutoWeighingSystem.Business.SystemConfig;
 
-using OPC.AutoWeighingSystem.Business.HostDataModel;
-using OPC.AutoWeighingSystem.Business.DataAccess.FormulaInfo_DB;
-using OPC.AutoWeighingSystem.Business.DataAccess.Recipeoperate_DB;
-using OPC.AutoWeighingSystem.Business.DataAccess.MaterialWeigh_DB;
-using OPC.AutoWeighingSystem.Business.DataAccess.Workordermanagement_DB;
 
 #endregion
 
@@ -107,38 +90,38 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
         /// <summary> 监视生产过程 </summary>
         private IOPCGroup IOPCGroupLightsSignal;
         /// <summary> 被叫方料筒准备ON </summary>
-        private LightsSignalEx LSACalledMaterialON = new LightsSignalEx();
+        private LightsSignalEx LSACalledMaterialON;
         /// <summary> 测量完成请求ON </summary>
-        private LightsSignalEx LSAMeasurementlON = new LightsSignalEx();
+        private LightsSignalEx LSAMeasurementlON;
         /// <summary> 应答称重完成请求ON </summary>
-        private LightsSignalEx LSADischargeReadyON = new LightsSignalEx();
+        private LightsSignalEx LSADischargeReadyON;
         /// <summary> 已放料完成ON </summary>
-        private LightsSignalEx LSADischargeON = new LightsSignalEx();
+        private LightsSignalEx LSADischargeON;
         /// <summary> 得到被叫方测量完成请求OFF </summary>
-        private LightsSignalEx LSACalledMaterialOFF = new LightsSignalEx();
+        private LightsSignalEx LSACalledMaterialOFF;
         /// <summary> 应答被叫方请求OFF </summary>
-        private LightsSignalEx LSAMeasurementlOFF = new LightsSignalEx();
+        private LightsSignalEx LSAMeasurementlOFF;
         /// <summary> 放料完成请求OFF </summary>
-        private LightsSignalEx LSADischargeReadyOFF = new LightsSignalEx();
+        private LightsSignalEx LSADischargeReadyOFF;
         /// <summary> 放料完成确认OFF </summary>
-        private LightsSignalEx LSADischargeOFF = new LightsSignalEx();
+        private LightsSignalEx LSADischargeOFF;
 
         /// <summary> 被叫方料筒准备ON </summary>
-        private LightsSignalEx LSBCalledMaterialON = new LightsSignalEx();
+        private LightsSignalEx LSBCalledMaterialON;
         /// <summary> 测量完成请求ON </summary>
-        private LightsSignalEx LSBMeasurementlON = new LightsSignalEx();
+        private LightsSignalEx LSBMeasurementlON;
         /// <summary> 应答称重完成请求ON </summary>
-        private LightsSignalEx LSBDischargeReadyON = new LightsSignalEx();
+        private LightsSignalEx LSBDischargeReadyON;
         /// <summary> 已放料完成ON </summary>
-        private LightsSignalEx LSBDischargeON = new LightsSignalEx();
+        private LightsSignalEx LSBDischargeON;
         /// <summary> 得到被叫方测量完成请求OFF </summary>
-        private LightsSignalEx LSBCalledMaterialOFF = new LightsSignalEx();
+        private LightsSignalEx LSBCalledMaterialOFF;
         /// <summary> 应答被叫方请求OFF </summary>
-        private LightsSignalEx LSBMeasurementlOFF = new LightsSignalEx();
+        private LightsSignalEx LSBMeasurementlOFF;
         /// <summary> 放料完成请求OFF </summary>
-        private LightsSignalEx LSBDischargeReadyOFF = new LightsSignalEx();
+        private LightsSignalEx LSBDischargeReadyOFF;
         /// <summary> 放料完成确认OFF </summary>
-        private LightsSignalEx LSBDischargeOFF = new LightsSignalEx();
+        private LightsSignalEx LSBDischargeOFF;
 
         /// <summary> 料筒请求A </summary>
         public IPLCRepuestHandshake IPLCRepuestHandshakeACall = HelperFactory.PLCControlHandshake();
@@ -221,7 +204,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
 
         #region 13.09.07新增 零点标定/累积最大定剂量/溯源性检定 
         /// <summary> 自动标定 </summary>
-        private AutoCalibration AutoCalibration = new AutoCalibration();
+        private AutoCalibration AutoCalibration;
         #endregion
         #region 参数设置窗体
         /// <summary> 参数设置窗体 /// </summary>
@@ -238,7 +221,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
         protected string[] strLineNo;
 
         /// <summary> 条码扫描 </summary>
-        protected BarcodeScanning BarcodeScanning = new BarcodeScanning();
+        protected BarcodeScanning BarcodeScanning;
         #endregion
 
         #region 类加载初始化构造函数

@@ -16,7 +16,7 @@ using AutoScale.Model;
 using AutoScale.Model.XML;
 using AutoScale.Model.AWS;
 using OPC.AutoWeighingSystem.Business.Common;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using OPC.AutoWeighingSystem.Business.CustomModel;
 using OPC.AutoWeighingSystem.Business.CustomScale;

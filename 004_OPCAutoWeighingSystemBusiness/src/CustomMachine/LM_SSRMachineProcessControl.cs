@@ -1,7 +1,6 @@
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.CustomModel;
 using OPC.AutoWeighingSystem.Business.CustomScale;
-using OPC.AutoWeighingSystem.Business.DataAccess;
 using OPC.AutoWeighingSystem.Business.WinForm;
 using System;
 using System.Linq;

@@ -1,15 +1,12 @@
 #region
 using AutoScale.BLL;
-using AutoScale.Common;
 using AutoScale.Model;
 using AutoScale.Model.AWS;
 using Common;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
-using OPC.AutoWeighingSystem.Business.CustomEventArgs;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using OPC.AutoWeighingSystem.Business.CustomModel;
-using OPC.AutoWeighingSystem.Business.CustomModel.AWS;
 using System.Threading;
 using System;
 using System.Collections;
@@ -17,6 +14,7 @@ using System.Linq;
 using System.ComponentModel;
 using System.Windows;
 using LogType = global::Common.Log.LogType;
+using WorkOrderModel = global::AutoScale.Model.WorkOrderModel;
 #endregion
 namespace OPC.AutoWeighingSystem.Business.CustomMachine
 {

@@ -1,10 +1,8 @@
 using AutoScale.Model;
 using AutoScale.Model.AWS;
-using AutoScale.Model.Authority;
 using Common;
-using OPC.AutoWeighingSystem.Business.Common.Barcode;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using OPC.AutoWeighingSystem.Business.CustomModel;
 using OPC.AutoWeighingSystem.Business.CustomScale;
 using System;
@@ -14,6 +12,7 @@ using System.Linq;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
+using WorkOrderModel = global::AutoScale.Model.WorkOrderModel;
 
 namespace OPC.AutoWeighingSystem.Business.CustomMachine
 {

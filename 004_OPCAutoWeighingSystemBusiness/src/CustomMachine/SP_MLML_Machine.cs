@@ -1,9 +1,7 @@
 using AutoScale.BLL;
 using AutoScale.Model.AWS;
 using Common;
-using Common.Task;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
-using OPC.AutoWeighingSystem.Business.Common.SystemServcie;
 using OPC.AutoWeighingSystem.Business.CustomModel;
 using System;
 using System.Collections;

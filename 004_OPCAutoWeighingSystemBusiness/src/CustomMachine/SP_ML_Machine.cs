@@ -2,9 +2,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
 {
     using OPC.AutoWeighingSystem.Business.Common.SystemManage;
     using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-    using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+    using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
     using OPC.AutoWeighingSystem.Business.CustomModel;
-    using OPC.AutoWeighingSystem.Business.DeviceManage;
     using AutoScale.Model;
     using AutoScale.Model.AWS;
     using System;
@@ -21,8 +20,6 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
     using System.Xml.Serialization;
     using System.Data.SqlClient;
     using System.Windows.Controls;
-    using OPC.AutoWeighingSystem.Models.BasicData;
-    using OPC.AutoWeighingSystem.Interface;
     using Log = global::Common.Log;
     using WorkOrderModel = global::AutoScale.Model.WorkOrderModel;
 

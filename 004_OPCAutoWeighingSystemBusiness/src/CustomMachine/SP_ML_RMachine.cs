@@ -14,9 +14,9 @@ using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 
 using AutoScale.Model.AWS;
 using AutoScale.Model;
-using AutoScale.Common;
 using Common;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using WorkOrderModel = global::AutoScale.Model.WorkOrderModel;
 
 namespace OPC.AutoWeighingSystem.Business.CustomMachine
 {

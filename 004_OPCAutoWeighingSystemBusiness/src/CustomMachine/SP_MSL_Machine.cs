@@ -9,18 +9,11 @@ using AutoScale.Model;
 using NetModule.Operation;
 using UserAuthority.Model;
 using DeviceServiceEx;
-using OPC.AutoWeighingSystem.CallBack;
-using DeviceLib;
 using System.Data;
 using NetRsDevice;
 using OPC.AutoWeighingSystem.Business.Common;
 using OPC.AutoWeighingSystem.Business.CustomModel;
-using OPC.AutoWeighingSystem.Business.Database;
-using OPC.AutoWeighingSystem.Business.Operation;
-using OPC.AutoWeighingSystem.Business.DelegateEvent;
-using OPC.AutoWeighingSystem.Business.Authority;
-using OPC.AutoWeighingSystem.Business.CallBack;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 
 namespace OPC.AutoWeighingSystem.Business.CustomMachine

@@ -1,6 +1,5 @@
 using AutoScale.BLL;
 using AutoScale.Model;
-using AutoScale.Common;
 using System;
 
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;

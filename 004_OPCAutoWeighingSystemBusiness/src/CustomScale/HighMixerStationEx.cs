@@ -5,6 +5,7 @@ using DeviceServiceEx.Device;
 using DeviceServiceEx.Handshake;
 using DeviceServiceEx.NetWork.ReceiveEvent;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
+using SystemClass = OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using OPC.AutoWeighingSystem.Business.CustomModel;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 using System;

@@ -1,4 +1,4 @@
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 using System.Collections.Generic;
 using System.ComponentModel;

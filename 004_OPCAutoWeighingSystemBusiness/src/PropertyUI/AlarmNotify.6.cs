@@ -1,12 +1,9 @@
 namespace OPC.AutoWeighingSystem.Business.PropertyUI
 {
     using OPC.AutoWeighingSystem.Business.Common.SystemManage;
-    using OPC.AutoWeighingSystem.Model.AlarmEntity;
     using OPC.AutoWeighingSystem.Business;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using UserAuthorityEx;
-    using Operation;
     using AlarmEnum = OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.AlarmEnum;
     using AlarmMessageEnum = OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.AlarmMessageEnum;
 

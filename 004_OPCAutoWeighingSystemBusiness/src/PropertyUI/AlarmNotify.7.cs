@@ -1,4 +1,4 @@
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using System.Collections.Generic;
 using System.ComponentModel;
 

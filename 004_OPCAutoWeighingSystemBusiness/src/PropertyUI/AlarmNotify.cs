@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 
 namespace OPC.AutoWeighingSystem.Business.PropertyUI
 {

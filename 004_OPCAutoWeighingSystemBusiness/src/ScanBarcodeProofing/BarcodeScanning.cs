@@ -1,4 +1,5 @@
 using AutoScale.BLL;
+using AutoScale.BLL.AWS;
 using AutoScale.Model;
 using Common;
 using NetModule.Operation;

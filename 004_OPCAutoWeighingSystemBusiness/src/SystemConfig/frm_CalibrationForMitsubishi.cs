@@ -1,7 +1,6 @@
 namespace OPC.AutoWeighingSystem.Business.SystemConfig
 {
     using AutoScale.BLL;
-    using AutoScale.IModel;
     using global::Common;
     using DeviceServiceEx;
     using DeviceServiceEx.Device;

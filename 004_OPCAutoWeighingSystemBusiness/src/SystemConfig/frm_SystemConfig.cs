@@ -11,7 +11,6 @@ using System.Linq;
 using System.Windows.Forms;
 using UserAuthority.Model;
 using AutoScale.BLL;
-using AutoScale.Common;
 using Common;
 using NetRsDevice;
 using LogType = Common.Log.LogType;

@@ -5,6 +5,7 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using DeviceServiceEx;
+using Device = DeviceServiceEx.Device;
 using System.Windows.Media.Imaging;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using System.Windows.Input;

@@ -1,6 +1,4 @@
 using AutoScale.BLL.AWS;
-using AutoScale.Common;
-using AutoScale.Common.Enums;
 using AutoScale.Model;
 using Common;
 using DeviceServiceEx;
@@ -41,7 +39,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         /// values to entries by ClientHandle, so it must be rebuilt whenever the group is
         /// recreated.
         /// </summary>
-        private List<OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.SystemConfig> listManualP = new List<OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.SystemConfig>();
+        private List<OPC.AutoWeighingSystem.Business.SystemConfig.SystemConfig> listManualP = new List<OPC.AutoWeighingSystem.Business.SystemConfig.SystemConfig>();
 
         private string ScaleNo = string.Empty;
 
@@ -156,7 +154,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         /// Recomputes every cached status from the mirror list; the click handlers rely on these
         /// flags, so they are only as current as the last data change.
         /// </summary>
-        private void bindUI(List<OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.SystemConfig> lsc)
+        private void bindUI(List<OPC.AutoWeighingSystem.Business.SystemConfig.SystemConfig> lsc)
         {
             try
             {
@@ -217,7 +215,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         /// Sets n to 1 and shows the "on" image when the item whose name equals the image Tag is
         /// true; if no item matches, n stays 0 and the image is left unchanged.
         /// </summary>
-        private void BindReadValue(List<OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.SystemConfig> lsc, System.Windows.Controls.Image img, ref int n)
+        private void BindReadValue(List<OPC.AutoWeighingSystem.Business.SystemConfig.SystemConfig> lsc, System.Windows.Controls.Image img, ref int n)
         {
             try
             {
@@ -262,11 +260,11 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 if (PLC == null) return;
 
                 this.listManualP.Clear();
-                OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.SystemConfig sc;
+                OPC.AutoWeighingSystem.Business.SystemConfig.SystemConfig sc;
                 //循环出所有当前的组中的项 并生成相应的类加载到 获得数据的列表中
                 foreach (var Item in PLC.ListItems)
                 {
-                    sc = new OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.SystemConfig();
+                    sc = new OPC.AutoWeighingSystem.Business.SystemConfig.SystemConfig();
                     sc.ItemName = Item.Name;
                     sc.ClientHandle = Item.ClientHandle;
                     sc.ServerHandle = Item.ServerHandle;

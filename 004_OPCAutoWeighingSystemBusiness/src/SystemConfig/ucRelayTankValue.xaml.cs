@@ -1,4 +1,3 @@
-using AutoScale.Common;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 using System.Windows;
 using System.Windows.Controls;

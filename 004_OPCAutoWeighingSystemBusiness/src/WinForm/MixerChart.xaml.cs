@@ -1,7 +1,4 @@
 using Common;
-using Common.ExceptionCustom;
-using OPC.AutoWeighingSystem.Business.CustomControl;
-using OPC.AutoWeighingSystem.Business.Common.EnumHelper;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 using System;
 using System.Collections.Generic;
@@ -20,12 +17,8 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
-using Microsoft.Research.DynamicDataDisplay.PointMarkers;
-using Microsoft.Research.DynamicDataDisplay.Common;
-using Microsoft.Research.DynamicDataDisplay.ViewportRestrictions;
 using Microsoft.Research.DynamicDataDisplay.Charts;
 using Microsoft.Research.DynamicDataDisplay.Charts.Axes;
-using Microsoft.Research.DynamicDataDisplay.Filters;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using OPC.AutoWeighingSystem.Business.CustomModel;
 
@@ -154,23 +147,23 @@ namespace OPC.AutoWeighingSystem.Business.WinForm
                 // Current and Power map through TimeSpanAxis on plotter2. Pressure, Speed and
                 // Temperature use TimeSpanAxis1 on plotter. A series must use the axis of the
                 // plotter it is drawn in.
-                pCurrent.SetXYMapping(p => new System.Windows.Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), p.Current));
+                pCurrent.SetXYMapping(p => new System.Windows.Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Current));
                 this.lineGraphCurrent.LinePen = new Pen(new SolidColorBrush(Color.FromRgb(255, 60, 157)), 1.5);
                 lineGraphCurrent.DataSource = pCurrent;
 
-                pPower.SetXYMapping(p => new System.Windows.Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), p.Power));
+                pPower.SetXYMapping(p => new System.Windows.Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Power));
                 this.lineGraphPower.LinePen = new Pen(new SolidColorBrush(Color.FromRgb(102, 255, 255)), 1.5);
                 lineGraphPower.DataSource = pPower;
 
-                pPressure.SetXYMapping(p => new System.Windows.Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), p.Pressure));
+                pPressure.SetXYMapping(p => new System.Windows.Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Pressure));
                 this.lineGraphPressure.LinePen = new Pen(new SolidColorBrush(Color.FromRgb(0, 51, 255)), 1.5);
                 lineGraphPressure.DataSource = pPressure;
 
-                pSpeed.SetXYMapping(p => new System.Windows.Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), p.Speed));
+                pSpeed.SetXYMapping(p => new System.Windows.Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Speed));
                 this.lineGraphSpeed.LinePen = new Pen(new SolidColorBrush(Color.FromRgb(51, 255, 51)), 1.5);
                 lineGraphSpeed.DataSource = pSpeed;
 
-                pTemperature.SetXYMapping(p => new System.Windows.Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), p.Temperature));
+                pTemperature.SetXYMapping(p => new System.Windows.Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Temperature));
                 this.lineGraphTemperature.LinePen = new Pen(new SolidColorBrush(Colors.Red), 1.5);
                 lineGraphTemperature.DataSource = pTemperature;
 

@@ -728,7 +728,22 @@ namespace OPC.AutoWeighingSystem.Business.Common.SystemManage
             /// <summary>
             /// 手动放料
             /// </summary>
-            ManualDischarge
+            ManualDischarge,
+
+            /// <summary>
+            /// 主料（FormulaType "0"，胶料）：不由秤自动放料
+            /// </summary>
+            MainMaterial = ManualDischarge,
+
+            /// <summary>
+            /// 小料：由秤自动放料
+            /// </summary>
+            MinorMaterial = AutoDischarge,
+
+            /// <summary>
+            /// 缺料：不由秤自动放料
+            /// </summary>
+            LackMaterial = 2
         }
 
         #endregion
@@ -919,6 +934,10 @@ namespace OPC.AutoWeighingSystem.Business.Common.SystemManage
             /// </summary>
             Complete,
 
+            /// <summary>
+            /// 进行中（即运行中）
+            /// </summary>
+            OnGoing = Running,
         }
         #endregion
 
