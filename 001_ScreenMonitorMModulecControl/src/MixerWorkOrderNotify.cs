@@ -116,6 +116,7 @@ namespace ScreenMonitor.MModule.cControl
             CurrentRubberBatch = 0;
             FinishBatch = 0;
             FormulaNo = "";
+            FormulaName = "";
             isComplete = false;
             LineNo = "";
             StartBatch = 0;

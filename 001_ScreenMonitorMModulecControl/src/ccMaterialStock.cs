@@ -169,7 +169,8 @@ namespace ScreenMonitor.MModule.cControl
 
             public void Dispose()
             {
-                
+                BucketNo = "";
+                MaterialStock = "";
             }
         }
         /// <summary>
@@ -260,7 +261,8 @@ namespace ScreenMonitor.MModule.cControl
         /// Expects a JSON array of MaterialStock entries. Slots are filled by list position, not by
         /// BucketNo: entry 0 goes to Stock_01, entry 1 to Stock_02 and entry 2 to Stock_03, and
         /// later entries are dropped. Example: four entries fill three slots and ignore the fourth.
-        /// Two entries update Stock_01 and Stock_02 and leave Stock_03 as it was.
+        /// Every slot is cleared first, so two entries fill Stock_01 and Stock_02 and leave
+        /// Stock_03 empty.
         /// </summary>
         private void icmqttSystem_MessageReceived(string SubMsg)
         {
@@ -275,8 +277,8 @@ namespace ScreenMonitor.MModule.cControl
                 System.IO.StringReader sr = new System.IO.StringReader(SubMsg);
                 object obj = jSerializer.Deserialize(new Newtonsoft.Json.JsonTextReader(sr), typeof(List<MQTTJsonFormat.MWS.MaterialStock>));
                 List<MQTTJsonFormat.MWS.MaterialStock> dataModel = obj as List<MQTTJsonFormat.MWS.MaterialStock>;
-                // A JSON null yields no list and changes nothing. An empty array also changes
-                // nothing. A null payload or malformed JSON throws and is logged.
+                // A JSON null or an empty array leaves the cleared slots empty. A null payload or
+                // malformed JSON throws and is logged.
                 if (dataModel != null)
                 {
                     for (int i = 0; i < dataModel.Count; i++)

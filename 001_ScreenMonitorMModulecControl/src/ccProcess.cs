@@ -175,8 +175,8 @@ namespace ScreenMonitor.MModule.cControl
 
                 var jsonSer = new JsonSerializer();
                 var sr = new StringReader(SubMsg);
-                // A JSON null payload yields no list and changes nothing. Malformed JSON throws,
-                // is logged, and leaves the shown values as they were.
+                // A JSON null payload yields no list and leaves the cleared rows empty. Malformed
+                // JSON throws and is logged.
                 object o = jsonSer.Deserialize(new JsonTextReader(sr), typeof(List<ProcessType>));
                 var list = o as List<ProcessType>;
                 if (list != null)
@@ -237,6 +237,8 @@ namespace ScreenMonitor.MModule.cControl
 
             public void Dispose()
             {
+                SN = 0;
+                ProcessMassage = "";
             }
         }
         #endregion

@@ -9,8 +9,8 @@ namespace MQTTJsonFormat.SWS
         public int Sort  { get; set; }
         public int State  { get; set; }
         /// <summary>
-        /// The class does not implement IDisposable, so using blocks never call this. It only
-        /// clears the listed fields so the instance can be refilled.
+        /// The class does not implement IDisposable, so using blocks never call this. It clears
+        /// every field so the instance can be refilled.
         /// </summary>
         public void Dispose()
         {
@@ -18,6 +18,7 @@ namespace MQTTJsonFormat.SWS
             Batch =0;
             LineNo= "";
             DLineNo= "";
+            Sort = 0;
             State= 0;
         }
     }

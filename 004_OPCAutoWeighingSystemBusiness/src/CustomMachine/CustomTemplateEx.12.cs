@@ -561,10 +561,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     case SystemEnum.RunningState.IDLE:
                         // rEnable guards against repeated clicks. It is cleared before the checks
                         // and set again only when a work order was loaded and PCReady was sent, so
-                        // a failed start leaves the button disabled in IDLE.
-                        if (rEnable)
+                        // a failed start leaves the button disabled in IDLE until OnSystemReset.
+                        if (MachineParametersNotify.rEnable)
                         {
-                            rEnable = false;
+                            MachineParametersNotify.rEnable = false;
 
                             if (AlarmNotify.StressShortage)
                             {
@@ -581,7 +581,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     GetWorkOrder(strLineNo);
                                     if (listWorkOrders.Count > 0)
                                     {
-                                        rEnable = true;
+                                        MachineParametersNotify.rEnable = true;
                                         PCReady(true);
                                     }
                                 }

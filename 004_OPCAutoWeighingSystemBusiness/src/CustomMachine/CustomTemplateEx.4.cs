@@ -763,11 +763,11 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 {
                                     if (item.BooleanValue)
                                     {
-                                        opcconnection = true;
+                                        opcconnection = false;
                                     }
                                     else
                                     {
-                                        opcconnection = false;
+                                        opcconnection = true;
                                     }
                                     MachineParametersNotify.PLCError = item.BooleanValue;
                                     MixerParametersNotify.PLCError = item.BooleanValue;

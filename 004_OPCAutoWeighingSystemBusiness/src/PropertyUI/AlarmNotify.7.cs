@@ -575,20 +575,16 @@ namespace OPC.AutoWeighingSystem.Business.PropertyUI
                 {
                     if (value)
                     {
-                        // The add and remove logic sits inside the outer value test.
-                        if (value)
+                        if (!ImportantAlarm.ContainsKey("TimeLimitedFeatures"))
                         {
-                            if (!ImportantAlarm.ContainsKey("TimeLimitedFeatures"))
-                            {
-                                ImportantAlarm.Add("TimeLimitedFeatures", "A500");
-                            }
+                            ImportantAlarm.Add("TimeLimitedFeatures", "A500");
                         }
-                        else
+                    }
+                    else
+                    {
+                        if (ImportantAlarm.ContainsKey("TimeLimitedFeatures"))
                         {
-                            if (ImportantAlarm.ContainsKey("TimeLimitedFeatures"))
-                            {
-                                ImportantAlarm.Remove("TimeLimitedFeatures");
-                            }
+                            ImportantAlarm.Remove("TimeLimitedFeatures");
                         }
                     }
                     // AlarmChange still runs on every real change, including a change to false.

@@ -42,7 +42,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 {
                     _PLCBucketNo = value;
                 }
-                OnPropertyChanged("BucketNo");
+                OnPropertyChanged("PLCBucketNo");
             }
         }
         int _AreaNo = 0;

@@ -80,6 +80,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         public frm_FactoryConfig(SystemSetting systemSetting)
         {
             InitializeComponent();
+            dgvConfig.KeyDown += dgvMenuLevel_KeyDown;
             IOPCServer = OPCSystemSetting.IOPCServer;
             // Picks the line whose LineNo equals MachineID as text. If none matches, this is null
             // and InitLoad throws on IDeviceChannel.Name. The error is logged and no grid is

@@ -222,7 +222,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             // 
             // AutoCalibrateType
             // 
-            this.AutoCalibrateType.DataPropertyName = "AutoCalibrateType";
+            this.AutoCalibrateType.DataPropertyName = "CalibrateType";
             this.AutoCalibrateType.HeaderText = "AutoCalibrateType";
             this.AutoCalibrateType.Name = "AutoCalibrateType";
             this.AutoCalibrateType.ReadOnly = true;

@@ -72,8 +72,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             MiddleScaleDischargeFlagState = new FlagStateNotify();
             LowSpeedFlagState = new FlagStateNotify();
             GridLowSpeed.DataContext = LowSpeedFlagState;
-            imgBlowdownRelayTank.DataContext = DischargeFlagState;
-            imgBlowdownWeighingTank.DataContext = MiddleScaleDischargeFlagState;
+            imgBlowdownRelayTank.DataContext = MiddleScaleDischargeFlagState;
+            imgBlowdownWeighingTank.DataContext = DischargeFlagState;
             ManualSuction_01_FlagState = new FlagStateNotify();
             ManualSuction_01Grid.DataContext = ManualSuction_01_FlagState;
             ManualSuction_02_FlagState = new FlagStateNotify();
@@ -89,7 +89,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             BucketGrid.DataContext = BucketRealValue;
             DischargeFlagState = new FlagStateNotify();
             MiddleScaleDischargeFlagState = new FlagStateNotify();
-            // In this overload the relay-tank image is bound to MiddleScaleDischargeFlagState and
+            // The relay-tank image is bound to MiddleScaleDischargeFlagState and
             // the weighing-tank image to DischargeFlagState.
             imgBlowdownRelayTank.DataContext = MiddleScaleDischargeFlagState;
             imgBlowdownWeighingTank.DataContext = DischargeFlagState;

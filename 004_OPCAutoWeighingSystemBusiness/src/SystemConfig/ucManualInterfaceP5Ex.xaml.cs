@@ -53,7 +53,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             LowSpeedFlagState = new FlagStateNotify();
            
             GridLowSpeed.DataContext = LowSpeedFlagState;
-            imgBlowdownWeighingTank.DataContext = MiddleScaleDischargeFlagState;
+            imgBlowdownWeighingTank.DataContext = DischargeFlagState;
 
             ManualSuction_01_FlagState = new FlagStateNotify();
             ManualSuction_01Grid.DataContext = ManualSuction_01_FlagState;

@@ -23,7 +23,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
 
         /// <summary>
         /// The contexts are set on Loaded instead of in the constructor; each TextBlock binds
-        /// RealTimeWeight from its own scale object.
+        /// MiddleScaleValue (the relay tank weight) from its own scale object.
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {

@@ -311,6 +311,14 @@ namespace OPC.AutoWeighingSystem
 
                     P4.Closed();
                 }
+
+                if (P5 != null)
+                {
+                    P5.OffButtonStatus();
+                    System.Threading.Thread.Sleep(200);
+
+                    P5.Closed();
+                }
                 #endregion
             }
             catch (Exception ex)
