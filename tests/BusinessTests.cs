@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using DeviceServiceEx.Device;
+using OPC.AutoWeighingSystem.Business.Common.SystemManage;
+using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
+using OPC.AutoWeighingSystem.Business.CustomModel;
+using OPC.AutoWeighingSystem.Business.CustomScale;
+using OPC.AutoWeighingSystem.Business.PropertyUI;
+using Xunit;
+
+namespace AutoWeighingSystem.Tests
+{
+    /// <summary>
+    /// The business layer's PLC jobs over the shipped OPCDeviceSettings.xml, with the device stand-in playing the PLC.
+    /// The server is connected as OPCSystemSetting does it (that class names a WPF message box, so Mono refuses it).
+    /// </summary>
+    public class BusinessTests : IDisposable
+    {
+        private static readonly string[] MixerGroups = { "ProcessFormula", "ProcessStart", "MixerProcessEnd", "PCMixerControlReset", "MixerReset", "MixerProcessContinue", "MixerProcessCancel", "MixerProcessComplete", "MixerChartRealValue" };
+        private readonly DeviceOpcNetEx.Server server = new DeviceOpcNetEx.Server();
+
+        public void Dispose()
+        {
+            server.DisConnectRemoteServer();
+        }
+
+        [Fact]
+        public void LoadDeviceXmlReadsTheShippedSettingsAndTheWordBank()
+        {
+            var service = LoadDeviceXml.listDeviceServicesEx.Single(s => s.Name == "Scale01");
+            Assert.Equal("127.0.0.1", service.RemoteIP);
+            var line = service.ListItems.Single();
+            Assert.Equal("2", line.LineNo);
+            var autoCheck = line.ListItems.Single(g => g.Name == "AutoCheck");
+            Assert.True(autoCheck.Write && autoCheck.Read && !autoCheck.DataChange);
+            Assert.Equal(200, autoCheck.TransactionID);
+            var weight = autoCheck.ListItems.Single(i => i.ClientHandle == 2);
+            Assert.Equal("AutoCheck.Weight", weight.ItemID);
+            Assert.Equal(2, weight.DecimalDigit);
+            Assert.Equal(2, weight.Byte);
+            Assert.Equal("P", line.ListItems.Single(g => g.Name == "IOConfig_Main").ListItems[0].Type);
+
+            Assert.Contains(LoadDeviceXml.ListWordCodeModels, w => w.Code == "W1129" && w.LanguageCode == "en-US" && w.LanguageText == "Calibrate");
+            // A group's code gets one entry per language, with the group's control name.
+            var title = LoadDeviceXml.listWordCodeGroupModels.Single(g => g.GroupName == "frm_SystemConfig").ListWordCodeModels.Where(w => w.ControlName == "frm_SystemConfig");
+            Assert.Equal(new[] { "Device parameters", "设备参数设置" }, title.OrderBy(w => w.LanguageCode).Select(w => w.LanguageText));
+        }
+
+        [Fact]
+        public void MixerStationStepWritesTheFormulaStartsAndReadsTheProcessData()
+        {
+            var line = Connect();
+            var notify = new MixerRealTimeValueNotify();
+            var config = notify.CurrentProcessConfig;
+            config.Type = 3;
+            config.SN = 4;
+            config.MixingTime = 12.35m;
+            config.Temperature = 85.56m;
+            config.Pressure = 1.5m;
+            config.P = 1.234m;
+            var workOrder = new WorkOrderModel() { WorkOrderNo = UniqueWorkOrder(), CurrentBatch = 2 };
+            var station = new MixerStationEx(server, line, new SystemSetting() { MachineID = 2 }, notify, workOrder);
+            ProcessConfigModel done = null;
+            var completed = new ManualResetEventSlim();
+            // Chained as MSRMachineProcessControl chains them.
+            station.MixerProcessWriteComplete += () => station.ProcessStart();
+            station.MixerProcessStartComplete += () => station.GetProcessCompleteParameter();
+            station.ProcessCompleteParameter += m => { done = m; completed.Set(); };
+            Assert.True(WaitFor(() => MixerGroups.All(g => server.ExistGroup("Line2_" + g)) && Field(station, "DountdownProcessParameter") != null));
+            server.SetDeviceValue("Line2.MixerProcessComplete.MixingTime", 124);
+            server.SetDeviceValue("Line2.MixerProcessComplete.Temperature", 856);
+            server.SetDeviceValue("Line2.MixerProcessComplete.Current", 1234);
+
+            station.ProcessWrite();
+            Assert.True(WaitFor(() => Device("ProcessStart.Request") == 1));
+            Assert.Equal(3, Device("ProcessFormula.Type"));
+            Assert.Equal(12, Device("ProcessFormula.MixingTime"));
+            Assert.Equal(855, Device("ProcessFormula.Temperature"));
+            Assert.Equal(15, Device("ProcessFormula.Pressure"));
+            Assert.Equal(123, Device("ProcessFormula.P"));
+            server.SetDeviceValue("Line2.ProcessStart.Complete", 1);
+            Assert.True(completed.Wait(3000));
+            Assert.Equal(0, Device("ProcessStart.Request"));
+            Assert.Equal(workOrder.WorkOrderNo, done.WorkOrderNo);
+            Assert.Equal(2, done.Batch);
+            Assert.Equal(4, done.SN);
+            Assert.Equal(124m, done.MixingTime);
+            Assert.Equal(85.6m, done.Temperature);
+            Assert.Equal(123.4m, done.Current);
+
+            server.SetDeviceValue("Line2.MixerChartRealValue.Temperature", 801);
+            Assert.True(WaitFor(() => notify.mixerRealTimeParameterNotify.Temperature == 80.1m));
+        }
+
+        [Fact]
+        public void HighMixerStationStepWritesTheFormulaStartsAndReadsTheProcessData()
+        {
+            var line = Connect();
+            var notify = new MixerRealTimeValueNotify();
+            var config = notify.CurrentProcessConfig;
+            config.Type = 5;
+            config.MixingTime = 30m;
+            config.Temperature = 60.25m;
+            config.HighLowSpeed = 2;
+            config.Condition = 1;
+            var workOrder = new WorkOrderModel() { WorkOrderNo = UniqueWorkOrder(), CurrentBatch = 1 };
+            // Group names as HM_SSRMachineProcessControl gives them.
+            var groups = new HighLowMixerGroupParamModel()
+            {
+                HighProcessTypeEnum = SystemEnum.HighProcessTypeEnum.HighProcess,
+                MixerProcessFormulaGroupName = "HighMixerProcessFormula",
+                MixerProcessStartGroupName = "HighMixerProcessStart",
+                MixerResetSignalGroupName = "HighPCMixerControlReset",
+                MixerProcessResetGroupName = "HighMixerProcessReset",
+                MixerProcessEndGroupName = "HighMixerProcessEnd",
+                MixerProcessCancelGroupName = "HighMixerProcessCancel",
+                MixerProcessContinueGroupName = "HighMixerProcessContinue",
+                ProcessCompleteGroupName = "HighMixerProcessComplete",
+                ProcessRealValueGroupName = "HighLowMixerChartRealValue",
+                HighMixerWaitDischargeGroupName = "HighMixerWaitDischarge"
+            };
+            var station = new HighMixerStationEx(server, line, new SystemSetting() { MachineID = 2 }, notify, config, workOrder, groups);
+            ProcessConfigModel done = null;
+            var completed = new ManualResetEventSlim();
+            station.MixerProcessWriteComplete += t => station.ProcessStart();
+            station.MixerProcessStartComplete += t => station.GetProcessCompleteParameter();
+            station.ProcessCompleteParameter += (t, m) => { done = m; completed.Set(); };
+            server.SetDeviceValue("Line2.HighMixerProcessComplete.Type", 5);
+            server.SetDeviceValue("Line2.HighMixerProcessComplete.Temperature", 612);
+            server.SetDeviceValue("Line2.HighMixerProcessComplete.HighLowSpeed", 2);
+
+            station.ProcessWrite();
+            Assert.True(WaitFor(() => Device("HighMixerProcessStart.Request") == 1));
+            Assert.Equal(5, Device("HighMixerProcessFormula.Type"));
+            Assert.Equal(30, Device("HighMixerProcessFormula.MixingTime"));
+            Assert.Equal(602, Device("HighMixerProcessFormula.Temperature"));
+            Assert.Equal(2, Device("HighMixerProcessFormula.Speed"));
+            Assert.Equal(1, Device("HighMixerProcessFormula.Condition"));
+            server.SetDeviceValue("Line2.HighMixerProcessStart.Complete", 1);
+            Assert.True(completed.Wait(3000));
+            Assert.Equal(workOrder.WorkOrderNo, done.WorkOrderNo);
+            Assert.Equal(5, done.Type);
+            Assert.Equal(61.2m, done.Temperature);
+            Assert.Equal(2, done.HighLowSpeed);
+        }
+
+        [Fact]
+        public void AutoCalibrationWritesBucketWeightAndCalibrationAndReadsTheScaleWeight()
+        {
+            var line = Connect();
+            var calibration = new AutoCalibration(server, line, new SystemSetting() { MachineID = 2 });
+            var bucketWritten = new ManualResetEventSlim();
+            var countdownDone = new ManualResetEventSlim();
+            var weighed = new ManualResetEventSlim();
+            decimal weight = -1;
+            // Chained as CustomTemplateEx and frm_SystemConfig2 chain them for scale 2.
+            calibration.BWWriteComplete += () => { bucketWritten.Set(); calibration.CalibrationWrite(2, true); };
+            calibration.CalibrationDountdownComplete += () => { countdownDone.Set(); calibration.CalibrationWrite(2, false); };
+            calibration.EPCCalibrationWeightComplete += w => { weight = w; weighed.Set(); };
+            Assert.True(WaitFor(() => Field(calibration, "DountdownCalibrationScale") != null));
+
+            calibration.BucketWeightWrite(new Dictionary<int, double>() { { 1, 20.0 }, { 3, 1 } });
+            Assert.True(bucketWritten.Wait(3000));
+            Assert.Equal(2000, Device("AutoCheck.SetValue"));
+            Assert.Equal(1, Device("AutoCheck.CalibrateType"));
+            Assert.True(WaitFor(() => Device("AutoCheckRun.Scale2") == 1));
+            Assert.True(countdownDone.Wait(3000));
+            Assert.True(WaitFor(() => Device("AutoCheckRun.Scale2") == 0));
+
+            server.SetDeviceValue("Line2.AutoCheck.Weight", 2004);
+            calibration.ReadScaleWeight();
+            Assert.True(weighed.Wait(3000));
+            Assert.Equal(20.04m, weight);
+        }
+
+        [Fact]
+        public void LightsSignalWritesItsLightOnAndOff()
+        {
+            var line = Connect();
+            var on = new LightsSignalEx(server, line, SystemEnum.LightsSignalEnum.AMeasurement, true);
+            var off = new LightsSignalEx(server, line, SystemEnum.LightsSignalEnum.AMeasurement, false);
+            Assert.True(WaitFor(() => Field(on, "DountdownlightEnum") != null && Field(off, "DountdownlightEnum") != null));
+
+            on.LightsSignalWrite();
+            Assert.True(WaitFor(() => Device("PCLightsSignal.AMeasurement") == 1));
+            Assert.Equal(0, Device("PCLightsSignal.ACalledMaterial"));
+            off.LightsSignalWrite();
+            Assert.True(WaitFor(() => Device("PCLightsSignal.AMeasurement") == 0));
+        }
+
+        [Fact]
+        public void MixerStepStopsSilentlyAtAGroupMissingFromTheSettings()
+        {
+            var line = Connect(g => g.Name == "ProcessStart" ? null : g);
+            string errorLog = LogPath("操作异常日志", null);
+            long before = LogLength(errorLog);
+            var station = new MixerStationEx(server, line, new SystemSetting() { MachineID = 2 }, new MixerRealTimeValueNotify(), new WorkOrderModel());
+            var written = new ManualResetEventSlim();
+            station.MixerProcessWriteComplete += () => { station.ProcessStart(); written.Set(); };
+            Assert.True(WaitFor(() => MixerGroups.Where(g => g != "ProcessStart").All(g => server.ExistGroup("Line2_" + g)) && Field(station, "DountdownProcessParameter") != null));
+
+            station.ProcessWrite();
+            Assert.True(written.Wait(3000));
+            // The start call after the write does nothing; the only trace is the error logged when the station was built.
+            Assert.True(WaitFor(() => LogSince(errorLog, before).Contains("InitLoadProcessRun")));
+            Assert.Contains("InvalidOperationException", LogSince(errorLog, before));
+        }
+
+        [Fact]
+        public void CalibrationBucketWriteThatDoesNotCompleteKeepsTheStepBusy()
+        {
+            // The group served without writing, as a wrong Write flag in the settings would: the PLC never confirms.
+            var line = Connect(g => g.Name != "AutoCheck" ? g : new Group<Item>(g.Name) { UpdateRate = g.UpdateRate, Read = g.Read, TransactionID = g.TransactionID, ListItems = g.ListItems });
+            var calibration = new AutoCalibration(server, line, new SystemSetting() { MachineID = 2 });
+            var written = new ManualResetEventSlim();
+            calibration.BWWriteComplete += () => written.Set();
+            Assert.True(WaitFor(() => Field(calibration, "DountdownCalibrationScale") != null));
+
+            calibration.BucketWeightWrite(new Dictionary<int, double>() { { 1, 20.0 } });
+            Assert.False(written.Wait(1000));
+            Assert.Equal(0, Device("AutoCheck.SetValue"));
+            string log = LogPath("StockReadme", "AutoCalibrate");
+            long before = LogLength(log);
+            calibration.BucketWeightWrite(new Dictionary<int, double>() { { 1, 20.0 } });
+            Assert.Contains("校称桶重量参数写入过程中", LogSince(log, before));
+        }
+
+        /// <summary>
+        /// Connects the stand-in to the shipped Scale01 server; serve may replace or drop (null) the line's groups.
+        /// </summary>
+        private Channel<Group<Item>> Connect(Func<Group<Item>, Group<Item>> serve = null)
+        {
+            var service = LoadDeviceXml.listDeviceServicesEx.Single(s => s.Name == "Scale01");
+            var line = service.ListItems.Single(c => c.LineNo == "2");
+            if (serve != null)
+            {
+                line = new Channel<Group<Item>>() { Name = line.Name, LineNo = line.LineNo, ListItems = line.ListItems.Select(serve).Where(g => g != null).ToList() };
+                service = new Server<Channel<Group<Item>>>() { Name = service.Name, ListItems = new List<Channel<Group<Item>>>() { line } };
+            }
+            Assert.True(server.ConnectRemoteServer(service));
+            return line;
+        }
+
+        private int Device(string itemID)
+        {
+            return server.GetDeviceItem("Line2." + itemID).DecimalValue;
+        }
+
+        /// <summary>
+        /// A part the class builds on a background worker after its constructor returns.
+        /// </summary>
+        private static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            var until = DateTime.Now.AddSeconds(3);
+            while (!condition())
+            {
+                if (DateTime.Now > until)
+                {
+                    return false;
+                }
+                Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        private static string UniqueWorkOrder()
+        {
+            return "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+        }
+
+        private static string LogPath(string logType, string logName)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log", logType, DateTime.Now.ToString("yyyy-MM-dd") + (logName == null ? "" : "_" + logName) + ".txt");
+        }
+
+        private static long LogLength(string path)
+        {
+            return File.Exists(path) ? new FileInfo(path).Length : 0;
+        }
+
+        private static string LogSince(string path, long offset)
+        {
+            byte[] bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
+            return Encoding.UTF8.GetString(bytes, (int)Math.Min(offset, bytes.Length), (int)Math.Max(0, bytes.Length - offset));
+        }
+    }
+}
