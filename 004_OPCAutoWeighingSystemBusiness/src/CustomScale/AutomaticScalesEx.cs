@@ -266,10 +266,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                 case "SetValue": value = detail.SetValue; break;
                                 case "Speed": value = detail.Speed; break;
                                 case "Drop": value = detail.Drop; break;
-                                case "StopValue": value = detail.StopValue; break;
                                 case "OverproofUp": value = detail.OverproofUp; break;
                                 case "OverproofDown": value = detail.OverproofDown; break;
-                                case "Inch": value = detail.Inch; break;
                                 // The weighing order: the n-th material is reported by the PLC's
                                 // measuring flag n (MeasurementON/OFF count the same way).
                                 case "Sequence": value = listDetails.IndexOf(detail) + 1; break;
@@ -819,25 +817,15 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
             Log.GetIns().WriteReadmeLog(arrLog, logType, ScaleGroupParamModel.ScaleType.ToString());
         }
         /// <summary>
-        /// 复位过程标志并释放交握(对象可继续使用)
+        /// 复位过程标志(系统复位时调用，对象继续使用)
         /// </summary>
         public void Dispose()
         {
-            try
-            {
-                isFormulaDownload = false;
-                isMeteringComplete = false;
-                dicConduitWeighing.Clear();
-                IPLCRepuestHandshakeFormula.Dispose();
-                IPLCRepuestHandshakeDataUpload.Dispose();
-                IPCRequestHandshakeMeasurementRun.Dispose();
-                IPCRequestHandshakeDischargeRun.Dispose();
-                IPCRequestHandshakeMiddleDischargeRun.Dispose();
-            }
-            catch (Exception e)
-            {
-                Log.GetIns().WriteErrorLog(e, LogType.运行警报日志);
-            }
+            // The groups and handshakes stay as they are: the line uses the scale again after
+            // the reset, and the PLC drops its own handshake points when it resets.
+            isFormulaDownload = false;
+            isMeteringComplete = false;
+            dicConduitWeighing.Clear();
         }
         #endregion
 
