@@ -74,9 +74,12 @@ namespace DeviceOpcNetEx
             group.Refresh();
         }
 
+        /// <summary>
+        /// Resets the handshake to idle; it is used again afterwards.
+        /// </summary>
         public void Dispose()
         {
-            group.Dispose();
+            acting = false;
         }
 
         private void WriteRequest(int value)
@@ -190,9 +193,12 @@ namespace DeviceOpcNetEx
             Write(0);
         }
 
+        /// <summary>
+        /// Resets the handshake to idle; it is used again afterwards.
+        /// </summary>
         public void Dispose()
         {
-            group.Dispose();
+            start = request = bothOn = waitRequestOFF = false;
         }
 
         private void CheckBothOn()
@@ -243,9 +249,12 @@ namespace DeviceOpcNetEx
             }
         }
 
+        /// <summary>
+        /// Resets the state to OFF; it is used again afterwards.
+        /// </summary>
         public void Dispose()
         {
-            DeviceActionComplete = null;
+            deviceValue = false;
         }
     }
 }
