@@ -817,15 +817,27 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
             Log.GetIns().WriteReadmeLog(arrLog, logType, ScaleGroupParamModel.ScaleType.ToString());
         }
         /// <summary>
-        /// 复位过程标志(系统复位时调用，对象继续使用)
+        /// 复位过程标志并复位交握(系统复位时调用，对象继续使用)
         /// </summary>
         public void Dispose()
         {
-            // The groups and handshakes stay as they are: the line uses the scale again after
-            // the reset, and the PLC drops its own handshake points when it resets.
-            isFormulaDownload = false;
-            isMeteringComplete = false;
-            dicConduitWeighing.Clear();
+            // The groups stay as they are: the line uses the scale again after the reset. The
+            // handshakes go back to idle, so one caught half-way completes nothing afterwards.
+            try
+            {
+                isFormulaDownload = false;
+                isMeteringComplete = false;
+                dicConduitWeighing.Clear();
+                IPLCRepuestHandshakeFormula.Dispose();
+                IPLCRepuestHandshakeDataUpload.Dispose();
+                IPCRequestHandshakeMeasurementRun.Dispose();
+                IPCRequestHandshakeDischargeRun.Dispose();
+                IPCRequestHandshakeMiddleDischargeRun.Dispose();
+            }
+            catch (Exception e)
+            {
+                Log.GetIns().WriteErrorLog(e, LogType.运行警报日志);
+            }
         }
         #endregion
 

@@ -573,20 +573,20 @@ namespace OPC.AutoWeighingSystem.Business.PropertyUI
             {
                 if (_TimeLimitedFeatures != value)
                 {
-                    if (value)
-                    {
-                        if (!ImportantAlarm.ContainsKey("TimeLimitedFeatures"))
+                        if (value)
                         {
-                            ImportantAlarm.Add("TimeLimitedFeatures", "A500");
+                            if (!ImportantAlarm.ContainsKey("TimeLimitedFeatures"))
+                            {
+                                ImportantAlarm.Add("TimeLimitedFeatures", "A500");
+                            }
                         }
-                    }
-                    else
-                    {
-                        if (ImportantAlarm.ContainsKey("TimeLimitedFeatures"))
+                        else
                         {
-                            ImportantAlarm.Remove("TimeLimitedFeatures");
+                            if (ImportantAlarm.ContainsKey("TimeLimitedFeatures"))
+                            {
+                                ImportantAlarm.Remove("TimeLimitedFeatures");
+                            }
                         }
-                    }
                     // AlarmChange still runs on every real change, including a change to false.
                     AlarmChange();
                     this._TimeLimitedFeatures = value;
