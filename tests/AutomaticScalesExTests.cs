@@ -63,7 +63,7 @@ namespace AutoWeighingSystem.Tests
             scale.WeighingRecord += (t, l) => records = l;
 
             scale.MeasurementStart(1);
-            Assert.True(WaitFor(() => Device("HostMeasurementFlag.MeasurementFlag") == 1));
+            Assert.True(BusinessTests.WaitFor(() => Device("HostMeasurementFlag.MeasurementFlag") == 1));
             RequestFormula();
             Assert.Equal(1250, Device("HostFormula.SetValue_03"));
             Assert.Equal(1000, Device("HostFormula.Speed_03"));
@@ -73,7 +73,7 @@ namespace AutoWeighingSystem.Tests
             Assert.Equal(0, Device("HostFormula.SetValue_01"));
             Assert.Equal(SystemEnum.SectionFormulaEnum.Metering, Section(1).sectionFormulaState);
             // The formula handshake ends, then the PC asks the PLC to start weighing.
-            Assert.True(WaitFor(() => Device("HostMeteringStart.Request") == 1));
+            Assert.True(BusinessTests.WaitFor(() => Device("HostMeteringStart.Request") == 1));
             server.SetDeviceValue("Line2.HostMeteringStart.Complete", 1);
             Assert.True(started.Wait(3000));
 
@@ -81,7 +81,7 @@ namespace AutoWeighingSystem.Tests
             server.SetDeviceValue("Line2.HostWeighing.Weight_07", 326);
             scale.IPLCRepuestHandshakeDataUpload.Start = true;
             scale.IPLCRepuestHandshakeDataUpload.Request = true;
-            Assert.True(WaitFor(() => records != null));
+            Assert.True(BusinessTests.WaitFor(() => records != null));
             Assert.Equal(1, Device("HostDataUpload.Recive"));
             Assert.False(completed.IsSet);
             scale.IPLCRepuestHandshakeDataUpload.Request = false;
@@ -106,7 +106,7 @@ namespace AutoWeighingSystem.Tests
             scale.BarcodeWeighingRecord += (t, l) => raised = l;
 
             scale.GetConduitWeighing(7, record);
-            Assert.True(WaitFor(() => raised != null));
+            Assert.True(BusinessTests.WaitFor(() => raised != null));
             Assert.Same(record, raised.Single());
             Assert.Equal(3.31m, record.WeighingValue);
             Assert.Equal(3.31m, Section(1).listFormulaDetails.Single(d => d.ConduitNoSort == 7).ActualValue);
@@ -123,8 +123,8 @@ namespace AutoWeighingSystem.Tests
             scale.OnDischargeComplete += t => { completed.Set(); return true; };
 
             scale.DischargeFlag(2);
-            Assert.True(WaitFor(() => Device("HostDischargeFlag.DischargeFlag") == 2));
-            Assert.True(WaitFor(() => Device("HostDischargeStart.Request") == 1));
+            Assert.True(BusinessTests.WaitFor(() => Device("HostDischargeFlag.DischargeFlag") == 2));
+            Assert.True(BusinessTests.WaitFor(() => Device("HostDischargeStart.Request") == 1));
             server.SetDeviceValue("Line2.HostDischargeStart.Complete", 1);
             Assert.True(completed.Wait(3000));
             Assert.Equal(0, Device("HostDischargeStart.Request"));
@@ -172,7 +172,7 @@ namespace AutoWeighingSystem.Tests
             workOrder.listScaleFormulas.Add(next);
             server.SetDeviceValue("Line2.HostMeasurementFlag.MeasurementFlag", 0);
             scale.MeasurementStart(1);
-            Assert.True(WaitFor(() => Device("HostMeasurementFlag.MeasurementFlag") == 1));
+            Assert.True(BusinessTests.WaitFor(() => Device("HostMeasurementFlag.MeasurementFlag") == 1));
             RequestFormula();
             Assert.Equal(450, Device("HostFormula.SetValue_07"));
             Assert.Equal(SystemEnum.SectionFormulaEnum.Metering, next.listSectionFormulas[0].sectionFormulaState);
@@ -185,10 +185,10 @@ namespace AutoWeighingSystem.Tests
         {
             scale.IPLCRepuestHandshakeFormula.Start = true;
             scale.IPLCRepuestHandshakeFormula.Request = true;
-            Assert.True(WaitFor(() => Device("HostFormulaDownLoad.Recive") == 1));
+            Assert.True(BusinessTests.WaitFor(() => Device("HostFormulaDownLoad.Recive") == 1));
             scale.IPLCRepuestHandshakeFormula.Request = false;
             scale.IPLCRepuestHandshakeFormula.Start = false;
-            Assert.True(WaitFor(() => Device("HostFormulaDownLoad.Recive") == 0));
+            Assert.True(BusinessTests.WaitFor(() => Device("HostFormulaDownLoad.Recive") == 0));
         }
 
         /// <summary>
@@ -226,20 +226,6 @@ namespace AutoWeighingSystem.Tests
         private int Device(string itemID)
         {
             return server.GetDeviceItem("Line2." + itemID).DecimalValue;
-        }
-
-        private static bool WaitFor(Func<bool> condition)
-        {
-            var until = DateTime.Now.AddSeconds(3);
-            while (!condition())
-            {
-                if (DateTime.Now > until)
-                {
-                    return false;
-                }
-                Thread.Sleep(20);
-            }
-            return true;
         }
     }
 }

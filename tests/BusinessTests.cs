@@ -259,7 +259,10 @@ namespace AutoWeighingSystem.Tests
             return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
-        private static bool WaitFor(Func<bool> condition)
+        /// <summary>
+        /// Polls a condition for up to 3 s.
+        /// </summary>
+        internal static bool WaitFor(Func<bool> condition)
         {
             var until = DateTime.Now.AddSeconds(3);
             while (!condition())

@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Threading;
 using AutoScale.Model.XML;
+using Common;
 
 namespace AutoScale.BLL
 {
@@ -28,13 +29,8 @@ namespace AutoScale.BLL
         /// </summary>
         public List<WordCodeModel> GetWordCodeDetail()
         {
-            return DbHelper.Query("SELECT Code, LanguageCode, LanguageText FROM WordCode ORDER BY Code, LanguageCode").Tables[0].Rows
-                .Cast<DataRow>().Select(r => new WordCodeModel
-                {
-                    Code = (string)r["Code"],
-                    LanguageCode = (string)r["LanguageCode"],
-                    LanguageText = (string)r["LanguageText"]
-                }).ToList();
+            return new ConvertHelper<WordCodeModel>().ConvertToList(
+                DbHelper.Query("SELECT Code, LanguageCode, LanguageText FROM WordCode ORDER BY Code, LanguageCode").Tables[0]);
         }
 
         /// <summary>

@@ -117,18 +117,13 @@ namespace DeviceOpcNetEx
         /// </summary>
         public void SetDeviceValue(string path, object value)
         {
-            Store(Find(path), value);
+            Store(GetDeviceItem(path), value);
         }
 
         /// <summary>
         /// The device point at a path.
         /// </summary>
         public DriverObject.Item GetDeviceItem(string path)
-        {
-            return Find(path);
-        }
-
-        internal DriverObject.Item Find(string path)
         {
             return devices.SelectMany(d => d.ListItems).SelectMany(g => g.ListItems).First(i => i.Path == path);
         }
@@ -151,14 +146,14 @@ namespace DeviceOpcNetEx
             {
                 foreach (var item in items)
                 {
-                    Store(Find(item.Path), item.Value);
+                    Store(GetDeviceItem(item.Path), item.Value);
                 }
             };
             subGroup.ReadComplete += (items, requestHandle) =>
             {
                 foreach (var item in items)
                 {
-                    Find(item.Path).ReadFlag = false;
+                    GetDeviceItem(item.Path).ReadFlag = false;
                 }
             };
             var opcGroup = new OPCGroup(this, subGroup, dataChange);
@@ -269,7 +264,7 @@ namespace DeviceOpcNetEx
         {
             return subGroup.Items.Where(i => ItemValues == null || ItemValues.Any(v => v.Path == i.Path)).Select(i =>
             {
-                var d = server.Find(i.Path);
+                var d = server.GetDeviceItem(i.Path);
                 return new Item() { Path = i.Path, ClientHandle = i.ClientHandle, DecimalDigit = i.DecimalDigit, Byte = i.Byte, Value = d.Value, DecimalValue = d.DecimalValue, BooleanValue = d.BooleanValue, ByteValue = d.ByteValue, ResultID = true };
             }).ToArray();
         }

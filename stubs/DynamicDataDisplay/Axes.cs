@@ -1,4 +1,4 @@
-// Stand-in for the chart library Microsoft.Research.DynamicDataDisplay (not served by any registry):
+// Stands in for the chart library Microsoft.Research.DynamicDataDisplay (not served by any registry):
 // the axes keep their step and, for time spans, the linear conversion between TimeSpan and chart values.
 using System;
 using System.Windows;

@@ -1,4 +1,4 @@
-// Stand-in for the chart library Microsoft.Research.DynamicDataDisplay (not served by any registry):
+// Stands in for the chart library Microsoft.Research.DynamicDataDisplay (not served by any registry):
 // a plotter that lays its line graphs over each other and fits them into one visible rectangle.
 using System.Linq;
 using System.Windows;

@@ -1,4 +1,4 @@
-// Stand-in for the chart library Microsoft.Research.DynamicDataDisplay (not served by any registry):
+// Stands in for the chart library Microsoft.Research.DynamicDataDisplay (not served by any registry):
 // a line graph that draws its data source as a polyline in the plotter's visible rectangle.
 using System.Linq;
 using System.Windows;

@@ -1,4 +1,4 @@
-// Stand-in for the chart library Microsoft.Research.DynamicDataDisplay (not served by any registry):
+// Stands in for the chart library Microsoft.Research.DynamicDataDisplay (not served by any registry):
 // a data source of items mapped to points by the caller's X/Y mappings.
 using System;
 using System.Collections.Generic;

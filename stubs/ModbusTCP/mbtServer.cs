@@ -18,7 +18,7 @@ namespace ModbusTCP.DTC
     /// </summary>
     public class mbtServer : IDisposable
     {
-        public const byte CustomFunCodeRefreshWO = 65;
+        private const byte CustomFunCodeRefreshWO = 65;
 
         public delegate void ParamEventArgs3();
         public event ParamEventArgs3 CustomFunCodeRefreshWOEvent;

@@ -1,4 +1,4 @@
-// Stand-in for the device link library NetModule: its conversion helper for received bytes.
+// Stands in for the device link library NetModule: its conversion helper for received bytes.
 using System;
 using System.Text;
 

@@ -1,4 +1,4 @@
-// Stand-in for the device link library NetModule (TCP link to an RS232-to-network module):
+// Stands in for the device link library NetModule (TCP link to an RS232-to-network module):
 // a TCP client that connects to the module and hands every received block to its caller.
 using System;
 using System.Net.Sockets;

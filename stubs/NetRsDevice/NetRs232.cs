@@ -1,4 +1,4 @@
-// Stand-in for the device link library NetRsDevice (serial barcode reader):
+// Stands in for the device link library NetRsDevice (serial barcode reader):
 // a serial port reader over System.IO.Ports that hands each received line to its caller.
 using System.IO.Ports;
 

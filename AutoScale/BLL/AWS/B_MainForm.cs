@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using AutoScale.Model;
 using Common;
 
@@ -37,12 +36,7 @@ namespace AutoScale.BLL.AWS
             DataSet ds = DbHelper.Query("SELECT BucketNo IS NOT NULL AS InBucket, ExpireTime < NOW() AS Expired FROM MaterialBarcode WHERE Barcode = @Barcode; " +
                 "SELECT t.ChannelType, t.PlcBucketNo AS BucketNo, t.BucketNo AS BucketNo2 FROM MaterialBarcode b JOIN Tanks t ON t.MaterialNo = b.MaterialNo " +
                 "WHERE b.Barcode = @Barcode AND t.IsEnabled = 1 ORDER BY t.ChannelType, t.ChannelNo", new { Barcode });
-            List<BarcodeScanningModel> list = ds.Tables[1].Rows.Cast<DataRow>().Select(r => new BarcodeScanningModel
-            {
-                ChannelType = (int)r["ChannelType"],
-                BucketNo = (int)r["BucketNo"],
-                BucketNo2 = (string)r["BucketNo2"]
-            }).ToList();
+            List<BarcodeScanningModel> list = new ConvertHelper<BarcodeScanningModel>().ConvertToList(ds.Tables[1]);
             if (ds.Tables[0].Rows.Count == 0)
                 ErrorNo = 91;
             else if (list.Count == 0)
