@@ -179,6 +179,26 @@ namespace AutoWeighingSystem.Tests
         }
 
         [Fact]
+        public void MixerPausePointFromThePLCRaisesThePauseComplete()
+        {
+            var line = Connect();
+            var station = new MixerStationEx(server, line, new SystemSetting() { MachineID = 2 }, new MixerRealTimeValueNotify(), new WorkOrderModel());
+            var paused = new ManualResetEventSlim();
+            station.MixerProcessPauseComplete += () => paused.Set();
+            // The line's PLCControlRealTime handler hands MixerToSuspend (110) to the station's pause monitor, as MSRMachineProcessControl does.
+            server.CreateGroup(line, "PLCControlRealTime", (s, r, values) =>
+            {
+                foreach (Item item in values.Where(i => i.ClientHandle == 110 && i.ResultID && i.Quality.ToLower() == "good"))
+                {
+                    station.IMonitorDevicePause.DeviceValue = item.BooleanValue;
+                }
+            });
+
+            server.SetDeviceValue("Line2.PLCControlRealTime.MixerToSuspend", 1);
+            Assert.True(paused.Wait(3000));
+        }
+
+        [Fact]
         public void LightsSignalWritesItsLightOnAndOff()
         {
             var line = Connect();

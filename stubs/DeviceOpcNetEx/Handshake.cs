@@ -227,7 +227,8 @@ namespace DeviceOpcNetEx
     }
 
     /// <summary>
-    /// A watched on/off state: setting DeviceValue to another value raises DeviceActionComplete with it.
+    /// A watched on/off state: setting DeviceValue to another value raises DeviceActionComplete with it as 1 or 0,
+    /// as the PLC reports a bit.
     /// </summary>
     internal class MonitorDevice : IMonitorDevice
     {
@@ -244,7 +245,7 @@ namespace DeviceOpcNetEx
                 deviceValue = value;
                 if (changed && DeviceActionComplete != null)
                 {
-                    DeviceActionComplete(value);
+                    DeviceActionComplete(value ? 1 : 0);
                 }
             }
         }
