@@ -50,6 +50,15 @@ namespace AutoWeighingSystem.Tests
         }
 
         [Fact]
+        public void ShorterWorkOrderBlanksTheOldTail()
+        {
+            Put(Entries("WO2024-0815", "10", "3"));
+            Put(Entries("WO90", "10", "3"));
+
+            Assert.Equal("WO90" + new string('\0', 16), Text(ReadRegisters(4, 0, 10), 0, 20));
+        }
+
+        [Fact]
         public void NonNumericBatchEntryIsRefusedAndLaterFieldsKeepTheirValues()
         {
             Put(Entries("WO123", "10", "3"));

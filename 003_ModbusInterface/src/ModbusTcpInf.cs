@@ -114,15 +114,11 @@ namespace ModbusInterface
 
                 // Text goes two characters per register, in table order, across every register
                 // with this Title. Example: "WO123" fills three registers with "WO", "12" and "3";
-                // registers past the end of the text keep their old value.
+                // registers past the end of the text are blanked.
                 List<IOModel> ltIOModel = RealTimeValueClass.blInputReg.Where(o => o.Title == "WorkOrder").ToList();
                 string sWorkOrder = blWO[10];
                 foreach (IOModel ioModel in ltIOModel)
                 {
-                    if (sWorkOrder.Length == 0)
-                    {
-                        break;
-                    }
                     if (sWorkOrder.Length > 1)
                     {
                         ioModel.StringValue = sWorkOrder.Substring(0, 2);
@@ -139,10 +135,6 @@ namespace ModbusInterface
                 string sFormulaCode = blWO[11];
                 foreach (IOModel ioModel in ltIOModel)
                 {
-                    if (sFormulaCode.Length == 0)
-                    {
-                        break;
-                    }
                     if (sFormulaCode.Length > 1)
                     {
                         ioModel.StringValue = sFormulaCode.Substring(0, 2);
@@ -168,10 +160,6 @@ namespace ModbusInterface
                 string sBanburyFormulaCode = blWO[15];
                 foreach (IOModel ioModel in ltIOModel)
                 {
-                    if (sBanburyFormulaCode.Length == 0)
-                    {
-                        break;
-                    }
                     if (sBanburyFormulaCode.Length > 1)
                     {
                         ioModel.StringValue = sBanburyFormulaCode.Substring(0, 2);
@@ -194,10 +182,6 @@ namespace ModbusInterface
                 string sWeighingPN = blWO[19];
                 foreach (IOModel ioModel in ltIOModel)
                 {
-                    if (sWeighingPN.Length == 0)
-                    {
-                        break;
-                    }
                     if (sWeighingPN.Length > 1)
                     {
                         ioModel.StringValue = sWeighingPN.Substring(0, 2);
@@ -216,10 +200,6 @@ namespace ModbusInterface
                 sWeighingPN = blWO[21];
                 foreach (IOModel ioModel in ltIOModel)
                 {
-                    if (sWeighingPN.Length == 0)
-                    {
-                        break;
-                    }
                     if (sWeighingPN.Length > 1)
                     {
                         ioModel.StringValue = sWeighingPN.Substring(0, 2);
@@ -237,10 +217,6 @@ namespace ModbusInterface
                 sWeighingPN = blWO[23];
                 foreach (IOModel ioModel in ltIOModel)
                 {
-                    if (sWeighingPN.Length == 0)
-                    {
-                        break;
-                    }
                     if (sWeighingPN.Length > 1)
                     {
                         ioModel.StringValue = sWeighingPN.Substring(0, 2);
