@@ -13,8 +13,8 @@ namespace ModbusTCP.DTC
     /// <summary>
     /// Listens on the appSettings ModbusTcpIP and ModbusTcpPort. Function codes 01-04 read the coil,
     /// input-status, holding-register and input-register tables (points missing from a table read
-    /// 0); function code 65 raises CustomFunCodeRefreshWOEvent and is echoed back; any other code
-    /// gets exception 01.
+    /// 0); a quantity of 0 or over 2000 bits or 125 registers gets exception 03; function code 65
+    /// raises CustomFunCodeRefreshWOEvent and is echoed back; any other code gets exception 01.
     /// </summary>
     public class mbtServer : IDisposable
     {
@@ -50,7 +50,8 @@ namespace ModbusTCP.DTC
 
         /// <summary>
         /// Answers one request at a time until the client closes: MBAP header (transaction, protocol,
-        /// length, unit) then the PDU; the reply keeps the transaction id and unit.
+        /// length, unit) then the PDU; the reply keeps the transaction id and unit. A broken frame
+        /// (length 0, or shorter than its header) drops only this connection.
         /// </summary>
         private void Serve(TcpClient client)
         {
@@ -73,9 +74,9 @@ namespace ModbusTCP.DTC
                         stream.Write(frame, 0, frame.Length);
                     }
                 }
-                catch (IOException)
+                catch (Exception)
                 {
-                    // The connection was dropped.
+                    // The connection was dropped, or sent a broken frame.
                 }
             }
         }
@@ -101,6 +102,7 @@ namespace ModbusTCP.DTC
             if (code < 1 || code > 4) return new byte[] { (byte)(code | 0x80), 1 };
 
             int start = (pdu[1] << 8) | pdu[2], count = (pdu[3] << 8) | pdu[4];
+            if (count < 1 || count > (code <= 2 ? 2000 : 125)) return new byte[] { (byte)(code | 0x80), 3 };
             BindingList<IOModel> table = code == 1 ? RealTimeValueClass.blCoilStatus : code == 2 ? RealTimeValueClass.blInputStatus : code == 3 ? RealTimeValueClass.blHoldingReg : RealTimeValueClass.blInputReg;
             Dictionary<int, ushort> words = new Dictionary<int, ushort>();
             foreach (IOModel iom in table)
