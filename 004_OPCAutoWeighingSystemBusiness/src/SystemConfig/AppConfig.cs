@@ -15,9 +15,9 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
 
         public AppConfig()
         {
-            Text = "AppConfig";
-            dgvSettings.Columns.Add("Key", "Key");
-            dgvSettings.Columns.Add("Value", "Value");
+            Text = "程序配置";
+            dgvSettings.Columns.Add("Key", "设置项");
+            dgvSettings.Columns.Add("Value", "设置值");
             dgvSettings.Columns[0].ReadOnly = true;
             foreach (KeyValueConfigurationElement setting in config.AppSettings.Settings)
             {
