@@ -59,15 +59,20 @@ namespace Common
     /// </summary>
     public class LogType
     {
-        public static LogType 生产日志 { get; } = new LogType(Log.LogType.生产日志);
-        public static LogType 异常日志 { get; } = new LogType(Log.LogType.异常日志);
-        public static LogType 配方日志 { get; } = new LogType(Log.LogType.配方日志);
+        public static readonly LogType 生产日志 = new LogType(Log.LogType.生产日志);
+        public static readonly LogType 异常日志 = new LogType(Log.LogType.异常日志);
+        public static readonly LogType 配方日志 = new LogType(Log.LogType.配方日志);
+
+        private readonly Log.LogType code;
 
         private LogType(Log.LogType code)
         {
-            Code = code;
+            this.code = code;
         }
 
-        public Log.LogType Code { get; }
+        public Log.LogType Code
+        {
+            get { return code; }
+        }
     }
 }

@@ -119,6 +119,7 @@ namespace DeviceOpcNetEx
         private bool request;
         private bool bothOn;
         private bool waitRequestOFF;
+        private readonly Dountdown dountdown = new Dountdown(90);
 
         public event Action<object> DeviceActionComplete;
         public event Action<object> ReceiveONComplete;
@@ -139,7 +140,10 @@ namespace DeviceOpcNetEx
         /// <summary>
         /// Countdown of the handshake's time-out (90 s) for its owner to start.
         /// </summary>
-        public Dountdown Dountdown { get; } = new Dountdown(90);
+        public Dountdown Dountdown
+        {
+            get { return dountdown; }
+        }
 
         public bool Start
         {

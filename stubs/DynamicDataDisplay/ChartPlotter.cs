@@ -14,7 +14,10 @@ namespace Microsoft.Research.DynamicDataDisplay
         /// <summary>
         /// 可视区
         /// </summary>
-        public Viewport2D Viewport { get; }
+        public Viewport2D Viewport
+        {
+            get { return viewport; }
+        }
 
         /// <summary>
         /// 水平轴
@@ -26,9 +29,11 @@ namespace Microsoft.Research.DynamicDataDisplay
         /// </summary>
         public object MainVerticalAxis { get; set; }
 
+        private readonly Viewport2D viewport;
+
         public ChartPlotter()
         {
-            Viewport = new Viewport2D(this);
+            viewport = new Viewport2D(this);
         }
     }
 
@@ -45,11 +50,15 @@ namespace Microsoft.Research.DynamicDataDisplay
     public class Viewport2D
     {
         private readonly ChartPlotter plotter;
+        private Rect visible = new Rect(0, 0, 1, 1);
 
         /// <summary>
         /// 当前可视的数据范围
         /// </summary>
-        public Rect Visible { get; private set; } = new Rect(0, 0, 1, 1);
+        public Rect Visible
+        {
+            get { return visible; }
+        }
 
         public Viewport2D(ChartPlotter plotter)
         {
@@ -71,7 +80,7 @@ namespace Microsoft.Research.DynamicDataDisplay
                     bounds.Union(p);
             }
             if (!bounds.IsEmpty)
-                Visible = bounds;
+                visible = bounds;
             graphs.ForEach(g => g.InvalidateVisual());
         }
     }

@@ -12,16 +12,26 @@ namespace Microsoft.Research.DynamicDataDisplay
     public class LineGraph : FrameworkElement
     {
         private IPointDataSource dataSource;
+        private Pen linePen = new Pen(Brushes.Black, 1);
+        private double strokeThickness = 1;
 
         /// <summary>
         /// 曲线画笔
         /// </summary>
-        public Pen LinePen { get; set; } = new Pen(Brushes.Black, 1);
+        public Pen LinePen
+        {
+            get { return linePen; }
+            set { linePen = value; }
+        }
 
         /// <summary>
         /// 线宽，0 不画线
         /// </summary>
-        public double StrokeThickness { get; set; } = 1;
+        public double StrokeThickness
+        {
+            get { return strokeThickness; }
+            set { strokeThickness = value; }
+        }
 
         /// <summary>
         /// 数据源

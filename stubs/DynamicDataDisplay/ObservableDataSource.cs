@@ -36,11 +36,15 @@ namespace Microsoft.Research.DynamicDataDisplay.DataSources
         private Func<T, double> xMapping;
         private Func<T, double> yMapping;
         private Func<T, Point> xyMapping;
+        private readonly ObservableCollection<T> collection = new ObservableCollection<T>();
 
         /// <summary>
         /// 数据项
         /// </summary>
-        public ObservableCollection<T> Collection { get; } = new ObservableCollection<T>();
+        public ObservableCollection<T> Collection
+        {
+            get { return collection; }
+        }
 
         public event EventHandler DataChanged;
 

@@ -21,7 +21,12 @@ namespace NetModule.Operation
     /// </summary>
     public class NetCallback
     {
-        public byte[] Buffer { get; } = new byte[1024];
+        private readonly byte[] buffer = new byte[1024];
+
+        public byte[] Buffer
+        {
+            get { return buffer; }
+        }
     }
 
     /// <summary>

@@ -2,14 +2,19 @@ namespace Common
 {
     /// <summary>
     /// 机台称类型：ScaleType 每个字符为一台称的类型（P 粉料，L 液料），依次为主称、副称……
-    /// The start sets ScaleType from SystemSetting.ScaleType.
+    /// 由启动程序按 SystemSetting.ScaleType 设定。
     /// </summary>
     public static class Mtd
     {
         /// <summary>
         /// 各称类型，如 "PL"
         /// </summary>
-        public static string ScaleType { get; set; } = "";
+        private static string _ScaleType = "";
+        public static string ScaleType
+        {
+            get { return _ScaleType; }
+            set { _ScaleType = value; }
+        }
 
         /// <summary>
         /// 主称类型

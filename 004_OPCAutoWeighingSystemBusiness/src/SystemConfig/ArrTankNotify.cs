@@ -5,38 +5,43 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
 {
     /// <summary>
     /// 螺旋吸料画面的料仓槽：两排各六个料仓，IndexNo 1 到 12 按资料行顺序放置。
-    /// Every public property is a TankNotify, because the screen casts them all by reflection.
+    /// 画面通过反射把每个公开属性都当作 TankNotify 使用，所以公开属性只能是 TankNotify。
     /// </summary>
     public class ArrTankNotify
     {
-        public TankNotify TankNotify_01 { get; } = new TankNotify(1);
+        public TankNotify TankNotify_01 { get; set; }
+        public TankNotify TankNotify_02 { get; set; }
+        public TankNotify TankNotify_03 { get; set; }
+        public TankNotify TankNotify_04 { get; set; }
+        public TankNotify TankNotify_05 { get; set; }
+        public TankNotify TankNotify_06 { get; set; }
+        public TankNotify TankNotify_07 { get; set; }
+        public TankNotify TankNotify_08 { get; set; }
+        public TankNotify TankNotify_09 { get; set; }
+        public TankNotify TankNotify_10 { get; set; }
+        public TankNotify TankNotify_11 { get; set; }
+        public TankNotify TankNotify_12 { get; set; }
 
-        public TankNotify TankNotify_02 { get; } = new TankNotify(2);
-
-        public TankNotify TankNotify_03 { get; } = new TankNotify(3);
-
-        public TankNotify TankNotify_04 { get; } = new TankNotify(4);
-
-        public TankNotify TankNotify_05 { get; } = new TankNotify(5);
-
-        public TankNotify TankNotify_06 { get; } = new TankNotify(6);
-
-        public TankNotify TankNotify_07 { get; } = new TankNotify(7);
-
-        public TankNotify TankNotify_08 { get; } = new TankNotify(8);
-
-        public TankNotify TankNotify_09 { get; } = new TankNotify(9);
-
-        public TankNotify TankNotify_10 { get; } = new TankNotify(10);
-
-        public TankNotify TankNotify_11 { get; } = new TankNotify(11);
-
-        public TankNotify TankNotify_12 { get; } = new TankNotify(12);
+        public ArrTankNotify()
+        {
+            TankNotify_01 = new TankNotify(1);
+            TankNotify_02 = new TankNotify(2);
+            TankNotify_03 = new TankNotify(3);
+            TankNotify_04 = new TankNotify(4);
+            TankNotify_05 = new TankNotify(5);
+            TankNotify_06 = new TankNotify(6);
+            TankNotify_07 = new TankNotify(7);
+            TankNotify_08 = new TankNotify(8);
+            TankNotify_09 = new TankNotify(9);
+            TankNotify_10 = new TankNotify(10);
+            TankNotify_11 = new TankNotify(11);
+            TankNotify_12 = new TankNotify(12);
+        }
     }
 
     /// <summary>
     /// 料仓槽中的一个料仓：料仓号、显示文字、本机/辅机吸料状态。
-    /// Hidden until a data row is placed on it.
+    /// 放上资料行之前不显示。
     /// </summary>
     public class TankNotify : INotifyPropertyChanged
     {
@@ -50,13 +55,18 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
 
         public TankNotify(int IndexNo)
         {
-            this.IndexNo = IndexNo;
+            _IndexNo = IndexNo;
         }
+
+        int _IndexNo;
 
         /// <summary>
         /// 位置序号
         /// </summary>
-        public int IndexNo { get; }
+        public int IndexNo
+        {
+            get { return _IndexNo; }
+        }
 
         string _TankNo = "";
 

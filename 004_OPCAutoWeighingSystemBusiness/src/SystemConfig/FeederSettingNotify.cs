@@ -4,7 +4,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
 {
     /// <summary>
     /// 螺旋吸料机（本机或辅机）的三台吸料器与十二个料斗：吸料器的点位、料斗设置、暂停与吸料状态。
-    /// Every public property holds a value, because the screens read them all by reflection.
+    /// 画面通过反射读取全部公开属性，所以每个公开属性都有值。
     /// </summary>
     public class FeederSettingNotify : INotifyPropertyChanged
     {
@@ -196,28 +196,33 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             }
         }
 
-        public BucketSettingNotify BucketSettingNotify_01 { get; } = new BucketSettingNotify();
+        public BucketSettingNotify BucketSettingNotify_01 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_02 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_03 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_04 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_05 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_06 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_07 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_08 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_09 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_10 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_11 { get; set; }
+        public BucketSettingNotify BucketSettingNotify_12 { get; set; }
 
-        public BucketSettingNotify BucketSettingNotify_02 { get; } = new BucketSettingNotify();
-
-        public BucketSettingNotify BucketSettingNotify_03 { get; } = new BucketSettingNotify();
-
-        public BucketSettingNotify BucketSettingNotify_04 { get; } = new BucketSettingNotify();
-
-        public BucketSettingNotify BucketSettingNotify_05 { get; } = new BucketSettingNotify();
-
-        public BucketSettingNotify BucketSettingNotify_06 { get; } = new BucketSettingNotify();
-
-        public BucketSettingNotify BucketSettingNotify_07 { get; } = new BucketSettingNotify();
-
-        public BucketSettingNotify BucketSettingNotify_08 { get; } = new BucketSettingNotify();
-
-        public BucketSettingNotify BucketSettingNotify_09 { get; } = new BucketSettingNotify();
-
-        public BucketSettingNotify BucketSettingNotify_10 { get; } = new BucketSettingNotify();
-
-        public BucketSettingNotify BucketSettingNotify_11 { get; } = new BucketSettingNotify();
-
-        public BucketSettingNotify BucketSettingNotify_12 { get; } = new BucketSettingNotify();
+        public FeederSettingNotify()
+        {
+            BucketSettingNotify_01 = new BucketSettingNotify();
+            BucketSettingNotify_02 = new BucketSettingNotify();
+            BucketSettingNotify_03 = new BucketSettingNotify();
+            BucketSettingNotify_04 = new BucketSettingNotify();
+            BucketSettingNotify_05 = new BucketSettingNotify();
+            BucketSettingNotify_06 = new BucketSettingNotify();
+            BucketSettingNotify_07 = new BucketSettingNotify();
+            BucketSettingNotify_08 = new BucketSettingNotify();
+            BucketSettingNotify_09 = new BucketSettingNotify();
+            BucketSettingNotify_10 = new BucketSettingNotify();
+            BucketSettingNotify_11 = new BucketSettingNotify();
+            BucketSettingNotify_12 = new BucketSettingNotify();
+        }
     }
 }
