@@ -12,13 +12,13 @@ namespace ModbusTCP.DTC
     /// </summary>
     public static class RealTimeValueClass
     {
-        public static BindingList<IOModel> blCoilStatus { get; } = Load("01");
+        public static readonly BindingList<IOModel> blCoilStatus = Load("01");
 
-        public static BindingList<IOModel> blInputStatus { get; } = Load("02");
+        public static readonly BindingList<IOModel> blInputStatus = Load("02");
 
-        public static BindingList<IOModel> blHoldingReg { get; } = Load("03");
+        public static readonly BindingList<IOModel> blHoldingReg = Load("03");
 
-        public static BindingList<IOModel> blInputReg { get; } = Load("04");
+        public static readonly BindingList<IOModel> blInputReg = Load("04");
 
         private static BindingList<IOModel> Load(string functionCode)
         {
@@ -38,21 +38,26 @@ namespace ModbusTCP.DTC
 
         public string Title { get; set; }
 
-        public ushort[] Words { get; private set; } = new ushort[1];
+        private ushort[] words = new ushort[1];
+
+        public ushort[] Words
+        {
+            get { return words; }
+        }
 
         public bool BitValue
         {
-            set { Words = new ushort[] { (ushort)(value ? 1 : 0) }; }
+            set { words = new ushort[] { (ushort)(value ? 1 : 0) }; }
         }
 
         public short Int16Value
         {
-            set { Words = new ushort[] { (ushort)value }; }
+            set { words = new ushort[] { (ushort)value }; }
         }
 
         public int IntValue
         {
-            set { Words = new ushort[] { (ushort)(value >> 16), (ushort)value }; }
+            set { words = new ushort[] { (ushort)(value >> 16), (ushort)value }; }
         }
 
         public float FloatValue
@@ -65,7 +70,7 @@ namespace ModbusTCP.DTC
         /// </summary>
         public string StringValue
         {
-            set { Words = new ushort[] { (ushort)((value.Length > 0 ? value[0] << 8 : 0) | (value.Length > 1 ? (value[1] & 0xFF) : 0)) }; }
+            set { words = new ushort[] { (ushort)((value.Length > 0 ? value[0] << 8 : 0) | (value.Length > 1 ? (value[1] & 0xFF) : 0)) }; }
         }
     }
 }
