@@ -466,9 +466,9 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                     // so extra digits are cut off rather than rounded. For
                                     // example, 12.345 with 2 digits is written as 1234, and -1.5
                                     // with 0 digits becomes -2. An empty cell is written as 0.
-                                    // Text that double.Parse rejects throws, so nothing in the
+                                    // Text that decimal.Parse rejects throws, so nothing in the
                                     // group is written.
-                                    item.Value = Math.Floor(double.Parse(row.Cells["IOValueM"].Value == null ? "0" : row.Cells["IOValueM"].Value.ToString()) * Math.Pow(10, item.DecimalDigit));
+                                    item.Value = Math.Floor(decimal.Parse(row.Cells["IOValueM"].Value == null ? "0" : row.Cells["IOValueM"].Value.ToString()) * (decimal)Math.Pow(10, item.DecimalDigit));
                                     datasMainScrew.Add(new Item { ClientHandle = item.ClientHandle, ServerHandle = item.ServerHandle, DecimalDigit = item.DecimalDigit, Value = item.Value });
                                     break;
                                 }
@@ -490,7 +490,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                 {
                                     // Same rule as the main scale: Floor of value ×
                                     // 10^DecimalDigit, and an empty cell gives 0.
-                                    item.Value = Math.Floor(double.Parse(row.Cells["IOValueA"].Value == null ? "0" : row.Cells["IOValueA"].Value.ToString()) * Math.Pow(10, item.DecimalDigit));
+                                    item.Value = Math.Floor(decimal.Parse(row.Cells["IOValueA"].Value == null ? "0" : row.Cells["IOValueA"].Value.ToString()) * (decimal)Math.Pow(10, item.DecimalDigit));
                                     datasAssistantScrew.Add(new Item { ClientHandle = item.ClientHandle, ServerHandle = item.ServerHandle, DecimalDigit = item.DecimalDigit, Value = item.Value });
                                     break;
                                 }

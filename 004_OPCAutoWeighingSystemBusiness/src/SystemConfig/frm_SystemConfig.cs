@@ -1199,7 +1199,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                     // anything below the last digit. For example, 1.57 with
                                     // DecimalDigit 1 becomes 15.7, which floors to 15. An empty
                                     // cell is sent as 0.
-                                    it.Value = Math.Floor(double.Parse(row.Cells["IOValueM"].Value == null ? "0" : row.Cells["IOValueM"].Value.ToString()) * Math.Pow(10, it.DecimalDigit));
+                                    it.Value = Math.Floor(decimal.Parse(row.Cells["IOValueM"].Value == null ? "0" : row.Cells["IOValueM"].Value.ToString()) * (decimal)Math.Pow(10, it.DecimalDigit));
                                     itemList.Add(new Item() { ClientHandle = it.ClientHandle, ServerHandle = it.ServerHandle, DecimalDigit = it.DecimalDigit, Value = it.Value });
                                     break;
                                 }
@@ -1229,7 +1229,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             {
                                 if (it.ClientHandle == (int)row.Cells["ClientHandleA"].Value)
                                 {
-                                    it.Value = Math.Floor(double.Parse(row.Cells["IOValueA"].Value == null ? "0" : row.Cells["IOValueA"].Value.ToString()) * Math.Pow(10, it.DecimalDigit));
+                                    it.Value = Math.Floor(decimal.Parse(row.Cells["IOValueA"].Value == null ? "0" : row.Cells["IOValueA"].Value.ToString()) * (decimal)Math.Pow(10, it.DecimalDigit));
                                     itemList2.Add(new Item() { ClientHandle = it.ClientHandle, ServerHandle = it.ServerHandle, DecimalDigit = it.DecimalDigit, Value = it.Value });
                                     break;
                                 }
@@ -1260,7 +1260,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             {
                                 if (it.ClientHandle == (int)row.Cells["ClientHandleL"].Value)
                                 {
-                                    it.Value = Math.Floor(double.Parse(row.Cells["IOValueL"].Value == null ? "0" : row.Cells["IOValueL"].Value.ToString()) * Math.Pow(10, it.DecimalDigit));
+                                    it.Value = Math.Floor(decimal.Parse(row.Cells["IOValueL"].Value == null ? "0" : row.Cells["IOValueL"].Value.ToString()) * (decimal)Math.Pow(10, it.DecimalDigit));
                                     itemList3.Add(new Item() { ClientHandle = it.ClientHandle, ServerHandle = it.ServerHandle, DecimalDigit = it.DecimalDigit, Value = it.Value });
                                     break;
                                 }
@@ -1282,7 +1282,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             {
                                 if (it.ClientHandle == (int)row.Cells["ClientHandleR"].Value)
                                 {
-                                    it.Value = Math.Floor(double.Parse(row.Cells["IOValueR"].Value == null ? "0" : row.Cells["IOValueR"].Value.ToString()) * Math.Pow(10, it.DecimalDigit));
+                                    it.Value = Math.Floor(decimal.Parse(row.Cells["IOValueR"].Value == null ? "0" : row.Cells["IOValueR"].Value.ToString()) * (decimal)Math.Pow(10, it.DecimalDigit));
                                     break;
                                 }
                             }
@@ -1304,7 +1304,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             {
                                 if (it.ClientHandle == (int)row.Cells["ClientHandleB"].Value)
                                 {
-                                    it.Value = Math.Floor(double.Parse(row.Cells["IOValueB"].Value == null ? "0" : row.Cells["IOValueB"].Value.ToString()) * Math.Pow(10, it.DecimalDigit));
+                                    it.Value = Math.Floor(decimal.Parse(row.Cells["IOValueB"].Value == null ? "0" : row.Cells["IOValueB"].Value.ToString()) * (decimal)Math.Pow(10, it.DecimalDigit));
                                     break;
                                 }
                             }
@@ -1322,7 +1322,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             {
                                 if (it.ClientHandle == (int)row.Cells["ClientHandleH"].Value)
                                 {
-                                    it.Value = Math.Floor(double.Parse(row.Cells["IOValueH"].Value == null ? "0" : row.Cells["IOValueH"].Value.ToString()) * Math.Pow(10, it.DecimalDigit));
+                                    it.Value = Math.Floor(decimal.Parse(row.Cells["IOValueH"].Value == null ? "0" : row.Cells["IOValueH"].Value.ToString()) * (decimal)Math.Pow(10, it.DecimalDigit));
                                     break;
                                 }
                             }
@@ -1341,7 +1341,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             {
                                 if (it.ClientHandle == (int)row.Cells["ClientHandleO"].Value)
                                 {
-                                    it.Value = Math.Floor(double.Parse(row.Cells["IOValueO"].Value == null ? "0" : row.Cells["IOValueO"].Value.ToString()) * Math.Pow(10, it.DecimalDigit));
+                                    it.Value = Math.Floor(decimal.Parse(row.Cells["IOValueO"].Value == null ? "0" : row.Cells["IOValueO"].Value.ToString()) * (decimal)Math.Pow(10, it.DecimalDigit));
                                     break;
                                 }
                             }
