@@ -324,6 +324,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     if (global::Common.Mtd.AssistantScaleType == "L")
                                         TanksNO = 3;
                                 }
+                                else if (Convert.ToInt32(dr["ChannelType"].ToString()) == 3)
+                                {
+                                    TanksNO = 3;
+                                }
 
                                 Type type = TanksRealTime.GetType();
                                 // The property name is group plus a two-digit bucket number. Group
