@@ -86,7 +86,7 @@ namespace OPC.AutoWeighingSystem
             {
                 #region Master
                 // Exactly one panel is created. It is chosen by scale number, scale type,
-                // MachineType and, for powder, the first BlankingWay character. Each panel
+                // MachineType and, for powder, the scale's own BlankingWay character. Each panel
                 // switches its buttons off right after it is added, so nothing starts in an active
                 // state.
                 if (ScaleNo == "1")
@@ -172,7 +172,7 @@ namespace OPC.AutoWeighingSystem
                         if (systemSetting.MachineType == "2" || systemSetting.MachineType == "3")
                         {
                             // 减清空 加称系统清空
-                            if (systemSetting.BlankingWay.Count() >= 1 && systemSetting.BlankingWay[0] == 'Y')
+                            if (systemSetting.BlankingWay.Count() >= 2 && systemSetting.BlankingWay[1] == 'Y')
                             {
                                 P4 = new ucManualInterfaceP4Ex(IOPCServer, IDeviceChannel, systemSetting, DeputyRealTimeValue, ScaleNo);
                                 GridMain.Children.Add(P4);
