@@ -236,12 +236,18 @@ namespace ScreenMonitor.MModule.cControl
         }
         /// <summary>
         /// Expects a JSON array. A null payload or malformed JSON throws and is logged, and JSON
-        /// null is ignored.
+        /// null leaves the rows empty.
         /// </summary>
         private void icmqttSystem_MessageReceived(string SubMsg)
         {
             try
             {
+                WorkOrderNotify_01.Dispose();
+                WorkOrderNotify_02.Dispose();
+                WorkOrderNotify_03.Dispose();
+                WorkOrderNotify_04.Dispose();
+                WorkOrderNotify_05.Dispose();
+                WorkOrderNotify_06.Dispose();
                 JsonSerializer serializer = new JsonSerializer();
                 StringReader textReader = new StringReader(SubMsg);
                 // The payload type is MQTTJsonFormat.WoSchedule, not the nested display class of
@@ -254,7 +260,7 @@ namespace ScreenMonitor.MModule.cControl
                 {
                     // Entry i fills slot i+1, so entries 0 to 5 fill slots 01 to 06 and any
                     // entries after the sixth are ignored. A list shorter than six leaves the
-                    // later slots holding what they had before, and an empty list changes nothing.
+                    // later slots empty.
                     for (var i = 0; i < workOrderList.Count; i++)
                     {
                         switch (i)
