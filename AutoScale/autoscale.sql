@@ -218,7 +218,7 @@ CREATE TABLE IF NOT EXISTS WordCodeGroup (
 INSERT IGNORE INTO Tanks (BucketNo, MachineID, ChannelType, ChannelNo, PlcBucketNo, AreaNo, MaterialNo, Qty) VALUES
     ('T101', 2, 1, 1, 1, 0, 'M101', 500), ('T102', 2, 1, 2, 2, 0, 'M102', 500),
     ('T103', 2, 1, 3, 3, 0, 'M103', 500), ('T104', 2, 1, 4, 4, 0, 'M104', 500),
-    ('T201', 2, 2, 1, 1, 0, 'M201', 200), ('T202', 2, 2, 2, 2, 0, 'M202', 200),
+    ('T201', 2, 2, 1, 5, 0, 'M201', 200), ('T202', 2, 2, 2, 6, 0, 'M202', 200),
     ('T301', 2, 3, 1, 1, 0, 'L301', 300), ('T302', 2, 3, 2, 2, 0, 'L302', 300);
 
 INSERT IGNORE INTO MenuLevels (id, MenuName, MenuHeader, LevelID) VALUES
