@@ -51,6 +51,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             this.IOName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.ClientHandle = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.IOValue = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            this.btnAppConfig = new System.Windows.Forms.Button();
             this.tabControl1.SuspendLayout();
             this.tabPage1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvConfig)).BeginInit();
@@ -310,12 +311,24 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             this.IOValue.Resizable = System.Windows.Forms.DataGridViewTriState.True;
             this.IOValue.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
             // 
+            // btnAppConfig
+            // 
+            this.btnAppConfig.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.btnAppConfig.Location = new System.Drawing.Point(0, 326);
+            this.btnAppConfig.Name = "btnAppConfig";
+            this.btnAppConfig.Size = new System.Drawing.Size(535, 23);
+            this.btnAppConfig.TabIndex = 5;
+            this.btnAppConfig.Text = "程序配置";
+            this.btnAppConfig.UseVisualStyleBackColor = true;
+            this.btnAppConfig.Click += new System.EventHandler(this.btnAppConfig_Click);
+            // 
             // frm_FactoryConfig
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(535, 349);
             this.Controls.Add(this.tabControl1);
+            this.Controls.Add(this.btnAppConfig);
             this.MinimizeBox = false;
             this.Name = "frm_FactoryConfig";
             this.ShowIcon = false;
@@ -357,5 +370,6 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         private System.Windows.Forms.DataGridViewTextBoxColumn IOName;
         private System.Windows.Forms.DataGridViewTextBoxColumn ClientHandle;
         private System.Windows.Forms.DataGridViewCheckBoxColumn IOValue;
+        private System.Windows.Forms.Button btnAppConfig;
     }
 }
