@@ -21,15 +21,16 @@ namespace OPC.AutoWeighingSystem
         public static SystemSetting SystemSetting;
 
         /// <summary>
-        /// The Modbus TCP interface over the Fatek PLC (ModbusTcpIP / ModbusTcpPort in App.config).
+        /// The Modbus TCP interface over the Fatek PLC (ModbusTcpIP / ModbusTcpPort in App.config);
+        /// the main window fills its work-order list.
         /// </summary>
-        private ModbusTcpInf modbusTcpInf;
+        public static ModbusTcpInf ModbusTcpInf;
 
         protected override void OnStartup(StartupEventArgs e)
         {
             SystemSetting = LoadSystemSetting(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemSetting.xml"));
             global::Common.Mtd.ScaleType = new string(SystemSetting.ScaleType);
-            modbusTcpInf = new ModbusTcpInf(0, "Fatek01");
+            ModbusTcpInf = new ModbusTcpInf(0, "Fatek01");
             base.OnStartup(e);
         }
 
@@ -51,7 +52,7 @@ namespace OPC.AutoWeighingSystem
 
         protected override void OnExit(ExitEventArgs e)
         {
-            modbusTcpInf.Dispose();
+            ModbusTcpInf.Dispose();
             OPCSystemSetting.DisConnectServer();
             base.OnExit(e);
         }

@@ -1,10 +1,16 @@
+using System;
+using System.ComponentModel;
 using System.Configuration;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using Common;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using OPC.AutoWeighingSystem.Business.CustomMachine;
+using OPC.AutoWeighingSystem.Business.PropertyUI;
 using OPC.AutoWeighingSystem.Business.SystemConfig;
 using UserAuthority.Model;
 
@@ -12,7 +18,9 @@ namespace OPC.AutoWeighingSystem
 {
     /// <summary>
     /// Hosts the line class named by the LineClass setting, with a menu item for each settings
-    /// window and panel of the line.
+    /// window and panel of the line, its own dialogs and the auto / manual switch; above the line
+    /// a box for a typed barcode, the active alarms and one line per scale. The line's work order
+    /// feeds the Modbus interface.
     /// </summary>
     public partial class MainWindow : Window
     {
@@ -29,33 +37,122 @@ namespace OPC.AutoWeighingSystem
 
         /// <summary>
         /// The line is created once this window is shown: the mixer lines make their pause and chart
-        /// windows owned by the main window. One manual item per scale of ScaleType.
+        /// windows owned by the main window. One manual item and one status line per scale of
+        /// ScaleType. The notifiers are public fields, which a binding path cannot reach, so each
+        /// element gets its notifier as DataContext.
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             SystemSetting systemSetting = App.SystemSetting;
-            line = ConfigurationManager.AppSettings["LineClass"] switch
+            switch (ConfigurationManager.AppSettings["LineClass"])
             {
-                "MSMachine" => new MSMachine(systemSetting),
-                "MSRMachine" => new MSRMachine(systemSetting),
-                "MSRMachineProcessControl" => new MSRMachineProcessControl(systemSetting),
-                "SP_ML_Machine" => new SP_ML_Machine(systemSetting),
-                "SP_MSL_Machine" => new SP_MSL_Machine(systemSetting),
-                "SP_ML_RMachine" => new SP_ML_RMachine(systemSetting),
-                "SP_ML_RMachineProcessControl" => new SP_ML_RMachineProcessControl(systemSetting),
-                "HM_SSRMachineProcessControl" => new HM_SSRMachineProcessControl(systemSetting),
-                "LM_SSRMachineProcessControl" => new LM_SSRMachineProcessControl(systemSetting),
-                "SP_MLML_Machine" => new SP_MLML_Machine(systemSetting),
-                _ => throw new ConfigurationErrorsException("LineClass"),
-            };
+                case "MSMachine":
+                    line = new MSMachine(systemSetting);
+                    break;
+                case "MSRMachine":
+                    line = new MSRMachine(systemSetting);
+                    break;
+                case "MSRMachineProcessControl":
+                    line = new MSRMachineProcessControl(systemSetting);
+                    break;
+                case "SP_ML_Machine":
+                    line = new SP_ML_Machine(systemSetting);
+                    break;
+                case "SP_MSL_Machine":
+                    line = new SP_MSL_Machine(systemSetting);
+                    break;
+                case "SP_ML_RMachine":
+                    line = new SP_ML_RMachine(systemSetting);
+                    break;
+                case "SP_ML_RMachineProcessControl":
+                    line = new SP_ML_RMachineProcessControl(systemSetting);
+                    break;
+                case "HM_SSRMachineProcessControl":
+                    line = new HM_SSRMachineProcessControl(systemSetting);
+                    break;
+                case "LM_SSRMachineProcessControl":
+                    line = new LM_SSRMachineProcessControl(systemSetting);
+                    break;
+                case "SP_MLML_Machine":
+                    line = new SP_MLML_Machine(systemSetting);
+                    break;
+                default:
+                    throw new ConfigurationErrorsException("LineClass");
+            }
             gridMain.Children.Add(line);
+            txtAlarm.DataContext = line.AlarmNotify;
 
+            ScaleRealTimeNotify[] scales = { line.HostRealTimeValue, line.DeputyRealTimeValue, line.LiquidRealTimeValue };
             for (int i = 1; i <= systemSetting.ScaleType.Length; i++)
             {
-                MenuItem item = new MenuItem { Header = "Scale " + i, Tag = i.ToString() };
+                MenuItem item = new MenuItem { Header = i + "号秤", Tag = i.ToString() };
                 item.Click += Manual_Click;
                 menuManual.Items.Add(item);
+
+                MultiBinding binding = new MultiBinding { StringFormat = i + "号秤  原料编号 {0}  原料名称 {1}  设定重量 {2}  称量值 {3}" };
+                binding.Bindings.Add(new Binding("MaterialNo"));
+                binding.Bindings.Add(new Binding("MaterialName"));
+                binding.Bindings.Add(new Binding("SetValue"));
+                binding.Bindings.Add(new Binding("ScaleValue"));
+                TextBlock scaleLine = new TextBlock { DataContext = scales[i - 1] };
+                scaleLine.SetBinding(TextBlock.TextProperty, binding);
+                panelScales.Children.Add(scaleLine);
             }
+
+            line.WorkOrderChange += (strWorkOrderNo, OrderState) => FillWorkOrder();
+            line.WorkBatchChange += FillWorkOrder;
+            line.HostMaterialChange += (MaterialNo, MaterialWeight, Batch) => FillWorkOrder();
+            line.RubberMaterialChange += (MaterialNo, MaterialWeight, Batch) => FillWorkOrder();
+            App.ModbusTcpInf.CustomFunCodeRefreshWOEvent += FillWorkOrder;
+        }
+
+        /// <summary>
+        /// Sets the Modbus interface's 24 work-order entries at once, on this window's thread (the
+        /// line's events and the Modbus request come on others), so its ListChanged handler runs
+        /// once on the whole list: 0-8 weighing, discharging and middle discharging of the main,
+        /// assistant and liquid scales as Y/N, 9 the rubber scale discharging, 10-13 the work
+        /// order, its formula, planned and current batch, 14 the rubber scale's batch, 15-17 the
+        /// mixer process work order's formula, planned and current batch, 18-23 each scale's
+        /// bucket and material number. A part the line has not filled gives 0 or empty text.
+        /// </summary>
+        private void FillWorkOrder()
+        {
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                try
+                {
+                    ScaleRealTimeNotify[] scales = { line.HostRealTimeValue, line.DeputyRealTimeValue, line.LiquidRealTimeValue };
+                    BindingList<string> blWO = App.ModbusTcpInf.blWO;
+                    blWO.RaiseListChangedEvents = false;
+                    blWO.Clear();
+                    foreach (ScaleRealTimeNotify scale in scales)
+                    {
+                        blWO.Add(scale.isSuction ? "Y" : "N");
+                        blWO.Add(scale.isDischarge ? "Y" : "N");
+                        blWO.Add(scale.isMiddleDischarge ? "Y" : "N");
+                    }
+                    blWO.Add(line.RubberMachineParameterNotify.isMiddleDischarge ? "Y" : "N");
+                    blWO.Add(line.CurrentWorkOrder.WorkOrderNo);
+                    blWO.Add(line.CurrentWorkOrder.FormulaNo);
+                    blWO.Add(line.CurrentWorkOrder.Batch.ToString());
+                    blWO.Add(line.CurrentWorkOrder.CurrentBatch.ToString());
+                    blWO.Add(line.RubberMachineParameterNotify.CurrentBatch.ToString());
+                    blWO.Add(line.CurrentProcessWorkOrder.FormulaNo);
+                    blWO.Add(line.CurrentProcessWorkOrder.Batch.ToString());
+                    blWO.Add(line.CurrentProcessWorkOrder.CurrentBatch.ToString());
+                    foreach (ScaleRealTimeNotify scale in scales)
+                    {
+                        blWO.Add(string.IsNullOrEmpty(scale.BucketNo) ? "0" : scale.BucketNo);
+                        blWO.Add(scale.MaterialNo ?? "");
+                    }
+                    blWO.RaiseListChangedEvents = true;
+                    blWO.ResetBindings();
+                }
+                catch (Exception ex)
+                {
+                    Log.GetIns().WriteErrorLog(ex, Log.LogType.MyApp);
+                }
+            }));
         }
 
         /// <summary>
@@ -68,6 +165,23 @@ namespace OPC.AutoWeighingSystem
                 frm.listAuthModel = ConfigurationManager.AppSettings["AuthNo"].Split(',').Select(n => new AuthModel { AuthNo = n }).ToList();
                 frm.ShowDialog();
             }
+        }
+
+        /// <summary>
+        /// The line builds the discharge settings form with its calibration and bucket weight
+        /// handlers.
+        /// </summary>
+        private void SystemConfig2_Click(object sender, RoutedEventArgs e)
+        {
+            line.ShowDialogForm(SystemEnum.ShowDialogEnum.SystemConfig2);
+        }
+
+        /// <summary>
+        /// The line reads the bucket stock and shows it in the fool-proofing window.
+        /// </summary>
+        private void FoolProofing_Click(object sender, RoutedEventArgs e)
+        {
+            line.ShowDialogForm(SystemEnum.ShowDialogEnum.FoolProofing);
         }
 
         private void FactoryConfig_Click(object sender, RoutedEventArgs e)
@@ -105,6 +219,26 @@ namespace OPC.AutoWeighingSystem
         {
             new ManualWindowEx((string)((MenuItem)sender).Tag, App.SystemSetting,
                 line.HostRealTimeValue, line.DeputyRealTimeValue, line.LiquidRealTimeValue) { Owner = this }.ShowDialog();
+        }
+
+        /// <summary>
+        /// Asks the PLC to switch the line between automatic and manual.
+        /// </summary>
+        private void AutoManual_Click(object sender, RoutedEventArgs e)
+        {
+            line.AutoManual();
+        }
+
+        /// <summary>
+        /// Enter hands the typed barcode to the line, as the reader would, and clears the box.
+        /// </summary>
+        private void Barcode_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Enter)
+            {
+                line.ManualBarcode_DataReceived(txtBarcode.Text);
+                txtBarcode.Clear();
+            }
         }
 
         private void HelixFillRun_Click(object sender, RoutedEventArgs e)
