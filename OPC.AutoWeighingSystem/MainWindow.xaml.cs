@@ -30,6 +30,11 @@ namespace OPC.AutoWeighingSystem
         /// </summary>
         private CustomTemplateEx line;
 
+        /// <summary>
+        /// The line's main, assistant and liquid scales, in ScaleType order.
+        /// </summary>
+        private ScaleRealTimeNotify[] scales;
+
         public MainWindow()
         {
             InitializeComponent();
@@ -82,7 +87,7 @@ namespace OPC.AutoWeighingSystem
             gridMain.Children.Add(line);
             txtAlarm.DataContext = line.AlarmNotify;
 
-            ScaleRealTimeNotify[] scales = { line.HostRealTimeValue, line.DeputyRealTimeValue, line.LiquidRealTimeValue };
+            scales = new ScaleRealTimeNotify[] { line.HostRealTimeValue, line.DeputyRealTimeValue, line.LiquidRealTimeValue };
             for (int i = 1; i <= systemSetting.ScaleType.Length; i++)
             {
                 MenuItem item = new MenuItem { Header = i + "号秤", Tag = i.ToString() };
@@ -121,7 +126,6 @@ namespace OPC.AutoWeighingSystem
             {
                 try
                 {
-                    ScaleRealTimeNotify[] scales = { line.HostRealTimeValue, line.DeputyRealTimeValue, line.LiquidRealTimeValue };
                     BindingList<string> blWO = App.ModbusTcpInf.blWO;
                     blWO.RaiseListChangedEvents = false;
                     blWO.Clear();
