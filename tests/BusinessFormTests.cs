@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -19,7 +20,7 @@ namespace AutoWeighingSystem.Tests
         public void FactoryConfigSubLoadsMenuLevelsAndSavesAChange()
         {
             string menu = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            Execute("INSERT INTO MenuLevels (MenuName, MenuHeader, LevelID) VALUES (@menu, 'test', 1)", menu);
+            Execute("INSERT INTO MenuLevels (MenuName, MenuHeader, LevelID) VALUES (@menu, 'test', 1)", new { menu });
             try
             {
                 bool finished = false;
@@ -55,21 +56,27 @@ namespace AutoWeighingSystem.Tests
                     error.Throw();
                 }
                 Assert.True(finished);
-                Assert.Equal(3, Convert.ToInt32(Execute("SELECT LevelID FROM MenuLevels WHERE MenuName = @menu", menu)));
+                Assert.Equal(3, Convert.ToInt32(Execute("SELECT LevelID FROM MenuLevels WHERE MenuName = @menu", new { menu })));
             }
             finally
             {
-                Execute("DELETE FROM MenuLevels WHERE MenuName = @menu", menu);
+                Execute("DELETE FROM MenuLevels WHERE MenuName = @menu", new { menu });
             }
         }
 
-        private static object Execute(string sql, string menu)
+        /// <summary>
+        /// Runs SQL on the test database; the properties of values are its parameters.
+        /// </summary>
+        internal static object Execute(string sql, object values)
         {
             using (var conn = new MySqlConnection(ConfigurationManager.ConnectionStrings["AutoScale"].ConnectionString))
             using (var cmd = new MySqlCommand(sql, conn))
             {
                 conn.Open();
-                cmd.Parameters.AddWithValue("@menu", menu);
+                foreach (PropertyInfo property in values.GetType().GetProperties())
+                {
+                    cmd.Parameters.AddWithValue("@" + property.Name, property.GetValue(values));
+                }
                 return cmd.ExecuteScalar();
             }
         }
