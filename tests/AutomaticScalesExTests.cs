@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Threading;
+using AutoScale.BLL.AWS;
 using AutoScale.Model.AWS;
 using DeviceServiceEx.Device;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
@@ -55,45 +57,64 @@ namespace AutoWeighingSystem.Tests
         [Fact]
         public void BatchOfTwoMaterialsIsMeteredAndRecordedWithThePlcWeights()
         {
-            var started = new ManualResetEventSlim();
-            var completed = new ManualResetEventSlim();
-            List<WeighingRecordModel> records = null;
-            scale.OnMeteringStart += t => { started.Set(); return true; };
-            scale.OnMeteringComplete += t => { completed.Set(); return true; };
-            scale.WeighingRecord += (t, l) => records = l;
+            string id = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            BusinessFormTests.Execute("INSERT INTO Tanks (BucketNo, MachineID, ChannelType, ChannelNo, PlcBucketNo, MaterialNo, Qty) VALUES " +
+                "(CONCAT(@id, '3'), 2, 1, 3, 3, 'M3', 100), (CONCAT(@id, '7'), 2, 1, 7, 7, 'M7', 100)", new { id });
+            try
+            {
+                var started = new ManualResetEventSlim();
+                var completed = new ManualResetEventSlim();
+                List<WeighingRecordModel> records = null;
+                scale.OnMeteringStart += t => { started.Set(); return true; };
+                scale.OnMeteringComplete += t => { completed.Set(); return true; };
+                scale.WeighingRecord += (t, l) => records = l;
 
-            scale.MeasurementStart(1);
-            Assert.True(BusinessTests.WaitFor(() => Device("HostMeasurementFlag.MeasurementFlag") == 1));
-            RequestFormula();
-            Assert.Equal(1250, Device("HostFormula.SetValue_03"));
-            Assert.Equal(1000, Device("HostFormula.Speed_03"));
-            Assert.Equal(2, Device("HostFormula.Sequence_03"));
-            Assert.Equal(325, Device("HostFormula.SetValue_07"));
-            Assert.Equal(1, Device("HostFormula.Sequence_07"));
-            Assert.Equal(0, Device("HostFormula.SetValue_01"));
-            Assert.Equal(SystemEnum.SectionFormulaEnum.Metering, Section(1).sectionFormulaState);
-            // The formula handshake ends, then the PC asks the PLC to start weighing.
-            Assert.True(BusinessTests.WaitFor(() => Device("HostMeteringStart.Request") == 1));
-            server.SetDeviceValue("Line2.HostMeteringStart.Complete", 1);
-            Assert.True(started.Wait(3000));
+                scale.MeasurementStart(1);
+                Assert.True(BusinessTests.WaitFor(() => Device("HostMeasurementFlag.MeasurementFlag") == 1));
+                RequestFormula();
+                Assert.Equal(1250, Device("HostFormula.SetValue_03"));
+                Assert.Equal(1000, Device("HostFormula.Speed_03"));
+                Assert.Equal(2, Device("HostFormula.Sequence_03"));
+                Assert.Equal(325, Device("HostFormula.SetValue_07"));
+                Assert.Equal(1, Device("HostFormula.Sequence_07"));
+                Assert.Equal(0, Device("HostFormula.SetValue_01"));
+                Assert.Equal(SystemEnum.SectionFormulaEnum.Metering, Section(1).sectionFormulaState);
+                // The formula handshake ends, then the PC asks the PLC to start weighing.
+                Assert.True(BusinessTests.WaitFor(() => Device("HostMeteringStart.Request") == 1));
+                server.SetDeviceValue("Line2.HostMeteringStart.Complete", 1);
+                Assert.True(started.Wait(3000));
 
-            server.SetDeviceValue("Line2.HostWeighing.Weight_03", 1249);
-            server.SetDeviceValue("Line2.HostWeighing.Weight_07", 326);
-            scale.IPLCRepuestHandshakeDataUpload.Start = true;
-            scale.IPLCRepuestHandshakeDataUpload.Request = true;
-            Assert.True(BusinessTests.WaitFor(() => records != null));
-            Assert.Equal(1, Device("HostDataUpload.Recive"));
-            Assert.False(completed.IsSet);
-            scale.IPLCRepuestHandshakeDataUpload.Request = false;
-            Assert.True(completed.Wait(3000));
-            Assert.Equal(0, Device("HostDataUpload.Recive"));
+                // Each conduit's end, as the line's MeasurementOFF passes it to the scale: its weight is recorded and taken from its tank.
+                scale.BarcodeWeighingRecord += (t, l) => new B_WeighingRecord().AddRealTimeWeighingRecord(l[0]);
+                foreach (var (conduit, plcWeight, stock) in new[] { (7, 326, 96.74m), (3, 1249, 87.51m) })
+                {
+                    server.SetDeviceValue("Line2.HostConduitWeighing.Weight_0" + conduit, plcWeight);
+                    scale.GetConduitWeighing(conduit, new WeighingRecordModel() { WorkOrderNo = "WO1", ScaleNo = "1", Batch = 3, BucketNo = conduit, ChannelNo = conduit, MaterialNo = "M" + conduit });
+                    Assert.True(BusinessTests.WaitFor(() => Stock(id + conduit) == stock));
+                }
 
-            Assert.Equal(new[] { "M7", "M3" }, records.Select(r => r.MaterialNo));
-            Assert.Equal(new[] { 3.26m, 12.49m }, records.Select(r => r.WeighingValue));
-            Assert.Equal(new[] { 7, 3 }, records.Select(r => r.ChannelNo));
-            Assert.All(records, r => Assert.True(r.WorkOrderNo == "WO1" && r.ScaleNo == "1" && r.StepNo == 1 && r.Batch == 3 && r.OperatorID == "op1"));
-            Assert.Equal(15.75m, realTime.TotalMeteringValue);
-            Assert.Equal(SystemEnum.SectionFormulaEnum.Discharge, Section(1).sectionFormulaState);
+                server.SetDeviceValue("Line2.HostWeighing.Weight_03", 1249);
+                server.SetDeviceValue("Line2.HostWeighing.Weight_07", 326);
+                scale.IPLCRepuestHandshakeDataUpload.Start = true;
+                scale.IPLCRepuestHandshakeDataUpload.Request = true;
+                Assert.True(BusinessTests.WaitFor(() => records != null));
+                Assert.Equal(1, Device("HostDataUpload.Recive"));
+                Assert.False(completed.IsSet);
+                scale.IPLCRepuestHandshakeDataUpload.Request = false;
+                Assert.True(completed.Wait(3000));
+                Assert.Equal(0, Device("HostDataUpload.Recive"));
+
+                Assert.Equal(new[] { "M7", "M3" }, records.Select(r => r.MaterialNo));
+                Assert.Equal(new[] { 3.26m, 12.49m }, records.Select(r => r.WeighingValue));
+                Assert.Equal(new[] { 7, 3 }, records.Select(r => r.ChannelNo));
+                Assert.All(records, r => Assert.True(r.WorkOrderNo == "WO1" && r.ScaleNo == "1" && r.StepNo == 1 && r.Batch == 3 && r.OperatorID == "op1"));
+                Assert.Equal(15.75m, realTime.TotalMeteringValue);
+                Assert.Equal(SystemEnum.SectionFormulaEnum.Discharge, Section(1).sectionFormulaState);
+            }
+            finally
+            {
+                BusinessFormTests.Execute("DELETE FROM Tanks WHERE BucketNo LIKE CONCAT(@id, '_')", new { id });
+            }
         }
 
         [Fact]
@@ -221,6 +242,14 @@ namespace AutoWeighingSystem.Tests
         private SectionFormulaModel Section(int section)
         {
             return workOrder.listScaleFormulas[0].listSectionFormulas.Single(s => s.Section == section);
+        }
+
+        /// <summary>
+        /// A tank's stock as the stock display reads it.
+        /// </summary>
+        private static decimal Stock(string bucketNo)
+        {
+            return new B_TanksConfig().GetTanksAndQty().Rows.Cast<DataRow>().Where(r => r["BucketNo"].ToString() == bucketNo).Select(r => (decimal)r["Qty"]).SingleOrDefault();
         }
 
         private int Device(string itemID)

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -11,6 +14,7 @@ using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using OPC.AutoWeighingSystem.Business.CustomModel;
 using OPC.AutoWeighingSystem.Business.CustomScale;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
+using OPC.AutoWeighingSystem.Business.ScanBarcodeProofing;
 using Xunit;
 
 namespace AutoWeighingSystem.Tests
@@ -211,6 +215,41 @@ namespace AutoWeighingSystem.Tests
             Assert.Equal(0, Device("PCLightsSignal.ACalledMaterial"));
             off.LightsSignalWrite();
             Assert.True(WaitFor(() => Device("PCLightsSignal.AMeasurement") == 0));
+        }
+
+        [Fact]
+        public void BarcodeScanReportsTheTankOfItsMaterialAndRefusesAnUnknownOne()
+        {
+            string id = UniqueWorkOrder();
+            BusinessFormTests.Execute("INSERT INTO Tanks (BucketNo, MachineID, ChannelType, ChannelNo, PlcBucketNo, MaterialNo, Qty) VALUES (@id, 2, 2, 9, 9, @id, 0); " +
+                "INSERT INTO MaterialBarcode (Barcode, MaterialNo, Qty, ExpireTime) VALUES (@id, @id, 25, NOW() + INTERVAL 1 DAY)", new { id });
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                // Created as CustomTemplateEx.InitBarcodeScans does; the listener plays the RS232-to-network module.
+                var scanning = new BarcodeScanning(new TanksNotify(), new SystemSetting() { RS232ToNetIP = "127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port });
+                var results = new BlockingCollection<int>();
+                scanning.ScanBarcodeComplete += (bucketNo, passed) => results.Add(bucketNo);
+                using (TcpClient module = listener.AcceptTcpClient())
+                {
+                    Func<string, int> scan = barcode =>
+                    {
+                        byte[] data = Encoding.ASCII.GetBytes(barcode + "\r");
+                        module.GetStream().Write(data, 0, data.Length);
+                        int bucketNo;
+                        Assert.True(results.TryTake(out bucketNo, 3000));
+                        return bucketNo;
+                    };
+                    Assert.Equal(9, scan(id));
+                    Assert.Equal(91, scan("X" + id));
+                }
+            }
+            finally
+            {
+                listener.Stop();
+                BusinessFormTests.Execute("DELETE FROM Tanks WHERE BucketNo = @id; DELETE FROM MaterialBarcode WHERE Barcode = @id", new { id });
+            }
         }
 
         [Fact]
