@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using AutoScale.BLL.AWS;
 using DeviceServiceEx.Device;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
@@ -248,6 +250,71 @@ namespace AutoWeighingSystem.Tests
             long before = LogLength(log);
             calibration.BucketWeightWrite(new Dictionary<int, double>() { { 1, 20.0 } });
             Assert.Contains("校称桶重量参数写入过程中", LogSince(log, before));
+        }
+
+        [Fact]
+        public void RubberScaleRefusesAnotherMaterialsBarcodeAndRecordsTheWeighingAndBarcodeQtyWithItsOwn()
+        {
+            string workOrderNo = UniqueWorkOrder(), material = UniqueWorkOrder(), own = UniqueWorkOrder(), other = UniqueWorkOrder();
+            BusinessFormTests.Execute("INSERT INTO MaterialBarcode (Barcode, MaterialNo, Qty) VALUES (@own, @material, 50), (@other, 'OTHER', 50)", new { own, material, other });
+            try
+            {
+                var line = Connect();
+                // The rubber scan check on, with no serial scanner (ScanBarcodeCOM is not its five fields).
+                var setting = new SystemSetting() { MachineID = 2, OperatorID = "op1", ScanRubberBarcode = true, ScanBarcodeCOM = "", ScanGeneralBarcode = "GEN" };
+                setting.rubberCheckModel = new Dictionary<string, SystemSetting.RubberCheckModel>() { { "Rubber", new SystemSetting.RubberCheckModel() { IsCheck = true, BuckleWeight = true } } };
+                // One section of one material, as CustomTemplateEx.OnUpdateRubberFormula queues it.
+                var detail = new FormulaDetailModel() { MaterialNo = material, MaterialType = "Rubber", Sequence = 1, SetValue = 5m, materialMeteringState = SystemEnum.MeteringEnum.WaitMetering };
+                var workOrder = new WorkOrderModel();
+                workOrder.listRubberSectionFormulas.Add(new SectionFormulaModel() { WorkOrderNo = workOrderNo, CurrentBatch = 1, Section = 1, sectionFormulaState = SystemEnum.SectionFormulaEnum.DownloadFormula, listFormulaDetails = { detail } });
+                // Group names as MSRMachine gives them to the rubber scale.
+                var param = new ScaleGroupParamModel()
+                {
+                    DischargeStartGroupName = "RubberDischargeStart", FormulaGroupName = "RubberFormula", MeasurementStartGroupName = "RubberMeteringStart",
+                    MiddleDischargeStartGroupName = "RubberMiddleDischargeStart", ScaleType = SystemEnum.ScaleType.RubberScale, WeighingGroupName = "RubberWeighing",
+                    WeighingHandShakeGroupName = "RubberDataUpload", ScanBarcodeFlagGroupName = "ScanBarcodeFlag", ScanBarcodeStartGroupName = "RubberScanBarcodeStart",
+                    CallFlagGroupName = "RubberCallRecive", ControlResetGroupName = "PCRubberControlReset", RestartGroupName = "RubberRestart"
+                };
+                var scale = new RubberScalesEx(param, server, line, setting, workOrder, new ObservableCollection<RubberMaterialNotify>(), new RubberMachineParameterNotify());
+                // The B_ calls of MSRMachine's handlers: AddWeighingRecord; AddRubberWeighingRealTimeValue (BuckleWeight, a barcode) and AddRubberValue.
+                var records = new B_WeighingRecord();
+                scale.WeighingRecord += (t, l) => records.AddWeighingRecord(l);
+                scale.ScaleWeighingRecordBarcode += (t, l) =>
+                {
+                    if (l[0].rubberCheckModel.BuckleWeight && l[0].Barcode != "") { records.AddRubberRealTimeWeighingRecord(l[0]); }
+                    records.AddRubberBarcode(l[0]);
+                };
+                Assert.True(WaitFor(() => new[] { "DountdownFormula", "DountdownWeighing", "IPCRequestHandshakeMeasurementRun", "IOPCGroupScanFlag", "IPCRequestHandshakeScanBarcode" }.All(f => Field(scale, f) != null)));
+
+                // Started as MSRMachine.OnPLCRunning starts it; the PLC takes the formula and answers the start.
+                scale.MeasurementStart();
+                Assert.True(WaitFor(() => Device("RubberMeteringStart.Request") == 1));
+                Assert.Equal(500, Device("RubberFormula.SetValue"));
+                server.SetDeviceValue("Line2.RubberMeteringStart.Complete", 1);
+                // The PLC has weighed and asks to upload (the PLCControlRealTime bits MSRMachine passes in): the scale waits for a scan.
+                server.SetDeviceValue("Line2.RubberWeighing.Weight", 498);
+                scale.IPLCRepuestHandshakeDataUpload.Start = true;
+                scale.IPLCRepuestHandshakeDataUpload.Request = true;
+                Assert.Equal(SystemEnum.BarcodeScanEnum.WaitScanning, detail.BarcodeState);
+
+                // Barcodes reach the scale as MSRMachine.ManualBarcode_DataReceived hands them on.
+                scale.netBarcode_DataReceived(null, other);
+                Assert.True(WaitFor(() => Device("ScanBarcodeFlag.ScanFlag") == 1 && Device("RubberScanBarcodeStart.Request") == 1));
+                Assert.Equal(0, Device("RubberDataUpload.Recive"));
+                scale.netBarcode_DataReceived(null, own);
+                Assert.True(WaitFor(() => Device("RubberDataUpload.Recive") == 1 && Device("ScanBarcodeFlag.ScanFlag") == 0));
+                // The section's end flag is written after the record events, so the rows are in by then.
+                Assert.True(WaitFor(() => Device("RubberFormula.MeasurementFlag") == 2));
+                scale.IPLCRepuestHandshakeDataUpload.Request = false;
+                Assert.True(WaitFor(() => Device("RubberDataUpload.Recive") == 0));
+
+                Assert.Equal(4.98m, BusinessFormTests.Execute("SELECT WeighingValue FROM WeighingRecord WHERE WorkOrderNo = @workOrderNo AND MaterialNo = @material AND Barcode = @own", new { workOrderNo, material, own }));
+                Assert.Equal(45.02m, BusinessFormTests.Execute("SELECT Qty FROM MaterialBarcode WHERE Barcode = @own", new { own }));
+            }
+            finally
+            {
+                BusinessFormTests.Execute("DELETE FROM MaterialBarcode WHERE Barcode IN (@own, @other); DELETE FROM WeighingRecord WHERE WorkOrderNo = @workOrderNo; DELETE FROM RubberBarcodeRecord WHERE WorkOrderNo = @workOrderNo", new { own, other, workOrderNo });
+            }
         }
 
         /// <summary>
