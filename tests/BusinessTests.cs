@@ -22,7 +22,7 @@ using Xunit;
 namespace AutoWeighingSystem.Tests
 {
     /// <summary>
-    /// The business layer's PLC jobs over the shipped OPCDeviceSettings.xml, with the device stand-in playing the PLC.
+    /// The business layer's PLC jobs over the shipped OPCDeviceSettings.xml, with the device stand-in playing the PLC, and its barcode scan over TCP.
     /// The server is connected as OPCSystemSetting does it (that class names a WPF message box, so Mono refuses it).
     /// </summary>
     public class BusinessTests : IDisposable
