@@ -57,7 +57,7 @@ namespace AutoWeighingSystem.Tests
         [Fact]
         public void BatchOfTwoMaterialsIsMeteredAndRecordedWithThePlcWeights()
         {
-            string id = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string id = BusinessTests.UniqueWorkOrder();
             BusinessFormTests.Execute("INSERT INTO Tanks (BucketNo, MachineID, ChannelType, ChannelNo, PlcBucketNo, MaterialNo, Qty) VALUES " +
                 "(CONCAT(@id, '3'), 2, 1, 3, 3, 'M3', 100), (CONCAT(@id, '7'), 2, 1, 7, 7, 'M7', 100)", new { id });
             try

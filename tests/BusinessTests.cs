@@ -402,7 +402,7 @@ namespace AutoWeighingSystem.Tests
             return true;
         }
 
-        private static string UniqueWorkOrder()
+        internal static string UniqueWorkOrder()
         {
             return "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
         }
