@@ -39,6 +39,11 @@ namespace ModbusInterface
         /// </summary>
         int iFlag = 0;
 
+        /// <summary>
+        /// 1 while a read cycle is in progress, so the poll loop does not start a second one.
+        /// </summary>
+        int iReading = 0;
+
         List<DeviceModel> ltDM;
 
         public delegate void CustomFunCodeRefreshWOArgs();
@@ -250,7 +255,7 @@ namespace ModbusInterface
                     {
                         // Only starts a cycle at group 0; the callback walks the remaining groups
                         // and ReadPLC resets iFlag to 0 when they are done.
-                        if (iFlag == 0) ReadPLC();
+                        if (iFlag == 0 && Interlocked.CompareExchange(ref iReading, 1, 0) == 0) ReadPLC();
                     }
                     else
                     {
@@ -282,6 +287,7 @@ namespace ModbusInterface
                 if (iFlag >= dsm.ListDeviceGroup.Count)
                 {
                     iFlag = 0;
+                    Interlocked.Exchange(ref iReading, 0);
                     return;
                 }
                 // Each group is read as one series of Length points starting at IO_Address.
@@ -292,6 +298,7 @@ namespace ModbusInterface
             }
             catch (Exception ex)
             {
+                Interlocked.Exchange(ref iReading, 0);
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.MyApp);
             }
         }
