@@ -494,7 +494,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
 
                 // Only the first work order with the same LineNo is updated.
                 WorkOrderModel itemWorkOrder = listWorkOrders.Where(ln => ln.LineNo == CurrentProcessWorkOrder.LineNo).FirstOrDefault();
-                if (itemWorkOrder != null)
+                if (itemWorkOrder != null && wordGroup != null)
                 {
                     foreach (ProcessConfigModel itemProcessConfigModel in itemWorkOrder.listProcessConfigModels)
                     {
