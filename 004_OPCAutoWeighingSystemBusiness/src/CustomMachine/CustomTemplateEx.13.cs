@@ -551,6 +551,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
             }
         }
 
+        private int scanBucketRetryNo;
+
         public void MScanBarcodeComplete(int BucketNO, bool ScanOK)
         {
             try
@@ -633,6 +635,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 if (dicValue["BucketNo"] > 0)
                                 {
                                     castCheckstr = "Bucket：" + dicValue["BucketNo"];
+                                    scanBucketRetryNo = dicValue["BucketNo"];
                                     // A single non-zero bucket write uses offset 3, and its
                                     // completion starts only the bucket reset timer. It never
                                     // starts the scan-flag timer.
@@ -764,15 +767,21 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         dicValue.Add("BarcodeScanningOK", 0);
                         BarcodeCodeScanningWrite(dicValue);
                     }
+                    else if (NodeIDTransactionID == IOPCGroupBarcodeCodeScanning.DeviceGroup.TransactionID + 3)
+                    {
+                        Dictionary<string, int> dicValue = new Dictionary<string, int>();
+                        //桶号写入
+                        dicValue.Add("BucketNo", scanBucketRetryNo);
+                        BarcodeCodeScanningWrite(dicValue);
+                    }
                     else
                     {
                         Dictionary<string, int> dicValue = new Dictionary<string, int>();
                         //扫描完成写入旗标和桶号
                         dicValue.Add("BarcodeScanningOK", 1);
                         // This reverses the + 10 offset used for the combined write. Handle 115
-                        // with TransactionID 100 gives bucket 5. Any handle that is not base + 1
-                        // or base + 2 lands here, a single bucket write (base + 3) included, which
-                        // would give a bucket of -7.
+                        // with TransactionID 100 gives bucket 5. Any handle that is not base + 1,
+                        // base + 2 or base + 3 lands here.
                         dicValue.Add("BucketNo", NodeIDTransactionID - 10 - IOPCGroupBarcodeCodeScanning.DeviceGroup.TransactionID);
                         BarcodeCodeScanningWrite(dicValue);
                     }
