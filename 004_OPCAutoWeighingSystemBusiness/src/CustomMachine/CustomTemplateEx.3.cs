@@ -588,11 +588,9 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                             FormulaDetailModel.AreaNo = d.AreaNo;
                                             FormulaDetailModel.BarrelNo = d.BarrelNo;
                                             FormulaDetailModel.Batch = d.Batch;
-                                            // This takes the batch from CurrentWorkOrder, which
-                                            // was just disposed and has not been refilled yet. It
-                                            // does not take it from item.CurrentBatch like the
-                                            // section above.
-                                            FormulaDetailModel.CurrentBatch = CurrentWorkOrder.CurrentBatch;
+                                            // This takes the batch from item.CurrentBatch, like
+                                            // the section above.
+                                            FormulaDetailModel.CurrentBatch = item.CurrentBatch;
                                             FormulaDetailModel.FormulaType = d.FormulaType;
                                             FormulaDetailModel.LineNo = d.LineNo;
                                             FormulaDetailModel.MaterialNo = d.MaterialNo;
