@@ -549,9 +549,9 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     return;
                 }
                 // The reset write runs on a worker task, so the method returns before the write
-                // completes. isPCControlReset is cleared only after AsyncWrite has been issued. A
-                // second call made in that window can still pass the check above and start another
-                // write.
+                // completes. isPCControlReset is cleared inside the task, just before AsyncWrite is
+                // issued. A second call made before that point can still pass the check above and
+                // start another write.
                 var task = new Task(() =>
                 {
                     try
@@ -571,6 +571,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         IOPCGroupPCControlReset.ResetDeviceGroupValue();
                         //初始化全部点位为0
                         IOPCGroupPCControlReset.DeviceGroup.ListItems.ForEach(v => v.Value = "0");
+                        // This closes the gate for further resets until the write-complete
+                        // callback or the countdown timeout sets it back to true. If the write
+                        // throws, the catch below reopens it right away.
+                        isPCControlReset = false;
                         // The transaction ID records which request is being made. The group's own
                         // TransactionID means a reset request (value true), and TransactionID + 1
                         // means a metering-stop request (value false).
@@ -581,10 +585,6 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                                            value
                                                                ? IOPCGroupPCControlReset.DeviceGroup.TransactionID
                                                                : IOPCGroupPCControlReset.DeviceGroup.TransactionID + 1);
-                        // This closes the gate for further resets until the write-complete
-                        // callback or the countdown timeout sets it back to true. If the write
-                        // throws, the catch below reopens it right away.
-                        isPCControlReset = false;
                         //写入日志
                         arrLog = new ArrayList();
                         arrLog.Add("复归初始化所有点位结束");
@@ -906,6 +906,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     }
                     catch (Exception ex)
                     {
+                        isPause = true;
                         Log.GetIns().WriteErrorLog(ex, LogType.HardwareCommunication);
                     }
                 });
