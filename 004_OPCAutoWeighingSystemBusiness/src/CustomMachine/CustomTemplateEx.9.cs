@@ -175,8 +175,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         arrLog = new ArrayList();
                         arrLog.Add(string.Format("PC 开始写入PCReady值{0}", value));
                         Log.GetIns().WriteReadmeLog(arrLog, LogType.Implement);
-                        // Unlike Auto_Maunal, this flag is not restored in the catch. After an
-                        // exception before the write completes, later PCReady calls stay blocked.
+                        // As in Auto_Maunal, this flag is restored in the catch if an exception
+                        // occurs before the write completes.
                         this.isPCReady = false;
                         this.IOPCGroupPCReady.DeviceGroup.ListItems.ForEach(v => v.Value = value ? "1" : "0");
                         // The handle is TransactionID for true and TransactionID + 1 for false.
@@ -189,6 +189,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     }
                     catch (Exception ex)
                     {
+                        this.isPCReady = true;
                         Log.GetIns().WriteErrorLog(ex, LogType.Error);
                     }
                 });
