@@ -832,12 +832,11 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         arrLog = new ArrayList();
                         arrLog.Add("更新当前要执行的工艺CurrentProcess");
                         Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Biz, LowProcessLogName);
-                        // Only a discharge step is written to the PLC here, and only once
-                        // LowBatchList holds SystemSetting.LowMixerBatch entries. Any other next
-                        // step is still marked Running by UpdateCurrentLowProcessStep and shown
-                        // but not written, and the next completion call marks it Complete.
-                        if (MixerRealTimeValueNotify.CurrentLowProcessConfig.ProcessType == SystemEnum.ProcessTypeEnum.LowDischarge
-                            && CurrentLowProcessWorkOrder.LowBatchList.Count() == SystemSetting.LowMixerBatch)
+                        // A discharge step is written to the PLC here only once LowBatchList
+                        // holds SystemSetting.LowMixerBatch entries. Any other next step is
+                        // written at once.
+                        if (MixerRealTimeValueNotify.CurrentLowProcessConfig.ProcessType != SystemEnum.ProcessTypeEnum.LowDischarge
+                            || CurrentLowProcessWorkOrder.LowBatchList.Count() == SystemSetting.LowMixerBatch)
                         {
                             arrLog = new ArrayList();
                             arrLog.Add("当前工艺是排料工艺，批次全部完成，低混排料");
