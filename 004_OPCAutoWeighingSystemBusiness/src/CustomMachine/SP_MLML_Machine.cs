@@ -768,7 +768,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     this.GetWorkOrder(new string[] { strLineNo });
                     if (listWorkOrders.Where(ln => ln.LineNo == strLineNo).Count() > 0)
                     {
-                        if (CurrentWorkOrder.LineNo != null || CurrentWorkOrder.LineNo != "")
+                        if (CurrentWorkOrder.LineNo != null && CurrentWorkOrder.LineNo != "")
                         {
                             if (strLineNo != CurrentWorkOrder.LineNo)
                             {
