@@ -166,6 +166,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                     }
                     catch (Exception ex)
                     {
+                        isBucketWeight = true;
                         global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.EMAIL);
                     }
                 }));
@@ -247,6 +248,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                     }
                     catch (Exception ex)
                     {
+                        isCalibration = true;
                         global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.EMAIL);
                     }
                 }));
@@ -345,7 +347,15 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                 {
                     // The result arrives in CalibrationScaleReceiveGroup_AsyncReadComplete, which
                     // is what frees isReadScaleWeight again.
-                    this.CalibrationScaleReceiveGroup.AsyncRead((Item[])null, this.CalibrationScaleReceiveGroup.DeviceGroup.TransactionID);
+                    try
+                    {
+                        this.CalibrationScaleReceiveGroup.AsyncRead((Item[])null, this.CalibrationScaleReceiveGroup.DeviceGroup.TransactionID);
+                    }
+                    catch (Exception ex)
+                    {
+                        isReadScaleWeight = true;
+                        global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.EMAIL);
+                    }
                 }));
                 Task1.Start();
 
