@@ -1485,7 +1485,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                                 // this serial-port thread. Meanwhile the scan lock
                                                 // and isScanComplete stay held, and later scans are
                                                 // dropped.
-                                                RubberBarcodeCheckException(ScanMaterial.BarcodeState, data);
+                                                if (RubberBarcodeCheckException(ScanMaterial.BarcodeState, data))
+                                                    return;
                                             }
                                             if (result)
                                             {
@@ -1531,7 +1532,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                         }
                                         catch
                                         {
-                                            RubberBarcodeCheckException(ScanMaterial.BarcodeState, data);
+                                            if (RubberBarcodeCheckException(ScanMaterial.BarcodeState, data))
+                                                return;
                                         }
                                         if (result)
                                         {
@@ -1598,7 +1600,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                             }
                                             catch
                                             {
-                                                RubberBarcodeCheckException(ScanMaterial.BarcodeState, data);
+                                                if (RubberBarcodeCheckException(ScanMaterial.BarcodeState, data))
+                                                    return;
                                             }
                                             if (result)
                                             {
@@ -1642,7 +1645,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                         }
                                         catch
                                         {
-                                            RubberBarcodeCheckException(ScanMaterial.BarcodeState, data);
+                                            if (RubberBarcodeCheckException(ScanMaterial.BarcodeState, data))
+                                                return;
                                         }
                                         if (result)
                                         {
@@ -1721,7 +1725,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
         /// </summary>
         /// <param name="BarcodeScanState">扫描状态</param>
         /// <param name="data">扫描的条码</param>
-        private void RubberBarcodeCheckException( BarcodeScanEnum BarcodeScanState, string data)
+        /// <returns>选择继续生产返回TRUE,反之返回FALSE</returns>
+        private bool RubberBarcodeCheckException( BarcodeScanEnum BarcodeScanState, string data)
         {
             if (System.Windows.MessageBox.Show(System.Windows.Application.Current.FindResource("A558").ToString() + "?", System.Windows.Application.Current.FindResource("A601").ToString(), System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == System.Windows.MessageBoxResult.Yes)
             {
@@ -1736,6 +1741,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add(string.Format("计量未完成，扫描的条码为数据库条码,数据库连接异常,选择继续生产，当前料号扫描状态修改为扫描完成"));
                 Log.GetIns().WriteReadmeLog(arrLog, LogType.PC交握日志, ScaleGroupParamModel.ScaleType.ToString() + "Barcode");
+                return true;
 
             }
             else
@@ -1743,6 +1749,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add(string.Format("计量未完成，扫描的条码为数据库条码,数据库连接异常,选择不继续生产"));
                 Log.GetIns().WriteReadmeLog(arrLog, LogType.PC交握日志, ScaleGroupParamModel.ScaleType.ToString() + "Barcode");
+                return false;
 
             }
         }
@@ -2458,8 +2465,11 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                 isRubberDischarge = true;
                 isRubberMiddleDischarge = true;
 
-                // The system-reset handshake, the serial barcode port and the countdowns are not
-                // released here.
+                // The countdowns and the system-reset handshake are released first. The serial
+                // barcode port stays open for the scans after the reset.
+                DountdownFormula?.Stop();
+                DountdownWeighing?.Stop();
+                IPCRequestHandshakeSystemReset?.Dispose();
                 IPCRequestHandshakeDischargeRun.Dispose();
                 IPCRequestHandshakeMeasurementRun.Dispose();
                 IPCRequestHandshakeMiddleDischargeRun.Dispose();
