@@ -461,7 +461,7 @@ namespace OPC.AutoWeighingSystem.Business.PropertyUI
                     AlarmChange();
                     if (ScaleAlarmEvent != null)
                     {
-                        ScaleAlarmEvent(AlarmEnum.TimeOut, 0, 2, value, "A120", null);
+                        ScaleAlarmEvent(AlarmEnum.Overload, 0, 2, value, "A120", null);
                     }
                     _DeputyBlowerOverload = value;
                 }
