@@ -487,8 +487,8 @@ namespace OPC.AutoWeighingSystem.Business.ScanBarcodeProofing
         /// <returns></returns>
         private List<BarcodeScanningModel> IsValidBarcode(string data, ref int ErrorNo)
         {
-            // Never returns null. On an exception the list is empty, and ErrorNo keeps whatever
-            // value it had when the call failed.
+            // Never returns null. On an exception the list is empty, and ErrorNo becomes 91
+            // unless it already held a failing code.
             List<BarcodeScanningModel> bmList = new List<BarcodeScanningModel>();
             try
             {
@@ -497,6 +497,7 @@ namespace OPC.AutoWeighingSystem.Business.ScanBarcodeProofing
             catch (Exception ex)
             {
                 bmList = new List<BarcodeScanningModel>();
+                if (ErrorNo < 90) ErrorNo = 91;
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.程序);
             }
             return bmList;
@@ -530,6 +531,7 @@ namespace OPC.AutoWeighingSystem.Business.ScanBarcodeProofing
                             arrLog = new ArrayList();
                             arrLog.Add(string.Format("条码{0} 入桶", data));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.信息, LogName);
+                            args.Result = true;
                         }
                         catch (Exception ex)
                         {
@@ -542,8 +544,8 @@ namespace OPC.AutoWeighingSystem.Business.ScanBarcodeProofing
                     {
                         // Runs after DoWork even when the insert failed, since DoWork catches its
                         // own errors. The channel type is passed empty, and the success line is
-                        // logged only when a subscriber exists.
-                        if (AddBarcodeComplete != null)
+                        // logged only when the insert succeeded and a subscriber exists.
+                        if (AddBarcodeComplete != null && args.Result != null)
                         {
                             AddBarcodeComplete.Invoke("", BucketNo, null);
                             arrLog = new ArrayList();
