@@ -750,7 +750,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                             // Because placement follows row order, changing the
                                             // DataSet's sort order moves tanks between display
                                             // positions.
-                                            if ((i + 1) == tankNotify.IndexNo)
+                                            if ((iCountTank + 1) == tankNotify.IndexNo)
                                             {
                                                 tankNotify.TankNo = ds.Tables[0].Rows[i]["BucketNo"].ToString();
                                                 tankNotify.ShowMsg = ds.Tables[0].Rows[i]["BucketNo"].ToString() + "-" + ds.Tables[0].Rows[i]["MaterialNo"].ToString();;
