@@ -466,7 +466,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                 // DecimalDigit 2 gives 2550, and with DecimalDigit 1 gives 255. A
                                 // DecimalDigit below the box's two decimal places drops the extra
                                 // digits. The box allows 0 to 655 in steps of 0.01.
-                                item.Value = Math.Floor(double.Parse(nudWeight1.Value.ToString()) * Math.Pow(10, obj.DecimalDigit));
+                                item.Value = (double)Math.Floor(nudWeight1.Value * (decimal)Math.Pow(10, obj.DecimalDigit));
                                 listWrite.Add(item);
                             }
                         }
@@ -498,7 +498,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                 item.ItemID = obj.ItemID;
                                 item.Byte = obj.Byte;
                                 item.DecimalDigit = obj.DecimalDigit;
-                                item.Value = Math.Floor(double.Parse(nudWeight2.Value.ToString()) * Math.Pow(10, obj.DecimalDigit));
+                                item.Value = (double)Math.Floor(nudWeight2.Value * (decimal)Math.Pow(10, obj.DecimalDigit));
                                 listWrite.Add(item);
                             }
                         }
@@ -530,7 +530,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                 item.ItemID = obj.ItemID;
                                 item.Byte = obj.Byte;
                                 item.DecimalDigit = obj.DecimalDigit;
-                                item.Value = Math.Floor(double.Parse(nudWeight3.Value.ToString()) * Math.Pow(10, obj.DecimalDigit));
+                                item.Value = (double)Math.Floor(nudWeight3.Value * (decimal)Math.Pow(10, obj.DecimalDigit));
                                 listWrite.Add(item);
                             }
                         }
