@@ -771,6 +771,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             catch (Exception err)
             {
                 MessageBox.Show(err.Message);
+                return false;
             }
             return true;
         }
@@ -1060,6 +1061,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                 dgvAutoCalibrate.AutoGenerateColumns = false;
                                 // Rebinding shows the entries as they stand at the end of the
                                 // batch, including the shared end time.
+                                dgvAutoCalibrate.DataSource = null;
                                 dgvAutoCalibrate.DataSource = listAutoCalibrateScaleModel;
                                 for (int i = 0; i < dgvAutoCalibrate.Rows.Count; i++)
                                 {
