@@ -346,16 +346,17 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 int AreaNo = 0;
                 int BucketNo = 0;
 
-                // The bucket lookup must return exactly one row. Zero rows or several rows mean
-                // the intake pipe has no single bucket, so nothing is written.
+                // To open, the bucket lookup must return exactly one row. Zero rows or several rows
+                // mean the intake pipe has no single bucket, so nothing is written.
+                bool closing = HasWorkingIntakeValve && IntakeValveStatus[i - 1];
                 DataTable dtBucketNo = bm.GetBucketNoForManualMode(int.Parse(ScaleNo), i);
-                if (dtBucketNo.Rows.Count != 1)
+                if (!closing && dtBucketNo.Rows.Count != 1)
                 {
                     string warn = Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : Application.Current.FindResource("A592").ToString();
                     MessageBox.Show(warn);
                     return;
                 }
-                else
+                else if (!closing)
                 {
                     AreaNo = int.Parse(dtBucketNo.Rows[0]["AreaNo"].ToString());
                     BucketNo = int.Parse(dtBucketNo.Rows[0]["PlcBucketNo"].ToString());
