@@ -204,8 +204,8 @@ namespace OPC.AutoWeighingSystem.Business.WinForm
                         sort = 0;
                         pXMax.Collection.Clear();
                         pX2Max.Collection.Clear();
-                        pXMax.AppendAsync(this.Dispatcher, new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, systemSetting.ChartXYMaximum.Count() > 0 ? systemSetting.ChartXYMaximum[0] : 300) });
-                        pX2Max.AppendAsync(this.Dispatcher, new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, systemSetting.ChartXYMaximum.Count() > 0 ? systemSetting.ChartXYMaximum[0] : 300) });
+                        pXMax.Collection.Add(new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, systemSetting.ChartXYMaximum.Count() > 0 ? systemSetting.ChartXYMaximum[0] : 300) });
+                        pX2Max.Collection.Add(new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, systemSetting.ChartXYMaximum.Count() > 0 ? systemSetting.ChartXYMaximum[0] : 300) });
 
                         listmixerParams.Clear();
                         TimeSpanAxis.SetConversion(0, new TimeSpan(0), 1, pX2Max.Collection.LastOrDefault().OrderRankTimeSpan);
@@ -292,8 +292,8 @@ namespace OPC.AutoWeighingSystem.Business.WinForm
                         this.pXMax.Collection.Clear();
                         this.pX2Max.Collection.Clear();
 
-                        pXMax.AppendAsync(this.Dispatcher, new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, systemSetting.ChartXYMaximum.Count() > 0 ? systemSetting.ChartXYMaximum[0] : 300) });
-                        pX2Max.AppendAsync(this.Dispatcher, new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, systemSetting.ChartXYMaximum.Count() > 0 ? systemSetting.ChartXYMaximum[0] : 300) });
+                        pXMax.Collection.Add(new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, systemSetting.ChartXYMaximum.Count() > 0 ? systemSetting.ChartXYMaximum[0] : 300) });
+                        pX2Max.Collection.Add(new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, systemSetting.ChartXYMaximum.Count() > 0 ? systemSetting.ChartXYMaximum[0] : 300) });
 
                         TimeSpanAxis.SetConversion(0, new TimeSpan(0), 1, pX2Max.Collection.LastOrDefault().OrderRankTimeSpan);
                         TimeSpanAxis1.SetConversion(0, new TimeSpan(0), 1, pXMax.Collection.LastOrDefault().OrderRankTimeSpan);
