@@ -315,20 +315,24 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 int plcBucketNo = 0;
 
                 //通过进料门获取对应的AreNo和BucketNo
+                bool closing = this.HasWorkingIntakeValve && this.IntakeValveStatus[i - 1];
                 DataTable dt = bm.GetBucketNoForManualMode(int.Parse(this.ScaleNo), i);
-                // Exactly one mapping row is required. Zero rows or more than one both count as a
+                // An open needs exactly one mapping row. Zero rows or more than one both count as a
                 // mismatch, and nothing is written.
-                if (dt.Rows.Count != 1)
+                if (!closing && dt.Rows.Count != 1)
                 {
                     string str = Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : Application.Current.FindResource("A592").ToString();
                     MessageBox.Show(str);
                     return;
                 }
-                plcAreaNo = int.Parse(dt.Rows[0]["AreaNo"].ToString());
-                plcBucketNo = int.Parse(dt.Rows[0]["PlcBucketNo"].ToString());
+                if (!closing)
+                {
+                    plcAreaNo = int.Parse(dt.Rows[0]["AreaNo"].ToString());
+                    plcBucketNo = int.Parse(dt.Rows[0]["PlcBucketNo"].ToString());
+                }
                 // AreaNo may be 0, but PlcBucketNo must be at least 1, because 0 for both is what
                 // a close writes.
-                if (plcAreaNo < 0 || plcBucketNo < 1)
+                if (!closing && (plcAreaNo < 0 || plcBucketNo < 1))
                 {
                     string str = Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : Application.Current.FindResource("A592").ToString();
                     MessageBox.Show(str);

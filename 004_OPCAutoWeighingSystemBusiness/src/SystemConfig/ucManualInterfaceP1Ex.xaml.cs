@@ -295,20 +295,24 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
 
                 int areaNo = 0, plcBNo = 0;
 
-                // Even a close needs this lookup to return exactly one row. A non-numeric ScaleNo
+                // Only an open needs this lookup to return exactly one row. A non-numeric ScaleNo
                 // throws and is only logged.
+                bool closing = HasWorkingIntakeValve && IntakeValveStatus[i - 1];
                 System.Data.DataTable dt = bm.GetBucketNoForManualMode(int.Parse(ScaleNo), i);
-                if (dt.Rows.Count != 1)
+                if (!closing && dt.Rows.Count != 1)
                 {
                     string strShowMessage = Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : Application.Current.FindResource("A592").ToString();
                     MessageBox.Show(strShowMessage);
                     return;
                 }
-                areaNo = int.Parse(dt.Rows[0]["AreaNo"].ToString());
-                plcBNo = int.Parse(dt.Rows[0]["PlcBucketNo"].ToString());
+                if (!closing)
+                {
+                    areaNo = int.Parse(dt.Rows[0]["AreaNo"].ToString());
+                    plcBNo = int.Parse(dt.Rows[0]["PlcBucketNo"].ToString());
+                }
 
                 // AreaNo 0 is accepted, but PlcBucketNo must be at least 1.
-                if (areaNo < 0 || plcBNo < 1)
+                if (!closing && (areaNo < 0 || plcBNo < 1))
                 {
                     string strShowMessage = Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : Application.Current.FindResource("A592").ToString();
                     MessageBox.Show(strShowMessage);

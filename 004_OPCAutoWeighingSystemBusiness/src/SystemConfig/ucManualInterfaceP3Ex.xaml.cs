@@ -318,20 +318,24 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
 
                 int aNo = 0;
                 int bNo = 0;
-                // The pipe must match exactly one area/bucket row; zero rows or several rows are
-                // both rejected.
+                // To open, the pipe must match exactly one area/bucket row; zero rows or several
+                // rows are both rejected.
+                bool closing = HasWorkingIntakeValve && IntakeValveStatus[i - 1];
                 DataTable dt = bm.GetBucketNoForManualMode(int.Parse(ScaleNo), i);
-                if (dt.Rows.Count != 1)
+                if (!closing && dt.Rows.Count != 1)
                 {
                     var o = System.Windows.Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : System.Windows.Application.Current.FindResource("A592").ToString();
                     MessageBox.Show(o);
                     return;
                 }
-                aNo = int.Parse(dt.Rows[0]["AreaNo"].ToString());
-                bNo = int.Parse(dt.Rows[0]["PlcBucketNo"].ToString());
+                if (!closing)
+                {
+                    aNo = int.Parse(dt.Rows[0]["AreaNo"].ToString());
+                    bNo = int.Parse(dt.Rows[0]["PlcBucketNo"].ToString());
+                }
                 // Area 0 is accepted but a bucket must be at least 1; these bounds are checked
                 // before any write happens.
-                if (aNo < 0 || bNo < 1)
+                if (!closing && (aNo < 0 || bNo < 1))
                 {
                     var o = System.Windows.Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : System.Windows.Application.Current.FindResource("A592").ToString();
                     MessageBox.Show(o);
