@@ -292,6 +292,32 @@ namespace AutoWeighingSystem.Tests
         }
 
         [Fact]
+        public void CalibrationStepsThatFailOnAMissingGroupAreFreedForTheNextCall()
+        {
+            var line = Connect(g => g.Name == "AutoCheck" ? null : g);
+            string errorLog = LogPath("EMAIL", null), log = LogPath("StockReadme", "AutoCalibrate");
+            long before = LogLength(errorLog);
+            var calibration = new AutoCalibration(server, line, new SystemSetting() { MachineID = 2 });
+            Assert.True(WaitFor(() => LogSince(errorLog, before).Contains("InvalidOperationException")));
+            var steps = new Dictionary<string, Action>()
+            {
+                { "BucketWeightWrite", () => calibration.BucketWeightWrite(new Dictionary<int, double>() { { 1, 20.0 } }) },
+                { "CalibrationWrite", () => calibration.CalibrationWrite(2, true) },
+                { "ReadScaleWeight", calibration.ReadScaleWeight }
+            };
+
+            foreach (var step in steps)
+            {
+                step.Value();
+                Assert.True(WaitFor(() => LogSince(errorLog, before).Contains(step.Key)));
+                long since = LogLength(log);
+                step.Value();
+                Assert.DoesNotContain("过程中", LogSince(log, since));
+                Assert.DoesNotContain("获取称量数据中", LogSince(log, since));
+            }
+        }
+
+        [Fact]
         public void RubberScaleRefusesAnotherMaterialsBarcodeAndRecordsTheWeighingAndBarcodeQtyWithItsOwn()
         {
             string workOrderNo = UniqueWorkOrder(), material = UniqueWorkOrder(), own = UniqueWorkOrder(), other = UniqueWorkOrder();
