@@ -9,7 +9,7 @@ using Xunit;
 namespace AutoWeighingSystem.Tests
 {
     /// <summary>
-    /// Client groups of the device server stand-in, served by 005's SubGroup; the test plays the PLC.
+    /// Client groups of the device server stand-in, served by NorteFen's SubGroup; the test plays the PLC.
     /// </summary>
     public class DeviceServiceTests : IDisposable
     {

@@ -1,4 +1,4 @@
-// Stands in for the device service's driver side (DriverServiceEx): the device values in memory and the group contract 005's SubGroup serves.
+// Stands in for the device service's driver side (DriverServiceEx): the device values in memory and the group contract NorteFen's SubGroup serves.
 using System;
 using System.Collections.Generic;
 using DeviceServiceEx.Device;
