@@ -30,7 +30,7 @@ namespace AutoWeighingSystem.Tests
         {
             var service = LoadDeviceXml.listDeviceServicesEx.Single(s => s.Name == "Scale01");
             Assert.True(server.ConnectRemoteServer(service));
-            // Group names as CustomTemplateEx.2.cs gives them to the main scale.
+            // Group names as CustomTemplateEx.Construction.cs gives them to the main scale.
             var param = new ScaleGroupParamModel()
             {
                 ConduitWeighingGroupName = "HostConduitWeighing",
@@ -138,7 +138,7 @@ namespace AutoWeighingSystem.Tests
         public void DischargeFlagThenDischargeRunCompletesTheDischargeHandshake()
         {
             var completed = new ManualResetEventSlim();
-            // Chained as CustomTemplateEx.3.cs chains them.
+            // Chained as CustomTemplateEx.ScaleEvents.cs chains them.
             scale.OnDischargeFlagComplete += t => { scale.DischargeRun(); return true; };
             scale.OnDischargeStart += t => true;
             scale.OnDischargeComplete += t => { completed.Set(); return true; };
