@@ -194,7 +194,7 @@ namespace AutoWeighingSystem.Tests
             // The line's PLCControlRealTime handler hands MixerToSuspend (110) to the station's pause monitor, as MSRMachineProcessControl does.
             server.CreateGroup(line, "PLCControlRealTime", (s, r, values) =>
             {
-                foreach (Item item in values.Where(i => i.ClientHandle == 110 && i.ResultID && i.Quality.ToLower() == "good"))
+                foreach (Item item in values.Where(i => i.ClientHandle == (int)SystemEnum.PLCControlRealTimeEnum.MixerToSuspend && i.ResultID && i.Quality.ToLower() == "good"))
                 {
                     station.IMonitorDevicePause.DeviceValue = item.BooleanValue;
                 }

@@ -354,19 +354,19 @@ namespace ModbusInterface
                                 }
                                 break;
                             case "04":
-                                IOModel iom = RealTimeValueClass.blInputReg.Where(m => m.IOAddress == dm.ModbusAddress).FirstOrDefault();
-                                if (iom == null) continue;
+                                IOModel iom4 = RealTimeValueClass.blInputReg.Where(m => m.IOAddress == dm.ModbusAddress).FirstOrDefault();
+                                if (iom4 == null) continue;
 
                                 switch (dm.DataType)
                                 {
                                     case "REAL":
-                                        iom.FloatValue = (float)(FunctionHelper.GetIns().Convert16To10(kvp.Value, true) / Math.Pow(10, dm.Decimals));
+                                        iom4.FloatValue = (float)(FunctionHelper.GetIns().Convert16To10(kvp.Value, true) / Math.Pow(10, dm.Decimals));
                                         break;
                                     case "INT":
-                                        iom.Int16Value = (Int16)FunctionHelper.GetIns().Convert16To10(kvp.Value, true);
+                                        iom4.Int16Value = (Int16)FunctionHelper.GetIns().Convert16To10(kvp.Value, true);
                                         break;
                                     case "DINT":
-                                        iom.IntValue = FunctionHelper.GetIns().Convert16To10(kvp.Value, true);
+                                        iom4.IntValue = FunctionHelper.GetIns().Convert16To10(kvp.Value, true);
                                         break;
                                 }
                                 break;

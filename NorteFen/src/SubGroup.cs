@@ -4,7 +4,7 @@ using System.Threading;
 using System.Timers;
 using System.Collections;
 using System.Collections.Generic;
-using Log = Common;
+using Common;
 using DriverServiceEx;
 using DeviceServiceEx.Device;
 
@@ -143,7 +143,7 @@ namespace NorteFen
                     threadUpdate.Start();
                     ArrayList aList = new ArrayList();
                     aList.Add("加载组点位改变");
-                    Log.Log.GetIns().WriteReadmeLog(aList, Log.Log.LogType.DataChange, this.GroupName);
+                    Log.GetIns().WriteReadmeLog(aList, Log.LogType.DataChange, this.GroupName);
                 }
                 if (IsRead)
                 {
@@ -164,7 +164,7 @@ namespace NorteFen
             }
             catch (Exception ex)
             {
-                Log.Log.GetIns().WriteErrorLog(ex, Log.Log.LogType.System);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.System);
             }
         }
         #endregion
@@ -215,7 +215,7 @@ namespace NorteFen
             }
             catch (Exception ex)
             {
-                Log.Log.GetIns().WriteErrorLog(ex, Log.Log.LogType.System);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.System);
             }
         }
 
@@ -282,7 +282,7 @@ namespace NorteFen
             }
             catch (Exception ex)
             {
-                Log.Log.GetIns().WriteErrorLog(ex, Log.Log.LogType.System);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.System);
             }
         }
 
@@ -337,7 +337,7 @@ namespace NorteFen
             }
             catch (Exception ex)
             {
-                Log.Log.GetIns().WriteErrorLog(ex, Log.Log.LogType.System);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.System);
             }
         }
 
@@ -420,7 +420,7 @@ namespace NorteFen
             }
             catch (Exception ex)
             {
-                Log.Log.GetIns().WriteErrorLog(ex, Log.Log.LogType.System);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.System);
             }
         }
         #endregion
@@ -436,7 +436,7 @@ namespace NorteFen
             {
                 var aList = new ArrayList();
                 aList.Add("执行组点位改变");
-                Log.Log.GetIns().WriteReadmeLog(aList, Log.Log.LogType.DataChange, this.GroupName);
+                Log.GetIns().WriteReadmeLog(aList, Log.LogType.DataChange, this.GroupName);
                 while (true)
                 {
                     var newItems = new List<Item>();
@@ -490,7 +490,7 @@ namespace NorteFen
                                     {
                                         aList = new ArrayList();
                                         aList.Add(string.Format("item.Path{0},Old:{1},New:{2}", item.Path, item.OldValue, item.Value));
-                                        Log.Log.GetIns().WriteReadmeLog(aList, Log.Log.LogType.DataChange, this.GroupName);
+                                        Log.GetIns().WriteReadmeLog(aList, Log.LogType.DataChange, this.GroupName);
                                     }
                                     // OldValue is updated before the point is queued, so each
                                     // change is reported once even if the callback throws.
@@ -508,7 +508,7 @@ namespace NorteFen
                     }
                     catch (Exception ex)
                     {
-                        Log.Log.GetIns().WriteErrorLog(ex, Log.Log.LogType.System);
+                        Log.GetIns().WriteErrorLog(ex, Log.LogType.System);
                     }
                     // Sets the polling period. A value changing and changing back within one
                     // period is never seen.
@@ -517,7 +517,7 @@ namespace NorteFen
             }
             catch (Exception ex)
             {
-                Log.Log.GetIns().WriteErrorLog(ex, Log.Log.LogType.System);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.System);
             }
         }
         #endregion
@@ -580,7 +580,7 @@ namespace NorteFen
             }
             catch (Exception ex)
             {
-                Log.Log.GetIns().WriteErrorLog(ex, Log.Log.LogType.System);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.System);
             }
             finally
             {
@@ -617,7 +617,7 @@ namespace NorteFen
             }
             catch (Exception ex)
             {
-                Log.Log.GetIns().WriteErrorLog(ex, Log.Log.LogType.System);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.System);
                 return false;
             }
         }

@@ -275,16 +275,16 @@ namespace ScreenMonitor.MModule.cControl
                 Newtonsoft.Json.JsonSerializer jSerializer = new Newtonsoft.Json.JsonSerializer();
                 System.IO.StringReader sr = new System.IO.StringReader(SubMsg);
                 object obj = jSerializer.Deserialize(new Newtonsoft.Json.JsonTextReader(sr), typeof(MQTTJsonFormat.MWS.CurrentProduction));
-                MQTTJsonFormat.MWS.CurrentProduction B = obj as MQTTJsonFormat.MWS.CurrentProduction;
-                if (B != null)
+                MQTTJsonFormat.MWS.CurrentProduction dataModel = obj as MQTTJsonFormat.MWS.CurrentProduction;
+                if (dataModel != null)
                 {
                     // Fields are copied as sent, null strings included, and each setter raises its
                     // own PropertyChanged.
-                    this.WorkOrderNo = B.WorkOrderNo;
-                    this.Batch = B.Batch;
-                    this.CurrentBatch = B.CurrentBatch;
-                    this.FormulaName = B.FormulaName;
-                    this.FormulaNo = B.FormulaNo;
+                    this.WorkOrderNo = dataModel.WorkOrderNo;
+                    this.Batch = dataModel.Batch;
+                    this.CurrentBatch = dataModel.CurrentBatch;
+                    this.FormulaName = dataModel.FormulaName;
+                    this.FormulaNo = dataModel.FormulaNo;
                 }
             }
             catch (Exception e2)

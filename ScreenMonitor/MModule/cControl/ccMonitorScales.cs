@@ -137,35 +137,35 @@ namespace ScreenMonitor.MModule.cControl
                 // If the template lacks a named part, the cast gives null and the next access to
                 // it throws. The catch logs the error, and any tabs not yet handled keep the
                 // template's settings.
-                TabItem pATH_mainScaleTab = this.GetTemplateChild("PATH_mainScaleTab") as TabItem;
-                TabItem pATH_rubberScaleTab = this.GetTemplateChild("PATH_rubberScaleTab") as TabItem;
-                TabItem pATH_mixerScaleTab = this.GetTemplateChild("PATH_mixerScaleTab") as TabItem;
-                ccRun pATH_mixerRun = this.GetTemplateChild("PATH_mixerRun") as ccRun;
+                TabItem mainScaleTab = this.GetTemplateChild("PATH_mainScaleTab") as TabItem;
+                TabItem rubberScaleTab = this.GetTemplateChild("PATH_rubberScaleTab") as TabItem;
+                TabItem mixerScaleTab = this.GetTemplateChild("PATH_mixerScaleTab") as TabItem;
+                ccRun mixerRun = this.GetTemplateChild("PATH_mixerRun") as ccRun;
 
                 // Only an exact "Y" acts here; any other value leaves the tab as the template
                 // defines it. Tabs are made visible here but never hidden.
                 if (MonitorScale.mainShow == "Y")
                 {
-                    pATH_mainScaleTab.Visibility = Visibility.Visible;
+                    mainScaleTab.Visibility = Visibility.Visible;
                     // tabShow selects a tab: "1" for main, "2" for rubber, "3" for mixer. A tab
                     // left hidden is not selected by this code. If tabShow matches no shown tab,
                     // nothing is selected here.
-                    pATH_mainScaleTab.IsSelected = MonitorScale.tabShow == "1";
+                    mainScaleTab.IsSelected = MonitorScale.tabShow == "1";
                 }
 
                 if (MonitorScale.rubberShow == "Y")
                 {
-                    pATH_rubberScaleTab.Visibility = Visibility.Visible;
-                    pATH_rubberScaleTab.IsSelected = MonitorScale.tabShow == "2";
+                    rubberScaleTab.Visibility = Visibility.Visible;
+                    rubberScaleTab.IsSelected = MonitorScale.tabShow == "2";
                 }
 
                 if (MonitorScale.mixerShow == "Y")
                 {
-                    pATH_mixerScaleTab.Visibility = Visibility.Visible;
-                    pATH_mixerScaleTab.IsSelected = MonitorScale.tabShow == "3";
+                    mixerScaleTab.Visibility = Visibility.Visible;
+                    mixerScaleTab.IsSelected = MonitorScale.tabShow == "3";
 
                     // The mixer run indicator is shown only together with the mixer tab.
-                    pATH_mixerRun.Visibility = Visibility.Visible;
+                    mixerRun.Visibility = Visibility.Visible;
                 }
             }
             catch (Exception e)

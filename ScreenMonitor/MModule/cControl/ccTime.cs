@@ -51,11 +51,11 @@ namespace ScreenMonitor.MModule.cControl
                                 {
                                     // Now is read once so date and time share one instant; two
                                     // reads could pair the old date with 00:00:00.
-                                    DateTime _DateTime = DateTime.Now;
+                                    DateTime now = DateTime.Now;
                                     // In .NET format strings "/" is the culture's date separator,
                                     // so other cultures may show another character.
-                                    EquipDate = _DateTime.ToString("yyyy/MM/dd");
-                                    EquipTime = _DateTime.ToString("HH:mm:ss");
+                                    EquipDate = now.ToString("yyyy/MM/dd");
+                                    EquipTime = now.ToString("HH:mm:ss");
                                     Thread.Sleep(1000);
                                 }
                             }

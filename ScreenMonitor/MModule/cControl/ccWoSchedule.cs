@@ -273,11 +273,7 @@ namespace ScreenMonitor.MModule.cControl
                                 WorkOrderNotify_01.Batch = workOrderList[i].Batch;
                                 WorkOrderNotify_01.FormulaName = workOrderList[i].FormulaName;
                                 WorkOrderNotify_01.FormulaNo = workOrderList[i].FormulaNo;
-                                // OrderState goes through text and int.Parse, so its text form
-                                // must be a whole number such as "2". Anything else throws
-                                // FormatException, which is caught below after this slot's earlier
-                                // fields and all earlier slots have already been updated.
-                                WorkOrderNotify_01.OrderState = int.Parse(workOrderList[i].OrderState.ToString());
+                                WorkOrderNotify_01.OrderState = workOrderList[i].OrderState;
                                 break;
                             case 1:
                                 WorkOrderNotify_02.SerialNo = (i + 1).ToString();
@@ -285,7 +281,7 @@ namespace ScreenMonitor.MModule.cControl
                                 WorkOrderNotify_02.Batch = workOrderList[i].Batch;
                                 WorkOrderNotify_02.FormulaName = workOrderList[i].FormulaName;
                                 WorkOrderNotify_02.FormulaNo = workOrderList[i].FormulaNo;
-                                WorkOrderNotify_02.OrderState = int.Parse(workOrderList[i].OrderState.ToString());
+                                WorkOrderNotify_02.OrderState = workOrderList[i].OrderState;
                                 break;
                             case 2:
                                 WorkOrderNotify_03.SerialNo = (i + 1).ToString();
@@ -293,7 +289,7 @@ namespace ScreenMonitor.MModule.cControl
                                 WorkOrderNotify_03.Batch = workOrderList[i].Batch;
                                 WorkOrderNotify_03.FormulaName = workOrderList[i].FormulaName;
                                 WorkOrderNotify_03.FormulaNo = workOrderList[i].FormulaNo;
-                                WorkOrderNotify_03.OrderState = int.Parse(workOrderList[i].OrderState.ToString());
+                                WorkOrderNotify_03.OrderState = workOrderList[i].OrderState;
                                 break;
                             case 3:
                                 WorkOrderNotify_04.SerialNo = (i + 1).ToString();
@@ -301,7 +297,7 @@ namespace ScreenMonitor.MModule.cControl
                                 WorkOrderNotify_04.Batch = workOrderList[i].Batch;
                                 WorkOrderNotify_04.FormulaName = workOrderList[i].FormulaName;
                                 WorkOrderNotify_04.FormulaNo = workOrderList[i].FormulaNo;
-                                WorkOrderNotify_04.OrderState = int.Parse(workOrderList[i].OrderState.ToString());
+                                WorkOrderNotify_04.OrderState = workOrderList[i].OrderState;
 
                                 break;
                             case 4:
@@ -310,7 +306,7 @@ namespace ScreenMonitor.MModule.cControl
                                 WorkOrderNotify_05.Batch = workOrderList[i].Batch;
                                 WorkOrderNotify_05.FormulaName = workOrderList[i].FormulaName;
                                 WorkOrderNotify_05.FormulaNo = workOrderList[i].FormulaNo;
-                                WorkOrderNotify_05.OrderState = int.Parse(workOrderList[i].OrderState.ToString());
+                                WorkOrderNotify_05.OrderState = workOrderList[i].OrderState;
                                 break;
                             case 5:
                                 WorkOrderNotify_06.SerialNo = (i + 1).ToString();
@@ -318,7 +314,7 @@ namespace ScreenMonitor.MModule.cControl
                                 WorkOrderNotify_06.Batch = workOrderList[i].Batch;
                                 WorkOrderNotify_06.FormulaName = workOrderList[i].FormulaName;
                                 WorkOrderNotify_06.FormulaNo = workOrderList[i].FormulaNo;
-                                WorkOrderNotify_06.OrderState = int.Parse(workOrderList[i].OrderState.ToString());
+                                WorkOrderNotify_06.OrderState = workOrderList[i].OrderState;
                                 break;
                         }
                     }
