@@ -1298,7 +1298,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 // complete" event returns at once. Every failure inside is caught and logged and
                 // never reaches the caller. Because it runs off the UI thread, anything it touches
                 // on screen has to be marshalled by the callee.
-                Task act = new Task(() =>
+                Task taskUpdateOrderState = new Task(() =>
                 {
                     #region Process 
                     try
@@ -1380,7 +1380,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     #endregion
 
                 });
-                act.Start();
+                taskUpdateOrderState.Start();
             }
             catch (Exception ex)
             {

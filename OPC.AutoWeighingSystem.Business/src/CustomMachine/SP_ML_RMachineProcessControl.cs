@@ -1355,7 +1355,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
             try
             {
                 //开启线程,工艺高速循环无法等到界面层返回至后台层完成,产生过延迟写入
-                Task TaskUpdateOderState = new Task(() =>
+                Task taskUpdateOrderState = new Task(() =>
                 {
                     try
                     {
@@ -1463,7 +1463,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         Log.GetIns().WriteErrorLog(ex);
                     }
                 });
-                TaskUpdateOderState.Start();
+                taskUpdateOrderState.Start();
             }
             catch (Exception ex)
             {
@@ -1481,7 +1481,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 List<ProcessDataCollectionModel> listProcessDataCollectionModels = new List<ProcessDataCollectionModel>();
                 // Five rows are written per pass: pressure, speed, temperature, power and current,
                 // all for the current batch and step type. LineID and MachineType are fixed at 1.
-                Task TaskUpdateOderState = new Task(() =>
+                Task taskProcessDataCollectionModel = new Task(() =>
                 {
                     try
                     {
@@ -1596,7 +1596,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         Log.GetIns().WriteErrorLog(ex, LogType.默认日志);
                     }
                 });
-                TaskUpdateOderState.Start();
+                taskProcessDataCollectionModel.Start();
             }
             catch (Exception ex)
             {
