@@ -383,9 +383,9 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 case ScaleType.RubberScale:
                                     break;
                                 case ScaleType.HostScale:
-                                    using (BackgroundWorker bw2 = new BackgroundWorker())
+                                    using (BackgroundWorker hostWorker = new BackgroundWorker())
                                     {
-                                        bw2.DoWork += new DoWorkEventHandler((send, args) =>
+                                        hostWorker.DoWork += new DoWorkEventHandler((send, args) =>
                                         {
                                             // The wait runs on a worker thread so the caller is
                                             // not blocked; Interval is in seconds, so an Interval
@@ -404,17 +404,17 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                             }
                                             args.Result = 0;
                                         });
-                                        bw2.RunWorkerCompleted += new RunWorkerCompletedEventHandler((send, args) =>
+                                        hostWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler((send, args) =>
                                         {
-                                            bw2.Dispose();
+                                            hostWorker.Dispose();
                                         });
-                                        bw2.RunWorkerAsync();
+                                        hostWorker.RunWorkerAsync();
                                     }
                                     break;
                                 case ScaleType.DeputyScale:
-                                    using (BackgroundWorker bw3 = new BackgroundWorker())
+                                    using (BackgroundWorker deputyWorker = new BackgroundWorker())
                                     {
-                                        bw3.DoWork += new DoWorkEventHandler((send, args) =>
+                                        deputyWorker.DoWork += new DoWorkEventHandler((send, args) =>
                                         {
                                             // Same seconds-to-milliseconds delay as the main
                                             // scale; each scale's section waits independently, so
@@ -430,17 +430,17 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                             }
                                             args.Result = 0;
                                         });
-                                        bw3.RunWorkerCompleted += new RunWorkerCompletedEventHandler((send, args) =>
+                                        deputyWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler((send, args) =>
                                         {
-                                            bw3.Dispose();
+                                            deputyWorker.Dispose();
                                         });
-                                        bw3.RunWorkerAsync();
+                                        deputyWorker.RunWorkerAsync();
                                     }
                                     break;
                                 case ScaleType.LiquidScale:
-                                    using (BackgroundWorker bw4 = new BackgroundWorker())
+                                    using (BackgroundWorker liquidWorker = new BackgroundWorker())
                                     {
-                                        bw4.DoWork += new DoWorkEventHandler((send, args) =>
+                                        liquidWorker.DoWork += new DoWorkEventHandler((send, args) =>
                                         {
                                             // Same seconds-to-milliseconds delay as the main
                                             // scale, taken from this scale's own section for the
@@ -455,11 +455,11 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                             }
                                             args.Result = 0;
                                         });
-                                        bw4.RunWorkerCompleted += new RunWorkerCompletedEventHandler((send, args) =>
+                                        liquidWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler((send, args) =>
                                         {
-                                            bw4.Dispose();
+                                            liquidWorker.Dispose();
                                         });
-                                        bw4.RunWorkerAsync();
+                                        liquidWorker.RunWorkerAsync();
                                     }
                                     break;
                             }

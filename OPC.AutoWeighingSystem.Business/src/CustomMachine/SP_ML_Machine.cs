@@ -373,10 +373,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     break;
                                 case Common.SystemManage.SystemEnum.ScaleType.HostScale:
                                     {
-                                        BackgroundWorker bar = new BackgroundWorker();
+                                        BackgroundWorker hostWorker = new BackgroundWorker();
                                         try
                                         {
-                                            bar.DoWork += (send, args) =>
+                                            hostWorker.DoWork += (send, args) =>
                                             {
                                                 //放料等待时间
                                                 System.Threading.Thread.Sleep(itemSf.Interval * 1000);
@@ -412,11 +412,11 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                                 }
                                                 args.Result = 0;
                                             };
-                                            bar.RunWorkerCompleted += (send, args) =>
+                                            hostWorker.RunWorkerCompleted += (send, args) =>
                                             {
-                                                bar.Dispose();
+                                                hostWorker.Dispose();
                                             };
-                                            bar.RunWorkerAsync();
+                                            hostWorker.RunWorkerAsync();
                                         }
                                         finally
                                         {
@@ -424,16 +424,16 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                             // RunWorkerAsync returns, while the sleep and flag
                                             // write are still pending; the completion handler
                                             // disposes it a second time when the work ends.
-                                            if (bar != null) bar.Dispose();
+                                            if (hostWorker != null) hostWorker.Dispose();
                                         }
                                     }
                                     break;
                                 case Common.SystemManage.SystemEnum.ScaleType.DeputyScale:
                                     {
-                                        BackgroundWorker bas = new BackgroundWorker();
+                                        BackgroundWorker deputyWorker = new BackgroundWorker();
                                         try
                                         {
-                                            bas.DoWork += (send, args) =>
+                                            deputyWorker.DoWork += (send, args) =>
                                             {
                                                 //放料等待时间
                                                 System.Threading.Thread.Sleep(itemSf.Interval * 1000);
@@ -457,24 +457,24 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                                 }
                                                 args.Result = 0;
                                             };
-                                            bas.RunWorkerCompleted += (send, args) =>
+                                            deputyWorker.RunWorkerCompleted += (send, args) =>
                                             {
-                                                bas.Dispose();
+                                                deputyWorker.Dispose();
                                             };
-                                            bas.RunWorkerAsync();
+                                            deputyWorker.RunWorkerAsync();
                                         }
                                         finally
                                         {
-                                            if (bas != null) bas.Dispose();
+                                            if (deputyWorker != null) deputyWorker.Dispose();
                                         }
                                     }
                                     break;
                                 case Common.SystemManage.SystemEnum.ScaleType.LiquidScale:
                                     {
-                                        BackgroundWorker bat = new BackgroundWorker();
+                                        BackgroundWorker liquidWorker = new BackgroundWorker();
                                         try
                                         {
-                                            bat.DoWork += (send, args) =>
+                                            liquidWorker.DoWork += (send, args) =>
                                             {
                                                 //放料等待时间
                                                 System.Threading.Thread.Sleep(itemSf.Interval * 1000);
@@ -497,15 +497,15 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                                 }
                                                 args.Result = 0;
                                             };
-                                            bat.RunWorkerCompleted += (send, args) =>
+                                            liquidWorker.RunWorkerCompleted += (send, args) =>
                                             {
-                                                bat.Dispose();
+                                                liquidWorker.Dispose();
                                             };
-                                            bat.RunWorkerAsync();
+                                            liquidWorker.RunWorkerAsync();
                                         }
                                         finally
                                         {
-                                            if (bat != null) bat.Dispose();
+                                            if (liquidWorker != null) liquidWorker.Dispose();
                                         }
                                     }
                                     break;
