@@ -2011,7 +2011,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                Task taskrun3 = new Task(() =>
+                Task tskDischargeRun = new Task(() =>
                 {
                     try
                     {
@@ -2032,7 +2032,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                         return;
                     }
                 });
-                taskrun3.Start();
+                tskDischargeRun.Start();
             }
             catch (Exception e)
             {
