@@ -403,7 +403,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     // The new finish batch is never below a batch already reached by the scales,
                     // the rubber scale or the mixer. Example: a request of 3 with scale batch 5,
                     // rubber batch 4 and process batch 2 gives 5.
-                    int mixBatch = this.MaxBatch(Batch, this.CurrentWorkOrder.CurrentBatch, this.CurrentRubberWorkOrder.CurrentBatch, this.CurrentProcessWorkOrder.CurrentBatch);
+                    int maxBatch = this.MaxBatch(Batch, this.CurrentWorkOrder.CurrentBatch, this.CurrentRubberWorkOrder.CurrentBatch, this.CurrentProcessWorkOrder.CurrentBatch);
                     // Only the order running in the mixer recipe may change its batch count. The
                     // check uses the process order even if the scales are on another order.
                     if (this.CurrentProcessWorkOrder.WorkOrderNo != strWorkOrderNO)
@@ -412,27 +412,27 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     }
                     else
                     {
-                        workOrderModel.FinishBatch = mixBatch;//完成批次
+                        workOrderModel.FinishBatch = maxBatch;//完成批次
                         workOrderModel.isComplete = isComplete;
 
                         if (this.CurrentWorkOrder.WorkOrderNo == strWorkOrderNO)
                         {
                             this.CurrentWorkOrder.isComplete = isComplete;//手动完成
-                            this.CurrentWorkOrder.FinishBatch = mixBatch;
+                            this.CurrentWorkOrder.FinishBatch = maxBatch;
                         }
 
                         if (this.CurrentRubberWorkOrder.WorkOrderNo == strWorkOrderNO)
                         {
                             this.CurrentRubberWorkOrder.isComplete = isComplete;//手动完成
-                            this.CurrentRubberWorkOrder.FinishBatch = mixBatch;
+                            this.CurrentRubberWorkOrder.FinishBatch = maxBatch;
                         }
 
                         if (CurrentProcessWorkOrder.WorkOrderNo == strWorkOrderNO)
                         {
-                            CurrentProcessWorkOrder.FinishBatch = mixBatch;    //完成批次
+                            CurrentProcessWorkOrder.FinishBatch = maxBatch;    //完成批次
                             CurrentProcessWorkOrder.isComplete = isComplete;   //手动完成
                         }
-                        CurrentBatch = mixBatch;
+                        CurrentBatch = maxBatch;
                         boolresult = true;
                     }
                 }
