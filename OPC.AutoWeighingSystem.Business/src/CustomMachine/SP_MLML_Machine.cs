@@ -69,54 +69,54 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 } into lwg
                                 select lwg;
 
-                    foreach (var gn in group)
+                    foreach (var itemLineWorks in group)
                     {
                         WorkOrderModel model = new WorkOrderModel();
                         model.listScaleFormulas =
                             new List<ScaleFormulaModel>();
 
-                        model.BU_Code = gn.Key.BU_Code;
-                        model.LineNo = gn.Key.LineNo;
-                        model.WorkOrderNo = gn.Key.WorkOrderNo;
-                        model.FormulaNo = gn.Key.FormulaNo;
-                        model.FormulaName = gn.Key.FormulaName;
-                        model.Batch = gn.Key.Batch;
+                        model.BU_Code = itemLineWorks.Key.BU_Code;
+                        model.LineNo = itemLineWorks.Key.LineNo;
+                        model.WorkOrderNo = itemLineWorks.Key.WorkOrderNo;
+                        model.FormulaNo = itemLineWorks.Key.FormulaNo;
+                        model.FormulaName = itemLineWorks.Key.FormulaName;
+                        model.Batch = itemLineWorks.Key.Batch;
                         // FinishBatch is the target batch count, taken from Batch. The batch
                         // checks elsewhere compare CurrentBatch against it.
-                        model.FinishBatch = gn.Key.Batch;
+                        model.FinishBatch = itemLineWorks.Key.Batch;
                         // Each loaded order starts out with isComplete set to true.
                         model.isComplete = true;
-                        model.CurrentBatch = gn.Key.CurrentBatch;
-                        model.CurrentRubberBatch = gn.Key.CurrentBatch;
-                        model.CurrentProcessBatch = gn.Key.CurrentBatch;
-                        model.StartBatch = gn.Key.StartBatch;
-                        model.FormulaNo = gn.Key.FormulaNo;
+                        model.CurrentBatch = itemLineWorks.Key.CurrentBatch;
+                        model.CurrentRubberBatch = itemLineWorks.Key.CurrentBatch;
+                        model.CurrentProcessBatch = itemLineWorks.Key.CurrentBatch;
+                        model.StartBatch = itemLineWorks.Key.StartBatch;
+                        model.FormulaNo = itemLineWorks.Key.FormulaNo;
 
-                        var groupftd = from ft in gn.ToList()
+                        var groupftd = from ft in itemLineWorks.ToList()
                                        group ft by new
                                        {
                                            ft.FormulaType
                                        } into ftg
                                        select ftg;
 
-                        foreach (var ftg in groupftd)
+                        foreach (var itemScaleFormulaModel in groupftd)
                         {
-                            ScaleFormulaModel fomodel = new ScaleFormulaModel();
-                            fomodel.FormulaType = ftg.Key.FormulaType;
+                            ScaleFormulaModel itemScale = new ScaleFormulaModel();
+                            itemScale.FormulaType = itemScaleFormulaModel.Key.FormulaType;
                             // FormulaType "0" is the lack-material formula. Every other value is
                             // treated as auto-discharge and is the only kind the discharge code
                             // drives.
-                            fomodel.ScaleFormulaType =
-                                 ftg.Key.FormulaType == "0" ?
+                            itemScale.ScaleFormulaType =
+                                 itemScaleFormulaModel.Key.FormulaType == "0" ?
                                  SystemEnum.FormulaType.LackMaterial
                                   : SystemEnum.FormulaType.AutoDischarge;
                             // The same FormulaType text is also parsed as the scale type number. A
                             // non-numeric value throws here and ends the load in the catch.
-                            fomodel.ScaleType = (SystemEnum.ScaleType)int.Parse(ftg.Key.FormulaType);
-                            fomodel.listSectionFormulas =
+                            itemScale.ScaleType = (SystemEnum.ScaleType)int.Parse(itemScaleFormulaModel.Key.FormulaType);
+                            itemScale.listSectionFormulas =
                                 new List<SectionFormulaModel>();
 
-                            var groupsef = from sef in ftg.ToList()
+                            var groupsef = from sef in itemScaleFormulaModel.ToList()
                                            group sef by new
                                            {
                                                sef.Section,
@@ -124,46 +124,46 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                            } into sefg
                                            select sefg;
 
-                            foreach (var sefg in groupsef)
+                            foreach (var itemSectionFormulaModel in groupsef)
                             {
                                 SectionFormulaModel sefmodel = new SectionFormulaModel();
-                                sefmodel.Section = sefg.Key.Section;
-                                sefmodel.Interval = sefg.Key.Interval;
+                                sefmodel.Section = itemSectionFormulaModel.Key.Section;
+                                sefmodel.Interval = itemSectionFormulaModel.Key.Interval;
                                 sefmodel.listFormulaDetails =
                                     new List<FormulaDetailModel>();
 
-                                foreach (var sef in sefg.ToList())
+                                foreach (var formulaDetail in itemSectionFormulaModel.ToList())
                                 {
-                                    FormulaDetailModel fdmodel = new FormulaDetailModel();
-                                    fdmodel.MaterialNo = sef.MaterialNo;
-                                    fdmodel.MaterialType = sef.MaterialType;
-                                    fdmodel.SetValue = sef.SetValue;
-                                    fdmodel.AreaNo = sef.AreaNo;
-                                    fdmodel.BarrelNo = sef.BarrelNo;
-                                    fdmodel.Batch = sef.Batch;
-                                    fdmodel.ConduitNo = sef.ConduitNo;
-                                    fdmodel.ConduitNoSort = sef.ConduitNoSort;
-                                    fdmodel.CurrentBatch = sef.CurrentBatch;
-                                    fdmodel.Drop = sef.Drop;
-                                    fdmodel.FormulaType = sef.FormulaType;
-                                    fdmodel.LineNo = sef.LineNo;
-                                    fdmodel.OverproofDown = sef.OverproofDown;
-                                    fdmodel.OverproofUp = sef.OverproofUp;
-                                    fdmodel.Section = sef.Section;
-                                    fdmodel.Speed = sef.Speed;
-                                    fdmodel.StopValue = sef.StopValue;
-                                    fdmodel.Inch = sef.Inch;
-                                    fdmodel.WorkOrderNo = sef.WorkOrderNo;
-                                    fdmodel.Sequence = sef.Sequence;
-                                    fdmodel.BucketNo = sef.BucketNo;
-                                    fdmodel.BucketGroupNo = sef.BucketGroupNo;
-                                    sefmodel.listFormulaDetails.Add(fdmodel);
+                                    FormulaDetailModel SectionScaleDetail = new FormulaDetailModel();
+                                    SectionScaleDetail.MaterialNo = formulaDetail.MaterialNo;
+                                    SectionScaleDetail.MaterialType = formulaDetail.MaterialType;
+                                    SectionScaleDetail.SetValue = formulaDetail.SetValue;
+                                    SectionScaleDetail.AreaNo = formulaDetail.AreaNo;
+                                    SectionScaleDetail.BarrelNo = formulaDetail.BarrelNo;
+                                    SectionScaleDetail.Batch = formulaDetail.Batch;
+                                    SectionScaleDetail.ConduitNo = formulaDetail.ConduitNo;
+                                    SectionScaleDetail.ConduitNoSort = formulaDetail.ConduitNoSort;
+                                    SectionScaleDetail.CurrentBatch = formulaDetail.CurrentBatch;
+                                    SectionScaleDetail.Drop = formulaDetail.Drop;
+                                    SectionScaleDetail.FormulaType = formulaDetail.FormulaType;
+                                    SectionScaleDetail.LineNo = formulaDetail.LineNo;
+                                    SectionScaleDetail.OverproofDown = formulaDetail.OverproofDown;
+                                    SectionScaleDetail.OverproofUp = formulaDetail.OverproofUp;
+                                    SectionScaleDetail.Section = formulaDetail.Section;
+                                    SectionScaleDetail.Speed = formulaDetail.Speed;
+                                    SectionScaleDetail.StopValue = formulaDetail.StopValue;
+                                    SectionScaleDetail.Inch = formulaDetail.Inch;
+                                    SectionScaleDetail.WorkOrderNo = formulaDetail.WorkOrderNo;
+                                    SectionScaleDetail.Sequence = formulaDetail.Sequence;
+                                    SectionScaleDetail.BucketNo = formulaDetail.BucketNo;
+                                    SectionScaleDetail.BucketGroupNo = formulaDetail.BucketGroupNo;
+                                    sefmodel.listFormulaDetails.Add(SectionScaleDetail);
                                 }
 
-                                fomodel.listSectionFormulas.Add(sefmodel);
+                                itemScale.listSectionFormulas.Add(sefmodel);
                             }
 
-                            model.listScaleFormulas.Add(fomodel);
+                            model.listScaleFormulas.Add(itemScale);
                         }
 
                         listWorkOrders.Add(model);
@@ -837,9 +837,9 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         {
                             // The head line's call light is switched off, and metering is started,
                             // only after its formula for the current batch has loaded.
-                            bool bsu = OnUpdateCurrentBatchFormula(this.CallSelectQueue[0].LineNo);
+                            bool isDownload = OnUpdateCurrentBatchFormula(this.CallSelectQueue[0].LineNo);
 
-                            if (bsu)
+                            if (isDownload)
                             {
                                 try
                                 {
@@ -1436,14 +1436,14 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     arrLog.Add("一个批次完成");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.俊达控制提示日志);
 
-                    WorkOrderCompletionModel worderdo = new WorkOrderCompletionModel();
-                    worderdo.WorkOrderNo = CurrentWorkOrder.WorkOrderNo;
+                    WorkOrderCompletionModel workOrderCompleteModel = new WorkOrderCompletionModel();
+                    workOrderCompleteModel.WorkOrderNo = CurrentWorkOrder.WorkOrderNo;
                     // The completed batch number is CurrentBatch as it stands before the current
                     // work order is disposed further down.
-                    worderdo.Batch = CurrentWorkOrder.CurrentBatch;
-                    worderdo.BatchWeight = ActualValue;
+                    workOrderCompleteModel.Batch = CurrentWorkOrder.CurrentBatch;
+                    workOrderCompleteModel.BatchWeight = ActualValue;
                     //转存至完成表
-                    AddWorkOrderCompletion(worderdo);
+                    AddWorkOrderCompletion(workOrderCompleteModel);
 
                     //生产批次
                     bool b = b_WorkOrder.UpdateWorkOrderFinishBatch(
