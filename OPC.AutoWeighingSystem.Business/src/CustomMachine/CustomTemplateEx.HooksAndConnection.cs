@@ -269,10 +269,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         // The bucket stock is read first so that the error-proofing dialog
                         // receives current tank values.
                         GetMaterialBucketsStock(false);
-                        FoolProofing drftp = new FoolProofing(TanksRealTime);
+                        FoolProofing foolProofing = new FoolProofing(TanksRealTime);
                         // The dialog is modal. Exceptions from building it or showing it are
                         // logged by the catch below.
-                        drftp.ShowDialog();
+                        foolProofing.ShowDialog();
                         break;
                 }
             }
