@@ -652,10 +652,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 // call.
                 this.RubberFeedingQueue.Clear();//清空排料队列中胶料
                 RubberMachineParameterNotify.isMiddleDischarge = false;
-                SectionFormulaModel designModel = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.sectionFormulaState == SectionFormulaEnum.MiddleDischarge).FirstOrDefault();
-                if (designModel != null)
+                SectionFormulaModel meterMiddle = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.sectionFormulaState == SectionFormulaEnum.MiddleDischarge).FirstOrDefault();
+                if (meterMiddle != null)
                 {
-                    // Removes index 0 rather than designModel itself, so this assumes the first
+                    // Removes index 0 rather than meterMiddle itself, so this assumes the first
                     // section in the list is the one in MiddleDischarge; if an earlier section
                     // sits in another state, the wrong section is dropped.
                     CurrentRubberWorkOrder.listRubberSectionFormulas.RemoveAt(0);

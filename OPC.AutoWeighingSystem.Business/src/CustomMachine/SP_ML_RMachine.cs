@@ -482,8 +482,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     //中间桶需要下料
                     if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.sectionFormulaState == SectionFormulaEnum.MiddleDischarge).Count() > 0)
                     {
-                        SectionFormulaModel wSMs = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.sectionFormulaState == SectionFormulaEnum.MiddleDischarge).FirstOrDefault();
-                        if (wSMs != null)
+                        SectionFormulaModel sectionFormulaModel = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.sectionFormulaState == SectionFormulaEnum.MiddleDischarge).FirstOrDefault();
+                        if (sectionFormulaModel != null)
                         {
                             #region 投料
                             arrLog = new ArrayList();
@@ -804,10 +804,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     #region PC 状态机物料下碳黑，批中加料，加料物料
                     if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.sectionFormulaState == SectionFormulaEnum.MiddleDischarge).Count() > 0)
                     {
-                        SectionFormulaModel wSMs =
+                        SectionFormulaModel sectionFormulaModel =
                             CurrentRubberWorkOrder.listRubberSectionFormulas.Where(
                             meterState => meterState.sectionFormulaState == SectionFormulaEnum.MiddleDischarge).FirstOrDefault();
-                        if (wSMs != null)
+                        if (sectionFormulaModel != null)
                         {
                             #region 工艺队列
                             //工艺队列
@@ -850,15 +850,15 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     #region PC 状态机物料下碳黑，批中加料，加料物料
                     if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.sectionFormulaState == SectionFormulaEnum.MiddleDischarge).Count() > 0)
                     {
-                        SectionFormulaModel wSMs =
+                        SectionFormulaModel sectionFormulaModel =
                             CurrentRubberWorkOrder.listRubberSectionFormulas.Where(
                             meterState => meterState.sectionFormulaState == SectionFormulaEnum.MiddleDischarge).FirstOrDefault();
-                        if (wSMs != null)
+                        if (sectionFormulaModel != null)
                         {
                             #region Log
                             arrLog = new ArrayList();
-                            arrLog.Add(string.Format("胶料当前批次:{0},工艺当前批次：{1}", wSMs.CurrentBatch, CurrentProcessWorkOrder.CurrentBatch));
-                            arrLog.Add(string.Format("胶料当前段:{0},工艺当前段：{1}", wSMs.Section, MixerRealTimeValueNotify.CurrentProcessConfig.StepNo));
+                            arrLog.Add(string.Format("胶料当前批次:{0},工艺当前批次：{1}", sectionFormulaModel.CurrentBatch, CurrentProcessWorkOrder.CurrentBatch));
+                            arrLog.Add(string.Format("胶料当前段:{0},工艺当前段：{1}", sectionFormulaModel.Section, MixerRealTimeValueNotify.CurrentProcessConfig.StepNo));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.DEBUG, "process");
 
                             arrLog = new ArrayList();
@@ -870,8 +870,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             // The bucket starts only when the rubber section's batch and section
                             // match the mixer's current batch and step. Otherwise the token stays
                             // queued for a later trigger.
-                            if (CurrentProcessWorkOrder.CurrentBatch == wSMs.CurrentBatch
-                                    && MixerRealTimeValueNotify.CurrentProcessConfig.StepNo == wSMs.Section)
+                            if (CurrentProcessWorkOrder.CurrentBatch == sectionFormulaModel.CurrentBatch
+                                    && MixerRealTimeValueNotify.CurrentProcessConfig.StepNo == sectionFormulaModel.Section)
                             {
                                 OnRubberDischargeRun();
                             }
