@@ -32,7 +32,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
         {
             // The result stays true unless a formula that has the chosen section is found in a
             // state other than MiddleDischarge, or no section is found at all.
-            bool IsBoolean = true;
+            bool result = true;
             int mSection = 0;
             try
             {
@@ -108,7 +108,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             {
                                 if (sec.sectionFormulaState != SystemEnum.SectionFormulaEnum.MiddleDischarge)
                                 {
-                                    IsBoolean = false;
+                                    result = false;
                                 }
                             }
                             else
@@ -125,9 +125,9 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 // reported as dischargeable.
                 if (mSection == 0)
                 {
-                    IsBoolean = false;
+                    result = false;
                 }
-                return IsBoolean;
+                return result;
                 #endregion 查询是否有未执行中间出料的记录
             }
             catch (Exception ex)
@@ -168,10 +168,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             FormulaDetailModel detail = null;
                             // Only the first scale formula for this scale type is used, and within
                             // it only the first section in Metering state.
-                            ScaleFormulaModel tsfbl = CurrentWorkOrder.listScaleFormulas.Where(ft => ft.ScaleType == ScaleType).FirstOrDefault();
-                            if (tsfbl != null)
+                            ScaleFormulaModel scaleFormula = CurrentWorkOrder.listScaleFormulas.Where(ft => ft.ScaleType == ScaleType).FirstOrDefault();
+                            if (scaleFormula != null)
                             {
-                                SectionFormulaModel sms = tsfbl.listSectionFormulas.Where(sms1 => sms1.sectionFormulaState == SystemEnum.SectionFormulaEnum.Metering).FirstOrDefault();
+                                SectionFormulaModel sms = scaleFormula.listSectionFormulas.Where(sms1 => sms1.sectionFormulaState == SystemEnum.SectionFormulaEnum.Metering).FirstOrDefault();
                                 if (sms != null)
                                 {
                                     // MeasurementIndex is 1-based into the details sorted by
@@ -275,10 +275,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         try
                         {
                             FormulaDetailModel detail = null;
-                            ScaleFormulaModel tsfbl = CurrentWorkOrder.listScaleFormulas.Where(ft => ft.ScaleType == ScaleType).FirstOrDefault();
-                            if (tsfbl != null)
+                            ScaleFormulaModel scaleFormula = CurrentWorkOrder.listScaleFormulas.Where(ft => ft.ScaleType == ScaleType).FirstOrDefault();
+                            if (scaleFormula != null)
                             {
-                                SectionFormulaModel sms = tsfbl.listSectionFormulas.Where(sms1 => sms1.sectionFormulaState == SystemEnum.SectionFormulaEnum.Metering).FirstOrDefault();
+                                SectionFormulaModel sms = scaleFormula.listSectionFormulas.Where(sms1 => sms1.sectionFormulaState == SystemEnum.SectionFormulaEnum.Metering).FirstOrDefault();
                                 if (sms != null)
                                 {
                                     if (sms.listFormulaDetails.Count >= MeasurementIndex)
@@ -353,10 +353,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         try
                         {
                             FormulaDetailModel detail = null;
-                            ScaleFormulaModel tsfbl = CurrentWorkOrder.listScaleFormulas.Where(ft => ft.ScaleType == ScaleType).FirstOrDefault();
-                            if (tsfbl != null)
+                            ScaleFormulaModel scaleFormula = CurrentWorkOrder.listScaleFormulas.Where(ft => ft.ScaleType == ScaleType).FirstOrDefault();
+                            if (scaleFormula != null)
                             {
-                                SectionFormulaModel sms = tsfbl.listSectionFormulas.Where(sms1 => sms1.sectionFormulaState == SystemEnum.SectionFormulaEnum.Metering).FirstOrDefault();
+                                SectionFormulaModel sms = scaleFormula.listSectionFormulas.Where(sms1 => sms1.sectionFormulaState == SystemEnum.SectionFormulaEnum.Metering).FirstOrDefault();
                                 if (sms != null)
                                 {
                                     // The same 1-based index rule as MeasurementON applies. Out of

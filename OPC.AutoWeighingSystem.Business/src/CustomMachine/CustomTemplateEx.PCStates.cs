@@ -503,31 +503,31 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
             int minSection = 0;
             try
             {
-                bool isinit = true;
+                bool isGetMinSection = true;
                 // Only scales whose formula type is AutoDischarge take part. A scale with a null
                 // section list is skipped in both passes below.
                 var curFormulaScale = this.CurrentWorkOrder.listScaleFormulas.Where(fts => fts.ScaleFormulaType == FormulaType.AutoDischarge);
                 int t = 0;
-                foreach (var wsfl in curFormulaScale)
+                foreach (var itemScaleFormula in curFormulaScale)
                 {
-                    if (wsfl.listSectionFormulas != null)
+                    if (itemScaleFormula.listSectionFormulas != null)
                     {
-                        if (isinit)
+                        if (isGetMinSection)
                         {
                             // The first scale that still has a section not yet DischargeComplete
-                            // seeds minSection with its lowest such section. isinit then flips to
+                            // seeds minSection with its lowest such section. isGetMinSection then flips to
                             // false, so the later scales only compare against it.
-                            if (wsfl.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Count() > 0)//单段放料未完成的
+                            if (itemScaleFormula.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Count() > 0)//单段放料未完成的
                             {
-                                minSection = wsfl.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Min(s => s.Section);//单段放料未完成的最小段
-                                isinit = false;
+                                minSection = itemScaleFormula.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Min(s => s.Section);//单段放料未完成的最小段
+                                isGetMinSection = false;
                             }
                         }
                         else
                         {
-                            if (wsfl.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Count() > 0)//单段放料未完成的
+                            if (itemScaleFormula.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Count() > 0)//单段放料未完成的
                             {
-                                t = wsfl.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Min(s => s.Section);
+                                t = itemScaleFormula.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Min(s => s.Section);
                                 if (t < minSection)
                                 {
                                     minSection = t;
@@ -541,13 +541,13 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 // Discharge, or the result is false. A scale with no entry for minSection does not
                 // block it. Example: scale 1 has section 2 in Discharge and scale 2 has section 2
                 // in Weighing, so minSection is 2 and the result is false.
-                if (!isinit)
+                if (!isGetMinSection)
                 {
-                    foreach (var wsfl in curFormulaScale)
+                    foreach (var itemScaleFormula in curFormulaScale)
                     {
-                        if (wsfl.listSectionFormulas != null)
+                        if (itemScaleFormula.listSectionFormulas != null)
                         {
-                            var tdd = wsfl.listSectionFormulas.Where(sec => sec.Section == minSection).FirstOrDefault();
+                            var tdd = itemScaleFormula.listSectionFormulas.Where(sec => sec.Section == minSection).FirstOrDefault();
                             if (tdd != null)
                             {
                                 if (tdd.sectionFormulaState != SectionFormulaEnum.Discharge)
