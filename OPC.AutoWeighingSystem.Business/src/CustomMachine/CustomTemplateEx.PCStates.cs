@@ -547,10 +547,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     {
                         if (itemScaleFormula.listSectionFormulas != null)
                         {
-                            var tdd = itemScaleFormula.listSectionFormulas.Where(sec => sec.Section == minSection).FirstOrDefault();
-                            if (tdd != null)
+                            var sectionFormula = itemScaleFormula.listSectionFormulas.Where(sec => sec.Section == minSection).FirstOrDefault();
+                            if (sectionFormula != null)
                             {
-                                if (tdd.sectionFormulaState != SectionFormulaEnum.Discharge)
+                                if (sectionFormula.sectionFormulaState != SectionFormulaEnum.Discharge)
                                 {
                                     result = false;
                                 }
