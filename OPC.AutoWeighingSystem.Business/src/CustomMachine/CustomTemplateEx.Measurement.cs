@@ -210,7 +210,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             switch (ScaleType)
                             {
                                 case SystemEnum.ScaleType.HostScale:
-                                    HostRealTimeValue.SetValue = detail != null ? (decimal)detail.SetValue : (decimal)0;
+                                    HostRealTimeValue.SetValue = detail != null ? detail.SetValue : (decimal)0;
                                     HostRealTimeValue.BucketNo = detail != null ? detail.BucketNo : "";
                                     HostRealTimeValue.MaterialNo = detail != null ? detail.MaterialNo : "";
                                     HostRealTimeValue.MaterialName = detail != null ? detail.MaterialName : "";
@@ -218,14 +218,14 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     break;
 
                                 case SystemEnum.ScaleType.DeputyScale:
-                                    DeputyRealTimeValue.SetValue = detail != null ? (decimal)detail.SetValue : (decimal)0;
+                                    DeputyRealTimeValue.SetValue = detail != null ? detail.SetValue : (decimal)0;
                                     DeputyRealTimeValue.BucketNo = detail != null ? detail.BucketNo : "";
                                     DeputyRealTimeValue.MaterialNo = detail != null ? detail.MaterialNo : "";
                                     DeputyRealTimeValue.MaterialName = detail != null ? detail.MaterialName : "";
                                     break;
 
                                 case SystemEnum.ScaleType.LiquidScale:
-                                    LiquidRealTimeValue.SetValue = detail != null ? (decimal)detail.SetValue : (decimal)0;
+                                    LiquidRealTimeValue.SetValue = detail != null ? detail.SetValue : (decimal)0;
                                     LiquidRealTimeValue.BucketNo = detail != null ? detail.BucketNo : "";
                                     LiquidRealTimeValue.MaterialNo = detail != null ? detail.MaterialNo : "";
                                     LiquidRealTimeValue.MaterialName = detail != null ? detail.MaterialName : "";
