@@ -500,10 +500,9 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 bool ok = true;
                 if (obj != null)
                 {
-                    bool res = true;
                     // A non-null obj that does not parse as a bool makes TryParse set ok to false,
                     // so the scan is written as not OK. A null obj keeps ok true.
-                    res = bool.TryParse(obj.ToString(), out ok);
+                    bool.TryParse(obj.ToString(), out ok);
                 }
 
                 ArrayList arrLogDis = new ArrayList();
