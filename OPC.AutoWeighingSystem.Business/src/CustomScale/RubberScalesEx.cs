@@ -1495,7 +1495,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                                     // The update result is not checked. Once the check
                                                     // has passed, the material is marked scanned even if
                                                     // the update returns false.
-                                                    bool isupdate = bMaterialBarcode.UpdateRubberScaleBarcode(model);
+                                                    bMaterialBarcode.UpdateRubberScaleBarcode(model);
                                                     RubberMachineParameterNotify.RubberBarcode = data;
                                                     UpdateScanBarcode(BarcodeScanEnum.ScanComplete, data);
                                                     ScanFlagStart(0);
@@ -1539,7 +1539,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                         {
                                             try
                                             {
-                                                bool isupdate = bMaterialBarcode.UpdateRubberScaleBarcode(model);
+                                                bMaterialBarcode.UpdateRubberScaleBarcode(model);
                                                 RubberMachineParameterNotify.RubberBarcode = data;
                                                 UpdateScanBarcode(BarcodeScanEnum.ScanComplete, data);
                                                 ScanFlagStart(0);
@@ -1607,7 +1607,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                             {
                                                 try
                                                 {
-                                                    bool isupdate = bMaterialBarcode.UpdateRubberScaleBarcode(model);
+                                                    bMaterialBarcode.UpdateRubberScaleBarcode(model);
                                                     RubberMachineParameterNotify.RubberBarcode = data;
                                                     UpdateScanBarcode(BarcodeScanEnum.ScanComplete, data);
                                                     IPLCRepuestHandshakeDataUpload.ReceiveON();
@@ -1652,7 +1652,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                         {
                                             try
                                             {
-                                                bool isupdate = bMaterialBarcode.UpdateRubberScaleBarcode(model);
+                                                bMaterialBarcode.UpdateRubberScaleBarcode(model);
                                                 RubberMachineParameterNotify.RubberBarcode = data;
                                                 UpdateScanBarcode(BarcodeScanEnum.ScanComplete, data);
                                                 IPLCRepuestHandshakeDataUpload.ReceiveON();
