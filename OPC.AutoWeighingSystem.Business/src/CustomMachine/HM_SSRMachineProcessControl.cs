@@ -2476,7 +2476,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             {
                                 workOrderModel.CurrentProcessBatch = this.CurrentProcessWorkOrder.CurrentBatch;
                             }
-                            Boolean boolResult = b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel() { FinishBatchNum = this.CurrentProcessWorkOrder.CurrentBatch, WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo });
+                            b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel() { FinishBatchNum = this.CurrentProcessWorkOrder.CurrentBatch, WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo });
                         }
                         catch (System.Exception exp)
                         {
@@ -3062,7 +3062,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 model_WorkOrderCompletion.Batch = this.CurrentWorkOrder.CurrentBatch;
                                 AddWorkOrderCompletion(model_WorkOrderCompletion);
 
-                                Boolean boolResult = b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel() { FinishBatchNum = this.CurrentWorkOrder.CurrentBatch, WorkOrderNo = this.CurrentWorkOrder.WorkOrderNo });
+                                b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel() { FinishBatchNum = this.CurrentWorkOrder.CurrentBatch, WorkOrderNo = this.CurrentWorkOrder.WorkOrderNo });
                             }
                             catch (System.Exception exp)
                             {

@@ -1314,7 +1314,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             wocModel.Batch = CurrentProcessWorkOrder.CurrentBatch;
                             AddWorkOrderCompletion(wocModel);
                             //同时更新数据库
-                            bool boolis = b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel()
+                            b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel()
                             {
                                 WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo,
                                 FinishBatchNum = CurrentProcessWorkOrder.CurrentBatch,

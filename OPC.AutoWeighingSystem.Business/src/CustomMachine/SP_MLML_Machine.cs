@@ -861,7 +861,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     // and metering is still started below.
                                     if (CurrentWorkOrder.StartBatch == CurrentWorkOrder.CurrentBatch)
                                     {
-                                        bool bswo = b_WorkOrder.UpdateWorkOrderState(new AutoScale.Model.WorkOrderModel
+                                        b_WorkOrder.UpdateWorkOrderState(new AutoScale.Model.WorkOrderModel
                                         {
                                             OrderState = 2,
                                             WorkOrderNo = CurrentWorkOrder.WorkOrderNo
@@ -1446,7 +1446,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     AddWorkOrderCompletion(workOrderCompleteModel);
 
                     //生产批次
-                    bool b = b_WorkOrder.UpdateWorkOrderFinishBatch(
+                    b_WorkOrder.UpdateWorkOrderFinishBatch(
                          new AutoScale.Model.WorkOrderModel
                          {
                              FinishBatchNum = CurrentWorkOrder.CurrentBatch,

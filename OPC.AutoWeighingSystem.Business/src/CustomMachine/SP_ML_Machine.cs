@@ -805,7 +805,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     scaleWorkOrderCompletionModel.WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo;
                     scaleWorkOrderCompletionModel.Batch = CurrentProcessWorkOrder.CurrentBatch;
                     AddWorkOrderCompletion(scaleWorkOrderCompletionModel);
-                    bool update = b_WorkOrder.UpdateWorkOrderFinishBatch(new WorkOrderModel()
+                    b_WorkOrder.UpdateWorkOrderFinishBatch(new WorkOrderModel()
                     {
                         FinishBatchNum = CurrentProcessWorkOrder.CurrentBatch,
                         WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo

@@ -283,7 +283,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     AddWorkOrderCompletion(WCm);
                     
                     //更新本批次工单批次
-                    bool isP = b_WorkOrder.UpdateWorkOrderFinishBatch(
+                    b_WorkOrder.UpdateWorkOrderFinishBatch(
                         new WorkOrderModel() { FinishBatchNum = CurrentProcessWorkOrder.CurrentBatch, WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo });
                 }
                 catch (Exception ex)

@@ -1374,7 +1374,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             modelComplete.Batch = CurrentProcessWorkOrder.CurrentBatch;
                             AddWorkOrderCompletion(modelComplete);
 
-                            bool boolIsUpdateFinish_Batch = b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel()
+                            b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel()
                             {
                                 WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo,
 
