@@ -26,7 +26,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
     public partial class CustomTemplateEx : Control
     {
         #region 自动、手动
-        private void Auto_Maunal(bool value)
+        private void Auto_Manual(bool value)
         {
 
             try
@@ -91,7 +91,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                // Re-arms Auto_Maunal whatever the outcome. On failure only a log line is written
+                // Re-arms Auto_Manual whatever the outcome. On failure only a log line is written
                 // and the write is not reissued.
                 this.isAuto_Manual = true;
                 int UpLoadID;
@@ -175,7 +175,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         arrLog = new ArrayList();
                         arrLog.Add(string.Format("PC 开始写入PCReady值{0}", value));
                         Log.GetIns().WriteReadmeLog(arrLog, LogType.Implement);
-                        // As in Auto_Maunal, this flag is restored in the catch if an exception
+                        // As in Auto_Manual, this flag is restored in the catch if an exception
                         // occurs before the write completes.
                         this.isPCReady = false;
                         this.IOPCGroupPCReady.DeviceGroup.ListItems.ForEach(v => v.Value = value ? "1" : "0");

@@ -41,11 +41,11 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
             {
                 if (runningState == SystemEnum.RunningState.IDLE)
                 {
-                    Auto_Maunal(false);
+                    Auto_Manual(false);
                 }
                 else if (runningState == SystemEnum.RunningState.MANUAL)
                 {
-                    Auto_Maunal(true);
+                    Auto_Manual(true);
                 }
             }
             catch (Exception ex)
