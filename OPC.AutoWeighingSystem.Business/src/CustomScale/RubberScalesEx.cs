@@ -1339,7 +1339,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
         /// <returns>返回值(true表示获取成功,false为获取失败)</returns>
         private bool GetMeteringFormulaDetail(out FormulaDetailModel ScanMaterial)
         {
-            bool isEixt = false;
+            bool isExist = false;
             // The returned object is a partial copy holding only MaterialNo, MaterialType and
             // BarcodeState. Changing it does not touch the formula. Use UpdateScanBarcode for
             // that.
@@ -1355,16 +1355,16 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                         ScanMaterial.MaterialNo = FormulaDetail.MaterialNo;
                         ScanMaterial.MaterialType = FormulaDetail.MaterialType;
                         ScanMaterial.BarcodeState = FormulaDetail.BarcodeState;
-                        isEixt = true;
+                        isExist = true;
                     }
                 }
             }
             catch (Exception e)
             {
                 Log.GetIns().WriteErrorLog(e, LogType.运行警报日志);
-                return isEixt;
+                return isExist;
             }
-            return isEixt;
+            return isExist;
         }
         /// <summary>
         /// 获取原料类型对应的胶料校验设置
