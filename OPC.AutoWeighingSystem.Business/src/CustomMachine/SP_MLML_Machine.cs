@@ -1181,8 +1181,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
         /// 磅秤类型判断(结合系统配置)
         /// </summary>
         /// <param name="ScaleType"></param>
-        /// <param name="isMiddleBuctet"></param>
-        private void ScaleTypeJudge(bool isMiddleBuctet, SystemEnum.ScaleType ScaleType)
+        /// <param name="isMiddleBucket"></param>
+        private void ScaleTypeJudge(bool isMiddleBucket, SystemEnum.ScaleType ScaleType)
         {
             try
             {
@@ -1199,14 +1199,14 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         {
                             if (SystemSetting.ScaleType[0].ToString().ToUpper() == "L")
                             {
-                                if (isMiddleBuctet)
+                                if (isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
                             }
                             else
                             {
-                                if (!isMiddleBuctet)
+                                if (!isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
@@ -1218,14 +1218,14 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         {
                             if (SystemSetting.ScaleType[1].ToString().ToUpper() == "L")
                             {
-                                if (isMiddleBuctet)
+                                if (isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
                             }
                             else
                             {
-                                if (!isMiddleBuctet)
+                                if (!isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
@@ -1237,14 +1237,14 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         {
                             if (SystemSetting.ScaleType[2].ToString().ToUpper() == "L")
                             {
-                                if (isMiddleBuctet)
+                                if (isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
                             }
                             else
                             {
-                                if (!isMiddleBuctet)
+                                if (!isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }

@@ -53,8 +53,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     bool isStart = false;
                     // Metering starts only when a new batch formula was loaded for the first
                     // queued order's line; in every other case the PC control is reset instead.
-                    bool isNweWorkOrder = OnUpdateCurrentBatchFormula(listWorkOrders[0].LineNo);
-                    if (isNweWorkOrder)
+                    bool isNewWorkOrder = OnUpdateCurrentBatchFormula(listWorkOrders[0].LineNo);
+                    if (isNewWorkOrder)
                     {
                         isStart = true;
                         //启动计量
@@ -535,7 +535,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
         /// ignored. If the position for this scale is missing from SystemSetting.ScaleType, nothing
         /// is recorded.
         /// </summary>
-        private void ScaleTypeJudge(bool isMiddleBuctet, ScaleType ScaleType)
+        private void ScaleTypeJudge(bool isMiddleBucket, ScaleType ScaleType)
         {
             try
             {
@@ -550,14 +550,14 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         {
                             if (SystemSetting.ScaleType[0].ToString().ToUpper() == "L")
                             {
-                                if (isMiddleBuctet)
+                                if (isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
                             }
                             else
                             {
-                                if (!isMiddleBuctet)
+                                if (!isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
@@ -570,14 +570,14 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         {
                             if (SystemSetting.ScaleType[1].ToString().ToUpper() == "L")
                             {
-                                if (isMiddleBuctet)
+                                if (isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
                             }
                             else
                             {
-                                if (!isMiddleBuctet)
+                                if (!isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
@@ -589,14 +589,14 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         {
                             if (SystemSetting.ScaleType[2].ToString().ToUpper() == "L")
                             {
-                                if (isMiddleBuctet)
+                                if (isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
                             }
                             else
                             {
-                                if (!isMiddleBuctet)
+                                if (!isMiddleBucket)
                                 {
                                     ScaleDischargeComplete(ScaleType);
                                 }
@@ -761,8 +761,8 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     {
                         if (listWorkOrders.Count > 0)
                         {
-                            bool isNweWorkOrder = OnUpdateCurrentBatchFormula(listWorkOrders[0].LineNo);
-                            if (isNweWorkOrder)
+                            bool isNewWorkOrder = OnUpdateCurrentBatchFormula(listWorkOrders[0].LineNo);
+                            if (isNewWorkOrder)
                             {
                                 OnLed_ProBatchUpt();
                                 BatchStartMetering();
