@@ -126,7 +126,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             OnUpdateCurrentProcessDetail(listWorkOrders[0].LineNo);
 
                             MState = RunningState.RUNNING;
-                            OnUpdateWorkOrderState(new WorkOrderModel { OrderState = 2, WorkOrderNo = listWorkOrders[0].WorkOrderNo });
+                            OnUpdateWorkOrderState(new WorkOrderModel { OrderState = (int)OrderStateEnum.Running, WorkOrderNo = listWorkOrders[0].WorkOrderNo });
 
                             OnMixerProcessRun();
 

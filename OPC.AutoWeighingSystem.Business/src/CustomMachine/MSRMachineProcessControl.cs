@@ -154,7 +154,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 MState = RunningState.RUNNING;
                                 // Marks the first queued work order with state 2 when production
                                 // begins here. MixerProcessEnd later writes 3 or 1.
-                                OnUpdateWorkOrderState(new AutoScale.Model.WorkOrderModel() { WorkOrderNo = listWorkOrders[0].WorkOrderNo, OrderState = 2 });
+                                OnUpdateWorkOrderState(new AutoScale.Model.WorkOrderModel() { WorkOrderNo = listWorkOrders[0].WorkOrderNo, OrderState = (int)OrderStateEnum.Running });
                                 OnLed_ProStart();
                             }
                             catch (Exception ex)

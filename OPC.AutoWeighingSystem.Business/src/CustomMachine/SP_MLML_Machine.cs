@@ -863,11 +863,11 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     {
                                         b_WorkOrder.UpdateWorkOrderState(new AutoScale.Model.WorkOrderModel
                                         {
-                                            OrderState = 2,
+                                            OrderState = (int)AutoScale.Model.OrderStateEnum.Running,
                                             WorkOrderNo = CurrentWorkOrder.WorkOrderNo
                                         });
 
-                                        ExcuteWorkOrderChange(CurrentWorkOrder.WorkOrderNo, 2);
+                                        ExcuteWorkOrderChange(CurrentWorkOrder.WorkOrderNo, (int)AutoScale.Model.OrderStateEnum.Running);
 
                                         arrLog = new ArrayList();
                                         arrLog.Add(string.Format("更新工单{0}状态为2",
@@ -1459,10 +1459,10 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         bool state = b_WorkOrder.UpdateWorkOrderState(
                             new AutoScale.Model.WorkOrderModel
                             {
-                                OrderState = 3,
+                                OrderState = (int)AutoScale.Model.OrderStateEnum.Completed,
                                 WorkOrderNo = CurrentWorkOrder.WorkOrderNo
                             });
-                        ExcuteWorkOrderChange(CurrentWorkOrder.WorkOrderNo, 3);
+                        ExcuteWorkOrderChange(CurrentWorkOrder.WorkOrderNo, (int)AutoScale.Model.OrderStateEnum.Completed);
                         arrLog = new ArrayList();
                         arrLog.Add(string.Format("更新工单{0}状态为3",
                             CurrentWorkOrder.WorkOrderNo));

@@ -175,7 +175,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 {
                                     WorkOrderNo = listWorkOrders[0].WorkOrderNo,
 
-                                    OrderState = 2
+                                    OrderState = (int)OrderStateEnum.Running
                                 });
 
                                 OnLed_ProStart();
