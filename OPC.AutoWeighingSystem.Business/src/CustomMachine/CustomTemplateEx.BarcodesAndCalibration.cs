@@ -49,7 +49,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 if (CurrentProcessWorkOrder.listProcessConfigModels
                     .Where(ps =>
                         ps.ProcessStepState == SystemEnum.ProcessStepStateEnum.OnGoing
-                        && (ps.Type == 22 || ps.Type == 23)).Count() > 0)
+                        && (ps.Type == (int)SystemEnum.ProcessTypeEnum.HighRubberFeedin || ps.Type == (int)SystemEnum.ProcessTypeEnum.HighMainFeedin)).Count() > 0)
                 {
                     return false;
                 }

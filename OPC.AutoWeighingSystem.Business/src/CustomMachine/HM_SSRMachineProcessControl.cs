@@ -2712,7 +2712,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 };
 
                 //工艺类型22、23记为完成时间，其余记为结束时间
-                bool isCompleteType = ProcessConfigModel.Type == 22 || ProcessConfigModel.Type == 23;
+                bool isCompleteType = ProcessConfigModel.Type == (int)SystemEnum.ProcessTypeEnum.HighRubberFeedin || ProcessConfigModel.Type == (int)SystemEnum.ProcessTypeEnum.HighMainFeedin;
                 // Types 22 and 23 store their time under Complete; all other types store it under
                 // End.
                 if (isCompleteType)
