@@ -1078,34 +1078,34 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                         {
                             switch (clienthandle)
                             {
-                                case 1:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.Type:
                                     break;
-                                case 2:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.MixingTime:
                                     CurrentProcessConfigModel.MixingTime = (decimal)dItemValues[clienthandle];
                                     break;
-                                case 3:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.Temperature:
                                     CurrentProcessConfigModel.Temperature = (decimal)dItemValues[clienthandle];
                                     break;
-                                case 4:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.Speed:
                                     CurrentProcessConfigModel.Speed = (decimal)dItemValues[clienthandle];
                                     break;
-                                case 5:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.Pressure:
                                     CurrentProcessConfigModel.Pressure = (decimal)dItemValues[clienthandle];
                                     break;
-                                case 6:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.Condition:
                                     // The cast to int truncates the scaled value toward zero.
                                     CurrentProcessConfigModel.Condition = (int)dItemValues[clienthandle];
                                     break;
-                                case 7:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.TippingBucketTime:
                                     break;
-                                case 8:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.DownTime:
                                     break;
-                                case 9:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.UpTime:
                                     break;
-                                case 10:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.Current:
                                     CurrentProcessConfigModel.Current = (decimal)dItemValues[clienthandle];
                                     break;
-                                case 11:
+                                case (int)Common.SystemManage.SystemEnum.ProcessParameterEnum.Power:
                                     CurrentProcessConfigModel.Power = (decimal)dItemValues[clienthandle];
                                     break;
                                 default:
