@@ -24,7 +24,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         // its last value.
                         switch (item.ClientHandle)
                         {
-                            case 1:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HostFormulaDownLoadStart:
                                 // An item is applied only when the read succeeded and its quality
                                 // is "good" in any letter case. A bad read keeps the previous
                                 // value instead of clearing it. A null Quality would throw here
@@ -42,7 +42,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 2:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HostFormulaDownLoadRequest:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (HostScale != null)
@@ -51,7 +51,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 3:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.DeputyFormulaDownLoadStart:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (DeputyScale != null)
@@ -60,7 +60,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 4:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.DeputyFormulaDownLoadRequest:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (DeputyScale != null)
@@ -69,7 +69,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 5:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.LiquidFormulaDownLoadStart:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (LiquidScale != null)
@@ -78,7 +78,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 6:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.LiquidFormulaDownLoadRequest:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (LiquidScale != null)
@@ -92,7 +92,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 break;
                             case 8:
                                 break;
-                            case 9:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HostDataUploadStart:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (HostScale != null)
@@ -104,7 +104,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 10:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HostDataUploadRequest:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (HostScale != null)
@@ -113,7 +113,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 11:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.DeputyDataUploadStart:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (DeputyScale != null)
@@ -122,7 +122,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 12:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.DeputyDataUploadRequest:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (DeputyScale != null)
@@ -131,7 +131,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 13:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.LiquidDataUploadStart:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (LiquidScale != null)
@@ -140,7 +140,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 14:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.LiquidDataUploadRequest:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     if (LiquidScale != null)
@@ -152,13 +152,13 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             #region 配方管理
                             // Handles 15 and 16 are a Start and Request pair for the rubber
                             // information upload.
-                            case 15://橡胶信息数据上传信号
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.RubberDataUploadStart://橡胶信息数据上传信号
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     RubberUploadStart = item.BooleanValue;
                                 }
                                 break;
-                            case 16://橡胶上传请求
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.RubberDataUploadRequest://橡胶上传请求
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     RubberUploadRequest = item.BooleanValue;
@@ -216,13 +216,13 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             // Handles 55 and 56 are a Start and Request pair for the rubber call.
                             // They sit in this region even though their numbers follow the
                             // group-control block.
-                            case 55://橡胶呼叫上传信号
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.RubberCallStart://橡胶呼叫上传信号
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     RubberCallStart = item.BooleanValue;
                                 }
                                 break;
-                            case 56://橡胶呼叫请求
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.RubberCallRequest://橡胶呼叫请求
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     RubberCallRequest = item.BooleanValue;
@@ -233,25 +233,25 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             // Handles 41–44 hold the group-call handshakes, a Start and Request
                             // pair for A and another for B. These objects get no null check,
                             // unlike the scales.
-                            case 41://A允许呼叫请求
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.ACallStart://A允许呼叫请求
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     IPLCRepuestHandshakeACall.Start = item.BooleanValue;
                                 }
                                 break;
-                            case 42://A启动允许呼叫请求
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.ACallRequest://A启动允许呼叫请求
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     IPLCRepuestHandshakeACall.Request = item.BooleanValue;
                                 }
                                 break;
-                            case 43://B允许呼叫请求
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.BCallStart://B允许呼叫请求
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     IPLCRepuestHandshakeBCall.Start = item.BooleanValue;
                                 }
                                 break;
-                            case 44://B启动允许呼叫请求
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.BCallRequest://B启动允许呼叫请求
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     IPLCRepuestHandshakeBCall.Request = item.BooleanValue;
@@ -280,13 +280,13 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 break;
                             #endregion
                             #region 串胶
-                            case 94:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.RubberLaser:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     RubberLaser = item.BooleanValue;
                                 }
                                 break;
-                            case 95:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.RubberDeliverLaser:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     RubberDeliverLaser = item.BooleanValue;
@@ -294,13 +294,13 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 break;
                              #endregion
                             #region 传送带转动
-                            case 97:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.MeasuringConveyor:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MeasuringConveyor = item.BooleanValue;
                                 }
                                 break;
-                            case 98:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.FeedingConveyor:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     FeedingConveyor = item.BooleanValue;
@@ -311,13 +311,13 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             // Cases run in handle order, not in source order. Each case sets one
                             // independent field, so the position of a region in the switch has no
                             // effect.
-                            case 91:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.RubberMachineAuto:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     Rubber_AUTO = item.BooleanValue;
                                 }
                                 break;
-                            case 92:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.RubberMachineManual:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     Rubber_MANUAL = item.BooleanValue;
@@ -328,7 +328,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             // Handle 83 sets the Auto bit and also drives the running state. A
                             // true Auto moves MState from MANUAL to IDLE. Every other state, and a
                             // false Auto, leaves MState as it is.
-                            case 83:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.MachineAuto:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MachineParametersNotify.Auto = item.BooleanValue;
@@ -345,7 +345,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             // from IDLE to MANUAL only. When Auto and Manual are both true in one
                             // batch, the final state depends on which item comes first in the
                             // array.
-                            case 84:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.MachineManual:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MachineParametersNotify.Manual = item.BooleanValue;
@@ -358,13 +358,13 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     }
                                 }
                                 break;
-                            case 85:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.MachineLocal:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MachineParametersNotify.Loacl = item.BooleanValue;
                                 }
                                 break;
-                            case 86:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.MachineRemote:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MachineParametersNotify.Remote = item.BooleanValue;
@@ -372,13 +372,13 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 break;
                             // Handles 200 and 201 skip the quality check and need only ResultID.
                             // Ready and Pause are therefore updated even from a non-good read.
-                            case 200:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.PCREADY:
                                 if (item.ResultID)
                                 {
                                     MachineParametersNotify.Ready = item.BooleanValue;
                                 }
                                 break;
-                            case 201:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.PAUSE:
                                 if (item.ResultID)
                                 {
                                     MachineParametersNotify.Pause = item.BooleanValue;
@@ -387,121 +387,121 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             // Handles 99–110 are feedback flags from the door, hammer and motor
                             // sensors. Handles 119–126 are command flags for the same parts. Each
                             // value is copied through unchanged.
-                            case 99:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.IntoTheRubbeDoorOpenInPlace:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     IntoTheRubbeDoorOpenInPlace = item.BooleanValue;
                                 }
                                 break;
-                            case 100:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.IntoTheRubbeDoorLockedInPlace:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     IntoTheRubbeDoorLockedInPlace = item.BooleanValue;
                                 }
                                 break;
-                            case 101:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HeavyHammerInPlaceOn:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     HeavyHammerInPlaceOn = item.BooleanValue;
                                 }
                                 break;
-                            case 102:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HeavyHammerInPlaceOff:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     HeavyHammerInPlaceOff = item.BooleanValue;
                                 }
                                 break;
-                            case 103:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.PlasticDoorOpenInPlace:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     PlasticDoorOpenInPlace = item.BooleanValue;
                                 }
                                 break;
-                            case 104:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.PlasticDoorCloseInPlace:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     PlasticDoorCloseInPlace = item.BooleanValue;
                                 }
                                 break;
-                            case 105:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.PlasticDoorLockedInPlace:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     PlasticDoorLockedInPlace = item.BooleanValue;
                                 }
                                 break;
-                            case 106:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.PlasticDoorLockInPlace:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     PlasticDoorLockInPlace = item.BooleanValue;
                                 }
                                 break;
-                            case 107:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.PlasticDoorUnLockInPlace:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     PlasticDoorUnLockInPlace = item.BooleanValue;
                                 }
                                 break;
-                            case 108:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.TheMotorStop:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     TheMotorStop = item.BooleanValue;
                                 }
                                 break;
-                            case 109:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.TheMotorRunning:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     TheMotorRunning = item.BooleanValue;
                                 }
                                 break;
-                            case 110:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.MixerToSuspend:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerToSuspend = item.BooleanValue;
                                 }
                                 break;
-                            case 119:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.IntoTheRubberDoorOpen:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     IntoTheRubberDoorOpen = item.BooleanValue;
                                 }
                                 break;
-                            case 120:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.IntoTheRubberDoorClose:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     IntoTheRubberDoorClose = item.BooleanValue;
                                 }
                                 break;
-                            case 121:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HeavyHammerRise:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     HeavyHammerRise = item.BooleanValue;
                                 }
                                 break;
-                            case 122:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HeavyHammerDown:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     HeavyHammerDown = item.BooleanValue;
                                 }
                                 break;
-                            case 123:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.ThePlasticDoorOpens:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     ThePlasticDoorOpens = item.BooleanValue;
                                 }
                                 break;
-                            case 124:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.ThePlasticDoorClose:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     ThePlasticDoorClose = item.BooleanValue;
                                 }
                                 break;
-                            case 125:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.RowOfPlasticDoorLock:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     RowOfPlasticDoorLock = item.BooleanValue;
                                 }
                                 break;
-                            case 126:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.RowOfPlasticDoorUnLock:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     RowOfPlasticDoorUnLock = item.BooleanValue;
@@ -510,61 +510,61 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             #endregion
                             #region 混炼机参数
                             // Handle 139 has no case, so it is never applied.
-                            case 137:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.MixerModel:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.ReverseOrFallen = item.BooleanValue;
                                 }
                                 break;
-                            case 138:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.ExistLatch:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.ExistLatch = item.BooleanValue;
                                 }
                                 break;
-                            case 140:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HMixerFeedingDoorOpenEnough:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.HMixerFeedingDoorOpenEnough = item.BooleanValue;
                                 }
                                 break;
-                            case 141:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HMixerFeedingDoorCloseEnough:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.HMixerFeedingDoorCloseEnough = item.BooleanValue;
                                 }
                                 break;
-                            case 142:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HDischargeDoorOpenEnough:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.HDischargeDoorOpenEnough = item.BooleanValue;
                                 }
                                 break;
-                            case 143:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HDischargeDoorCloseEnough:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.HDischargeDoorCloseEnough = item.BooleanValue;
                                 }
                                 break;
-                            case 144:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.LDischargeDoorOpenEnough:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.LDischargeDoorOpenEnough = item.BooleanValue;
                                 }
                                 break;
-                            case 145:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.LDischargeDoorCloseEnough:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.LDischargeDoorCloseEnough = item.BooleanValue;
                                 }
                                 break;
-                            case 146:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HighLowMixerDischarge:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.HighLowMixerDischarge = item.BooleanValue;
                                 }
                                 break;
-                            case 147:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HandFeedingComplete:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     // The inline note says this bit turns false in discharge mode
@@ -574,7 +574,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 break;
                             // One bit drives three things: the Auto flag of both the high and the
                             // low mixer panels, and the high mixer's control mode.
-                            case 148:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HighMixerControlMode:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     HMixerParametersNotify.Auto = item.BooleanValue;
@@ -587,20 +587,20 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     ShowHighMixerSpeed();
                                 }
                                 break;
-                            case 149:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HHostMotorRun:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.HHostMotorRun = item.BooleanValue;
                                     ShowHighMixerSpeed();
                                 }
                                 break;
-                            case 150:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.LHostMotorRun:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.LHostMotorRun = item.BooleanValue;
                                 }
                                 break;
-                            case 151:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HighMixerPause:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     // The pause state is written to both the status panel and this
@@ -609,28 +609,28 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                     HighMixerPause = item.BooleanValue;
                                 }
                                 break;
-                            case 152:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.LowMixerPause:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.LowMixerPause = item.BooleanValue;
                                     LowMixerPause = item.BooleanValue;
                                 }
                                 break;
-                            case 153:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HighMixerRunning:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.HighMixerRunning = item.BooleanValue;
                                     ShowHighMixerSpeed();
                                 }
                                 break;
-                            case 154:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.HighMixerHighSpeed:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.HighMixerHighSpeed = item.BooleanValue;
                                     ShowHighMixerSpeed();
                                 }
                                 break;
-                            case 155:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.LowMixerRunning:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     MixerStateNotify.LowMixerRunning = item.BooleanValue;
@@ -638,13 +638,13 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 break;
                             // Handles 202 and 203 are the Start and Request pair of the auto-check
                             // handshake.
-                            case 202:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.AutoCalibrationStart:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     IPLCRepuestHandshakeAutoCheck.Start = item.BooleanValue;
                                 }
                                 break;
-                            case 203:
+                            case (int)Common.SystemManage.SystemEnum.PLCControlRealTimeEnum.AutoCalibrationRequest:
                                 if (item.ResultID && item.Quality.ToLower() == "good")
                                 {
                                     IPLCRepuestHandshakeAutoCheck.Request = item.BooleanValue;
