@@ -26,7 +26,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
     public partial class CustomTemplateEx : Control
     {
         #region 自动、手动
-        private void Auto_Maunal(bool value)
+        private void Auto_Manual(bool value)
         {
 
             try
@@ -91,7 +91,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                // Re-arms Auto_Maunal whatever the outcome. On failure only a log line is written
+                // Re-arms Auto_Manual whatever the outcome. On failure only a log line is written
                 // and the write is not reissued.
                 this.isAuto_Manual = true;
                 int UpLoadID;
@@ -175,7 +175,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         arrLog = new ArrayList();
                         arrLog.Add(string.Format("PC 开始写入PCReady值{0}", value));
                         Log.GetIns().WriteReadmeLog(arrLog, LogType.Implement);
-                        // As in Auto_Maunal, this flag is restored in the catch if an exception
+                        // As in Auto_Manual, this flag is restored in the catch if an exception
                         // occurs before the write completes.
                         this.isPCReady = false;
                         this.IOPCGroupPCReady.DeviceGroup.ListItems.ForEach(v => v.Value = value ? "1" : "0");
@@ -503,31 +503,31 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
             int minSection = 0;
             try
             {
-                bool isinit = true;
+                bool isGetMinSection = true;
                 // Only scales whose formula type is AutoDischarge take part. A scale with a null
                 // section list is skipped in both passes below.
                 var curFormulaScale = this.CurrentWorkOrder.listScaleFormulas.Where(fts => fts.ScaleFormulaType == FormulaType.AutoDischarge);
                 int t = 0;
-                foreach (var wsfl in curFormulaScale)
+                foreach (var itemScaleFormula in curFormulaScale)
                 {
-                    if (wsfl.listSectionFormulas != null)
+                    if (itemScaleFormula.listSectionFormulas != null)
                     {
-                        if (isinit)
+                        if (isGetMinSection)
                         {
                             // The first scale that still has a section not yet DischargeComplete
-                            // seeds minSection with its lowest such section. isinit then flips to
+                            // seeds minSection with its lowest such section. isGetMinSection then flips to
                             // false, so the later scales only compare against it.
-                            if (wsfl.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Count() > 0)//单段放料未完成的
+                            if (itemScaleFormula.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Count() > 0)//单段放料未完成的
                             {
-                                minSection = wsfl.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Min(s => s.Section);//单段放料未完成的最小段
-                                isinit = false;
+                                minSection = itemScaleFormula.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Min(s => s.Section);//单段放料未完成的最小段
+                                isGetMinSection = false;
                             }
                         }
                         else
                         {
-                            if (wsfl.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Count() > 0)//单段放料未完成的
+                            if (itemScaleFormula.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Count() > 0)//单段放料未完成的
                             {
-                                t = wsfl.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Min(s => s.Section);
+                                t = itemScaleFormula.listSectionFormulas.Where(sms => !(sms.sectionFormulaState == SectionFormulaEnum.DischargeComplete)).Min(s => s.Section);
                                 if (t < minSection)
                                 {
                                     minSection = t;
@@ -541,16 +541,16 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 // Discharge, or the result is false. A scale with no entry for minSection does not
                 // block it. Example: scale 1 has section 2 in Discharge and scale 2 has section 2
                 // in Weighing, so minSection is 2 and the result is false.
-                if (!isinit)
+                if (!isGetMinSection)
                 {
-                    foreach (var wsfl in curFormulaScale)
+                    foreach (var itemScaleFormula in curFormulaScale)
                     {
-                        if (wsfl.listSectionFormulas != null)
+                        if (itemScaleFormula.listSectionFormulas != null)
                         {
-                            var tdd = wsfl.listSectionFormulas.Where(sec => sec.Section == minSection).FirstOrDefault();
-                            if (tdd != null)
+                            var sectionFormula = itemScaleFormula.listSectionFormulas.Where(sec => sec.Section == minSection).FirstOrDefault();
+                            if (sectionFormula != null)
                             {
-                                if (tdd.sectionFormulaState != SectionFormulaEnum.Discharge)
+                                if (sectionFormula.sectionFormulaState != SectionFormulaEnum.Discharge)
                                 {
                                     result = false;
                                 }

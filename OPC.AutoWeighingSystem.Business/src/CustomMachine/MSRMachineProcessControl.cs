@@ -154,7 +154,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 MState = RunningState.RUNNING;
                                 // Marks the first queued work order with state 2 when production
                                 // begins here. MixerProcessEnd later writes 3 or 1.
-                                OnUpdateWorkOrderState(new AutoScale.Model.WorkOrderModel() { WorkOrderNo = listWorkOrders[0].WorkOrderNo, OrderState = 2 });
+                                OnUpdateWorkOrderState(new AutoScale.Model.WorkOrderModel() { WorkOrderNo = listWorkOrders[0].WorkOrderNo, OrderState = (int)OrderStateEnum.Running });
                                 OnLed_ProStart();
                             }
                             catch (Exception ex)
@@ -1298,7 +1298,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 // complete" event returns at once. Every failure inside is caught and logged and
                 // never reaches the caller. Because it runs off the UI thread, anything it touches
                 // on screen has to be marshalled by the callee.
-                Task act = new Task(() =>
+                Task taskUpdateOrderState = new Task(() =>
                 {
                     #region Process 
                     try
@@ -1314,7 +1314,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             wocModel.Batch = CurrentProcessWorkOrder.CurrentBatch;
                             AddWorkOrderCompletion(wocModel);
                             //同时更新数据库
-                            bool boolis = b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel()
+                            b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel()
                             {
                                 WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo,
                                 FinishBatchNum = CurrentProcessWorkOrder.CurrentBatch,
@@ -1380,7 +1380,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                     #endregion
 
                 });
-                act.Start();
+                taskUpdateOrderState.Start();
             }
             catch (Exception ex)
             {

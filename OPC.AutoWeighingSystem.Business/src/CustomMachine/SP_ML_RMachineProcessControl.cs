@@ -175,7 +175,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                                 {
                                     WorkOrderNo = listWorkOrders[0].WorkOrderNo,
 
-                                    OrderState = 2
+                                    OrderState = (int)OrderStateEnum.Running
                                 });
 
                                 OnLed_ProStart();
@@ -1355,7 +1355,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
             try
             {
                 //开启线程,工艺高速循环无法等到界面层返回至后台层完成,产生过延迟写入
-                Task TaskUpdateOderState = new Task(() =>
+                Task taskUpdateOrderState = new Task(() =>
                 {
                     try
                     {
@@ -1374,7 +1374,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                             modelComplete.Batch = CurrentProcessWorkOrder.CurrentBatch;
                             AddWorkOrderCompletion(modelComplete);
 
-                            bool boolIsUpdateFinish_Batch = b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel()
+                            b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel()
                             {
                                 WorkOrderNo = CurrentProcessWorkOrder.WorkOrderNo,
 
@@ -1463,7 +1463,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         Log.GetIns().WriteErrorLog(ex);
                     }
                 });
-                TaskUpdateOderState.Start();
+                taskUpdateOrderState.Start();
             }
             catch (Exception ex)
             {
@@ -1481,7 +1481,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                 List<ProcessDataCollectionModel> listProcessDataCollectionModels = new List<ProcessDataCollectionModel>();
                 // Five rows are written per pass: pressure, speed, temperature, power and current,
                 // all for the current batch and step type. LineID and MachineType are fixed at 1.
-                Task TaskUpdateOderState = new Task(() =>
+                Task taskProcessDataCollectionModel = new Task(() =>
                 {
                     try
                     {
@@ -1596,7 +1596,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
                         Log.GetIns().WriteErrorLog(ex, LogType.默认日志);
                     }
                 });
-                TaskUpdateOderState.Start();
+                taskProcessDataCollectionModel.Start();
             }
             catch (Exception ex)
             {

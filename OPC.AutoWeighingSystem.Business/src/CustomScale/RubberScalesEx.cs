@@ -1339,7 +1339,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
         /// <returns>返回值(true表示获取成功,false为获取失败)</returns>
         private bool GetMeteringFormulaDetail(out FormulaDetailModel ScanMaterial)
         {
-            bool isEixt = false;
+            bool isExist = false;
             // The returned object is a partial copy holding only MaterialNo, MaterialType and
             // BarcodeState. Changing it does not touch the formula. Use UpdateScanBarcode for
             // that.
@@ -1355,16 +1355,16 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                         ScanMaterial.MaterialNo = FormulaDetail.MaterialNo;
                         ScanMaterial.MaterialType = FormulaDetail.MaterialType;
                         ScanMaterial.BarcodeState = FormulaDetail.BarcodeState;
-                        isEixt = true;
+                        isExist = true;
                     }
                 }
             }
             catch (Exception e)
             {
                 Log.GetIns().WriteErrorLog(e, LogType.运行警报日志);
-                return isEixt;
+                return isExist;
             }
-            return isEixt;
+            return isExist;
         }
         /// <summary>
         /// 获取原料类型对应的胶料校验设置
@@ -1495,7 +1495,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                                     // The update result is not checked. Once the check
                                                     // has passed, the material is marked scanned even if
                                                     // the update returns false.
-                                                    bool isupdate = bMaterialBarcode.UpdateRubberScaleBarcode(model);
+                                                    bMaterialBarcode.UpdateRubberScaleBarcode(model);
                                                     RubberMachineParameterNotify.RubberBarcode = data;
                                                     UpdateScanBarcode(BarcodeScanEnum.ScanComplete, data);
                                                     ScanFlagStart(0);
@@ -1539,7 +1539,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                         {
                                             try
                                             {
-                                                bool isupdate = bMaterialBarcode.UpdateRubberScaleBarcode(model);
+                                                bMaterialBarcode.UpdateRubberScaleBarcode(model);
                                                 RubberMachineParameterNotify.RubberBarcode = data;
                                                 UpdateScanBarcode(BarcodeScanEnum.ScanComplete, data);
                                                 ScanFlagStart(0);
@@ -1607,7 +1607,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                             {
                                                 try
                                                 {
-                                                    bool isupdate = bMaterialBarcode.UpdateRubberScaleBarcode(model);
+                                                    bMaterialBarcode.UpdateRubberScaleBarcode(model);
                                                     RubberMachineParameterNotify.RubberBarcode = data;
                                                     UpdateScanBarcode(BarcodeScanEnum.ScanComplete, data);
                                                     IPLCRepuestHandshakeDataUpload.ReceiveON();
@@ -1652,7 +1652,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                                         {
                                             try
                                             {
-                                                bool isupdate = bMaterialBarcode.UpdateRubberScaleBarcode(model);
+                                                bMaterialBarcode.UpdateRubberScaleBarcode(model);
                                                 RubberMachineParameterNotify.RubberBarcode = data;
                                                 UpdateScanBarcode(BarcodeScanEnum.ScanComplete, data);
                                                 IPLCRepuestHandshakeDataUpload.ReceiveON();
@@ -2011,7 +2011,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                Task taskrun3 = new Task(() =>
+                Task tskDischargeRun = new Task(() =>
                 {
                     try
                     {
@@ -2032,7 +2032,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomScale
                         return;
                     }
                 });
-                taskrun3.Start();
+                tskDischargeRun.Start();
             }
             catch (Exception e)
             {
