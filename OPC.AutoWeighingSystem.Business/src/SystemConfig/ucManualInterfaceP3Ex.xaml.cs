@@ -128,13 +128,13 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             {
                 if (values != null)
                 {
-                    foreach (var tp in listManualP)
+                    foreach (var sc in listManualP)
                     {
                         foreach (var item in values)
                         {
-                            if (tp.ClientHandle == item.ClientHandle)
+                            if (sc.ClientHandle == item.ClientHandle)
                             {
-                                tp.Value = item.BooleanValue;
+                                sc.Value = item.BooleanValue;
                             }
                         }
 
@@ -160,7 +160,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             {
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    int HasValue = 0;
+                    int intakeValveStatusCount = 0;
 
                     int num = 0;
                     // Assumes each grid holds exactly six Image children in valve order; more
@@ -172,7 +172,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                         System.Windows.Controls.Image img = (System.Windows.Controls.Image)gdIntakeValve1.Children[i];
                         BindReadValue(lsc, img, ref num);
                         IntakeValveStatus[i] = (num == 1);
-                        HasValue += num;
+                        intakeValveStatusCount += num;
                     }
                     for (int i = 0; i < gdIntakeValve2.Children.Count; i++)
                     {
@@ -180,11 +180,11 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                         System.Windows.Controls.Image img = (System.Windows.Controls.Image)gdIntakeValve2.Children[i];
                         BindReadValue(lsc, img, ref num);
                         IntakeValveStatus[i + 6] = (num == 1);
-                        HasValue += num;
+                        intakeValveStatusCount += num;
                     }
                     // True when at least one intake valve reads open; WriteIntakeValveStatus uses
                     // it to allow only one open intake valve at a time.
-                    HasWorkingIntakeValve = (HasValue > 0);
+                    HasWorkingIntakeValve = (intakeValveStatusCount > 0);
 
                     num = 0;
                     BindReadValue(lsc, imgAirMachine, ref num);
@@ -253,25 +253,25 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         {
             try
             {
-                Group<Item> PLC = null;
+                Group<Item> listGroup = null;
                 // Only the first group whose name matches is used; when none matches, the existing
                 // mirror list is kept as it is.
-                PLC = channel.ListItems.Where(n => n.Name == ListName).FirstOrDefault();
-                if (PLC == null) return;
+                listGroup = channel.ListItems.Where(n => n.Name == ListName).FirstOrDefault();
+                if (listGroup == null) return;
 
                 this.listManualP.Clear();
                 OPC.AutoWeighingSystem.Business.SystemConfig.SystemConfig sc;
                 //循环出所有当前的组中的项 并生成相应的类加载到 获得数据的列表中
-                foreach (var Item in PLC.ListItems)
+                foreach (var item in listGroup.ListItems)
                 {
                     sc = new OPC.AutoWeighingSystem.Business.SystemConfig.SystemConfig();
-                    sc.ItemName = Item.Name;
-                    sc.ClientHandle = Item.ClientHandle;
-                    sc.ServerHandle = Item.ServerHandle;
-                    sc.ShowMassage = Item.Name;
-                    sc.DecimalDigit = Item.DecimalDigit;
-                    sc.Type = Item.Type;
-                    sc.Byte = (Item.Byte);
+                    sc.ItemName = item.Name;
+                    sc.ClientHandle = item.ClientHandle;
+                    sc.ServerHandle = item.ServerHandle;
+                    sc.ShowMassage = item.Name;
+                    sc.DecimalDigit = item.DecimalDigit;
+                    sc.Type = item.Type;
+                    sc.Byte = (item.Byte);
                     this.listManualP.Add(sc);
                 }
             }
@@ -311,47 +311,47 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 //判断选择的进料阀和存入平台的相同 相同则不管   不相同的情况下，如果另一个进料阀为开，则先不执行 直接返回
                 if (HasWorkingIntakeValve && !IntakeValveStatus[i - 1])
                 {
-                    var o = System.Windows.Application.Current.FindResource("A591") == null ? "请先关闭其他打开的进料阀" : System.Windows.Application.Current.FindResource("A591").ToString();
-                    MessageBox.Show(o);
+                    var strShowMessage = System.Windows.Application.Current.FindResource("A591") == null ? "请先关闭其他打开的进料阀" : System.Windows.Application.Current.FindResource("A591").ToString();
+                    MessageBox.Show(strShowMessage);
                     return;
                 }
 
-                int aNo = 0;
-                int bNo = 0;
+                int areaNo = 0;
+                int plcBNo = 0;
                 // To open, the pipe must match exactly one area/bucket row; zero rows or several
                 // rows are both rejected.
                 bool closing = HasWorkingIntakeValve && IntakeValveStatus[i - 1];
                 DataTable dt = bm.GetBucketNoForManualMode(int.Parse(ScaleNo), i);
                 if (!closing && dt.Rows.Count != 1)
                 {
-                    var o = System.Windows.Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : System.Windows.Application.Current.FindResource("A592").ToString();
-                    MessageBox.Show(o);
+                    var strShowMessage = System.Windows.Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : System.Windows.Application.Current.FindResource("A592").ToString();
+                    MessageBox.Show(strShowMessage);
                     return;
                 }
                 if (!closing)
                 {
-                    aNo = int.Parse(dt.Rows[0]["AreaNo"].ToString());
-                    bNo = int.Parse(dt.Rows[0]["PlcBucketNo"].ToString());
+                    areaNo = int.Parse(dt.Rows[0]["AreaNo"].ToString());
+                    plcBNo = int.Parse(dt.Rows[0]["PlcBucketNo"].ToString());
                 }
                 // Area 0 is accepted but a bucket must be at least 1; these bounds are checked
                 // before any write happens.
-                if (!closing && (aNo < 0 || bNo < 1))
+                if (!closing && (areaNo < 0 || plcBNo < 1))
                 {
-                    var o = System.Windows.Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : System.Windows.Application.Current.FindResource("A592").ToString();
-                    MessageBox.Show(o);
+                    var strShowMessage = System.Windows.Application.Current.FindResource("A592") == null ? "进料管道与料桶匹配出错" : System.Windows.Application.Current.FindResource("A592").ToString();
+                    MessageBox.Show(strShowMessage);
                     return;
                 }
 
                 List<Item> list = new List<Item>(); 
                 foreach (var item in IOPCGroupManualP.DeviceGroup.ListItems)
                 {
-                    // n is the new valve state: false only when this valve is already open, and in
+                    // target is the new valve state: false only when this valve is already open, and in
                     // that case area and bucket are sent as 0.
-                    var n = (HasWorkingIntakeValve && IntakeValveStatus[i - 1]) ? false : true;
-                    if (!n)
+                    var target = (HasWorkingIntakeValve && IntakeValveStatus[i - 1]) ? false : true;
+                    if (!target)
                     {
-                        aNo = 0;
-                        bNo = 0;
+                        areaNo = 0;
+                        plcBNo = 0;
                     }
                     if (item.Name == s)
                     {
@@ -359,7 +359,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                         it.ClientHandle = item.ClientHandle;
                         it.DecimalDigit = item.DecimalDigit;
                         it.Byte = (item.Byte);
-                        it.Value = n;
+                        it.Value = target;
                         list.Add(it);
                     }
                     if (item.Name == "AreaNo")
@@ -368,7 +368,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                         it.ClientHandle = item.ClientHandle;
                         it.DecimalDigit = item.DecimalDigit;
                         it.Byte = (item.Byte);
-                        it.Value = aNo;
+                        it.Value = areaNo;
                         list.Add(it);
                     }
                     if (item.Name == "BucketNo")
@@ -377,7 +377,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                         it.ClientHandle = item.ClientHandle;
                         it.DecimalDigit = item.DecimalDigit;
                         it.Byte = (item.Byte);
-                        it.Value = bNo;
+                        it.Value = plcBNo;
                         list.Add(it);
                     }
                 }
