@@ -776,17 +776,17 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 Grid grd = (Grid)sender;
                 string tag = grd.Tag.ToString();
                 int index = int.Parse(tag);
-                bool b = false;
+                bool BooleanValue = false;
                 Dictionary<int, object> dicValue = new Dictionary<int, object>();
                 // The new value is the inverse of the last state the controller pushed into
                 // BucketRealValue, so a click toggles whatever the screen currently shows. Tags
-                // outside 1-12 leave the dictionary empty and b false, and nothing is written.
+                // outside 1-12 leave the dictionary empty and BooleanValue false, and nothing is written.
                 switch (index)
                 {
                     case 1:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_01.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_01.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             // The vibration screw handle is the high speed handle plus 24. For
                             // example, bucket 3 uses handle 3 for high speed and handle 27 for
@@ -796,89 +796,89 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                         }
                         break;
                     case 2:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_02.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_02.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
                         break;
                     case 3:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_03.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_03.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
                         break;
                     case 4:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_04.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_04.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
                         break;
                     case 5:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_05.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_05.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
                         break;
                     case 6:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_06.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_06.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
                         break;
                     case 7:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_07.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_07.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
                         break;
                     case 8:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_08.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_08.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
                         break;
                     case 9:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_09.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_09.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
                         break;
                     case 10:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_10.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_10.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
                         break;
                     case 11:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_11.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_11.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
                         break;
                     case 12:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_12.HighSpeed;
-                        dicValue.Add(index, b);
-                        if (!b)//停止高速螺旋时,同时停止振动螺旋
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_12.HighSpeed;
+                        dicValue.Add(index, BooleanValue);
+                        if (!BooleanValue)//停止高速螺旋时,同时停止振动螺旋
                         {
                             dicValue.Add(index + 24, false);
                         }
@@ -887,24 +887,24 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
 
                 // Only a start is checked against the other buckets. A stop is always written, so
                 // an operator can switch off a screw even while another one is running.
-                if (b)//判断不能同时启动两台高速螺旋/风机
+                if (BooleanValue)//判断不能同时启动两台高速螺旋/风机
                 {
                     Type t = BucketRealValue.GetType();
-                    System.Reflection.PropertyInfo[] ps = t.GetProperties();
+                    System.Reflection.PropertyInfo[] pInfo = t.GetProperties();
                     // Every public property of BucketRealValue is cast to
                     // BucketRealTimeValueNotify, so that class must expose only bucket properties;
                     // any other property type throws here, and the click ends in the message box.
-                    // Since b is true, the clicked bucket is currently off and is not counted, so
-                    // n is the number of other buckets whose high speed screw is running. If even
+                    // Since BooleanValue is true, the clicked bucket is currently off and is not counted, so
+                    // CountTrue is the number of other buckets whose high speed screw is running. If even
                     // one is running, the start is refused.
-                    int n = ps.Where(c => ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).HighSpeed).Count();
-                    if (n > 0)
+                    int CountTrue = pInfo.Where(c => ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).HighSpeed).Count();
+                    if (CountTrue > 0)
                     {
                         // The text is taken from the application resource "A594" when that
                         // resource exists, with the literal string as a fallback. The same pattern
                         // is used for "A593" and "A595".
-                        string s = Application.Current.FindResource("A594") == null ? "请先关闭其他启动的螺旋" : Application.Current.FindResource("A594").ToString();
-                        MessageBox.Show(s);
+                        string content = Application.Current.FindResource("A594") == null ? "请先关闭其他启动的螺旋" : Application.Current.FindResource("A594").ToString();
+                        MessageBox.Show(content);
                         return;
                     }
                 }
@@ -928,232 +928,232 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 Grid grd = (Grid)sender;
                 string tag = grd.Tag.ToString();
                 int index = int.Parse(tag);
-                bool b = false;
+                bool BooleanValue = false;
                 Dictionary<int, object> dicValue = new Dictionary<int, object>();
-                int n = 0;
-                // n is the first suction setting that is on for this bucket, checked in the order
-                // 01, 02, 03. If no setting is on, n stays 0, the interlock switch below matches
-                // no case, m stays 0, and the start is allowed.
+                int Speed_1 = 0;
+                // Speed_1 is the first suction setting that is on for this bucket, checked in the order
+                // 01, 02, 03. If no setting is on, Speed_1 stays 0, the interlock switch below matches
+                // no case, CountTrue stays 0, and the start is allowed.
                 switch (index)
                 {
                     case 1:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
                         // The suction valve handle is the bucket tag plus 50, so bucket 3 maps to
                         // handle 53. AreaNo goes to handle 72 and PLCBucketNo goes to handle 71 in
                         // the same write, so the controller receives the bucket identity together
                         // with the valve command. Those values come from ShowBucektMS and stay 0
                         // for buckets it never filled.
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_01.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_01.PLCBucketNo);
                         break;
                     case 2:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_02.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_02.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_02.PLCBucketNo);
                         break;
                     case 3:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_03.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_03.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_03.PLCBucketNo);
                         break;
                     case 4:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_04.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_04.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_04.PLCBucketNo);
                         break;
                     case 5:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_05.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_05.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_05.PLCBucketNo);
                         break;
                     case 6:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_06.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_06.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_06.PLCBucketNo);
                         break;
                     case 7:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_07.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_07.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_07.PLCBucketNo);
                         break;
                     case 8:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_08.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_08.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_08.PLCBucketNo);
                         break;
                     case 9:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_09.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_09.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_09.PLCBucketNo);
                         break;
                     case 10:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_10.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_10.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_10.PLCBucketNo);
                         break;
                     case 11:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_11.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_11.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_11.PLCBucketNo);
                         break;
                     case 12:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValve;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValve;
                         if (BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValveSetting_01)
                         {
-                            n = 1;
+                            Speed_1 = 1;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValveSetting_02)
                         {
-                            n = 2;
+                            Speed_1 = 2;
                         }
                         else if (BucketRealValue.BucketRealTimeValueNotify_NO_12.AbsorbingMaterialValveSetting_03)
                         {
-                            n = 3;
+                            Speed_1 = 3;
                         }
-                        dicValue.Add(index + 50, b);
+                        dicValue.Add(index + 50, BooleanValue);
                         dicValue.Add(72, BucketRealValue.BucketRealTimeValueNotify_NO_12.AreaNo);
                         dicValue.Add(71, BucketRealValue.BucketRealTimeValueNotify_NO_12.PLCBucketNo);
                         break;
@@ -1162,34 +1162,34 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 // A start is refused when another bucket already has its suction valve open on the
                 // same setting as this bucket. Buckets on different settings may run at the same
                 // time. Stopping a valve is never blocked.
-                if (b)//判断不能同时启动两台风机
+                if (BooleanValue)//判断不能同时启动两台风机
                 {
                     Type t = BucketRealValue.GetType();
-                    System.Reflection.PropertyInfo[] ps = t.GetProperties();
-                    int m = 0;
-                    switch (n)
+                    System.Reflection.PropertyInfo[] pInfo = t.GetProperties();
+                    int CountTrue = 0;
+                    switch (Speed_1)
                     {
                         case 1:
-                            // The clicked bucket's valve is closed whenever b is true, so it drops
+                            // The clicked bucket's valve is closed whenever BooleanValue is true, so it drops
                             // out of this count even though it shares the setting. The same rule
                             // as the high speed check applies: every public property must be a
                             // BucketRealTimeValueNotify.
-                            m = ps.Where(c => ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).AbsorbingMaterialValve
+                            CountTrue = pInfo.Where(c => ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).AbsorbingMaterialValve
                                 && ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).AbsorbingMaterialValveSetting_01).Count();
                             break;
                         case 2:
-                            m = ps.Where(c => ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).AbsorbingMaterialValve
+                            CountTrue = pInfo.Where(c => ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).AbsorbingMaterialValve
                                 && ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).AbsorbingMaterialValveSetting_02).Count();
                             break;
                         case 3:
-                            m = ps.Where(c => ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).AbsorbingMaterialValve
+                            CountTrue = pInfo.Where(c => ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).AbsorbingMaterialValve
                                 && ((BucketRealTimeValueNotify)c.GetValue(BucketRealValue, null)).AbsorbingMaterialValveSetting_03).Count();
                             break;
                     }
-                    if (m > 0)
+                    if (CountTrue > 0)
                     {
-                        string s = Application.Current.FindResource("A595") == null ? "请先关闭同一风机其他启动的吸风阀" : Application.Current.FindResource("A595").ToString();
-                        MessageBox.Show(s);
+                        string content = Application.Current.FindResource("A595") == null ? "请先关闭同一风机其他启动的吸风阀" : Application.Current.FindResource("A595").ToString();
+                        MessageBox.Show(content);
                         return;
                     }
                 }
@@ -1213,74 +1213,74 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 Grid grd = (Grid)sender;
                 string tag = grd.Tag.ToString();
                 int index = int.Parse(tag);
-                bool b = false;
-                bool v = false;
+                bool BooleanValue = false;
+                bool HighSpeedBool = false;
                 switch (index)
                 {
                     case 1:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_01.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_01.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_01.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_01.HighSpeed;
                         break;
                     case 2:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_02.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_02.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_02.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_02.HighSpeed;
                         break;
                     case 3:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_03.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_03.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_03.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_03.HighSpeed;
                         break;
                     case 4:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_04.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_04.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_04.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_04.HighSpeed;
                         break;
                     case 5:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_05.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_05.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_05.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_05.HighSpeed;
                         break;
                     case 6:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_06.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_06.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_06.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_06.HighSpeed;
                         break;
                     case 7:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_07.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_07.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_07.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_07.HighSpeed;
                         break;
                     case 8:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_08.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_08.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_08.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_08.HighSpeed;
                         break;
                     case 9:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_09.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_09.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_09.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_09.HighSpeed;
                         break;
                     case 10:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_10.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_10.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_10.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_10.HighSpeed;
                         break;
                     case 11:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_11.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_11.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_11.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_11.HighSpeed;
                         break;
                     case 12:
-                        b = !BucketRealValue.BucketRealTimeValueNotify_NO_12.Vibration;
-                        v = BucketRealValue.BucketRealTimeValueNotify_NO_12.HighSpeed;
+                        BooleanValue = !BucketRealValue.BucketRealTimeValueNotify_NO_12.Vibration;
+                        HighSpeedBool = BucketRealValue.BucketRealTimeValueNotify_NO_12.HighSpeed;
                         break;
                 }
 
                 // Vibration may only be started on a bucket whose high speed screw is already
                 // running. Stopping vibration is always allowed.
-                if (b)//启动振动螺旋,判断是否同时启动高速螺旋
+                if (BooleanValue)//启动振动螺旋,判断是否同时启动高速螺旋
                 {
-                    if (!v)
+                    if (!HighSpeedBool)
                     {
-                        string s = Application.Current.FindResource("A593") == null ? "请选启动螺旋" : Application.Current.FindResource("A593").ToString();
-                        MessageBox.Show(s);
+                        string content = Application.Current.FindResource("A593") == null ? "请选启动螺旋" : Application.Current.FindResource("A593").ToString();
+                        MessageBox.Show(content);
                         return;
                     }
                 }
                 // This uses the same offset of 24 as HighSpeed_MouseLeftButtonDown. For example,
                 // tag 5 writes handle 29.
-                WriteIntakeValveStatus(index + 24, b);
+                WriteIntakeValveStatus(index + 24, BooleanValue);
             }
             catch (Exception ex)
             {
@@ -1374,27 +1374,27 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 Grid grd = (Grid)sender;
                 string tag = grd.Tag.ToString();
                 int index = int.Parse(tag);
-                bool b = false;
+                bool BooleanValue = false;
                 // Tag 13 is the low speed screw, and tags 37-39 are the manual suction valves. Any
-                // other tag leaves b false, so that handle is written off.
+                // other tag leaves BooleanValue false, so that handle is written off.
                 switch (index)
                 {
                     case 13:
                         // Toggles against the last state the controller reported for handle 13.
-                        b = !LowSpeedFlagState.Value;
+                        BooleanValue = !LowSpeedFlagState.Value;
                         break;
                     case 37:
-                        b = !ManualSuction_01_FlagState.Value;
+                        BooleanValue = !ManualSuction_01_FlagState.Value;
                         break;
                     case 38:
-                        b = !ManualSuction_02_FlagState.Value;
+                        BooleanValue = !ManualSuction_02_FlagState.Value;
                         break;
                     case 39:
-                        b = !ManualSuction_03_FlagState.Value;
+                        BooleanValue = !ManualSuction_03_FlagState.Value;
                         break;
                 }
 
-                WriteIntakeValveStatus(index, b);
+                WriteIntakeValveStatus(index, BooleanValue);
             }
             catch (Exception ex)
             {
