@@ -545,7 +545,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                 BucketRealValue.BucketRealTimeValueNotify_NO_12.HighSpeed = item.BooleanValue;
                                 break;
                             case 13:
-                                LowSpeedFlagState.Value = (bool)item.BooleanValue;
+                                LowSpeedFlagState.Value = item.BooleanValue;
                                 break;
                             case 25:
                                 BucketRealValue.BucketRealTimeValueNotify_NO_01.Vibration = item.BooleanValue;
@@ -584,19 +584,19 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                 BucketRealValue.BucketRealTimeValueNotify_NO_12.Vibration = item.BooleanValue;
                                 break;
                             case 37:
-                                ManualSuction_01_FlagState.Value = (bool)item.BooleanValue;
+                                ManualSuction_01_FlagState.Value = item.BooleanValue;
                                 break;
                             case 38:
-                                ManualSuction_02_FlagState.Value = (bool)item.BooleanValue;
+                                ManualSuction_02_FlagState.Value = item.BooleanValue;
                                 break;
                             case 39:
-                                ManualSuction_03_FlagState.Value = (bool)item.BooleanValue;
+                                ManualSuction_03_FlagState.Value = item.BooleanValue;
                                 break;
                             case 40:
-                                DischargeFlagState.Value = (bool)item.BooleanValue;
+                                DischargeFlagState.Value = item.BooleanValue;
                                 break;
                             case 41:
-                                MiddleScaleDischargeFlagState.Value = (bool)item.BooleanValue;
+                                MiddleScaleDischargeFlagState.Value = item.BooleanValue;
                                 break;
                             case 51:
                                 BucketRealValue.BucketRealTimeValueNotify_NO_01.AbsorbingMaterialValve = item.BooleanValue;
