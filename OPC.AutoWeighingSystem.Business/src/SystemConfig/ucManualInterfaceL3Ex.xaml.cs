@@ -122,13 +122,13 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 {
                     // Values are matched by ClientHandle, not by name. Items missing from this
                     // update keep their last value.
-                    foreach (SystemConfig s in listManualP)
+                    foreach (SystemConfig sc in listManualP)
                     {
                         foreach (DeviceServiceEx.Device.Item item in values)
                         {
-                            if (s.ClientHandle == item.ClientHandle)
+                            if (sc.ClientHandle == item.ClientHandle)
                             {
-                                s.Value = item.BooleanValue;
+                                sc.Value = item.BooleanValue;
                             }
                         }
                     }
@@ -153,25 +153,25 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                     int n = 0;
                     for (int i = 0; i < gdIntakeValve1.Children.Count; i++)
                     {
-                        int s = 0;
+                        int flag = 0;
                         Image img = (Image)gdIntakeValve1.Children[i];
-                        BindReadValue(lsc, img, ref s);
+                        BindReadValue(lsc, img, ref flag);
                         // Grid child order sets the array slot. The first grid fills slots 0-3 and
                         // the second fills slots 4-7, so the images must stay in valve-number
                         // order to match the Tag numbers used in WriteIntakeValveStatus.
-                        IntakeValveStatus[i] = (s == 1);
-                        n += s;
+                        IntakeValveStatus[i] = (flag == 1);
+                        n += flag;
                     }
                     for (int i = 0; i < gdIntakeValve2.Children.Count; i++)
                     {
-                        int s = 0;
+                        int flag = 0;
                         Image img = (Image)gdIntakeValve2.Children[i];
-                        BindReadValue(lsc, img, ref s);
+                        BindReadValue(lsc, img, ref flag);
                         // The offset of 4 assumes gdIntakeValve1 holds exactly four images. If
                         // more are added, the two grids would overwrite each other's slots or run
                         // past the 8-element array.
-                        IntakeValveStatus[i + 4] = (s == 1);
-                        n += s;
+                        IntakeValveStatus[i + 4] = (flag == 1);
+                        n += flag;
                     }
                     // This is recomputed from the controller on every data change. It replaces the
                     // local guess that WriteIntakeValveStatus sets once a write is sent.
@@ -213,13 +213,13 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             try
             {
                 n = 0;
-                foreach (SystemConfig s in lsc)
+                foreach (SystemConfig sc in lsc)
                 {
-                    if (s.ItemName == img.Tag.ToString())
+                    if (sc.ItemName == img.Tag.ToString())
                     {
-                        // s.Value is cast directly to bool, so it must already hold a bool.
+                        // sc.Value is cast directly to bool, so it must already hold a bool.
                         // DataChangeEventHandler ensures this by storing BooleanValue.
-                        if ((bool)s.Value)
+                        if ((bool)sc.Value)
                         {
                             img.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/OPC.AutoWeighingSystem;component/Images/ManualButton4.png", UriKind.RelativeOrAbsolute));
                             n = 1;
@@ -285,8 +285,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         {
             try
             {
-                Image s = (Image)sender;
-                string tag = s.Tag.ToString();//读标签得到当前需要操作的阀门信息
+                Image img = (Image)sender;
+                string tag = img.Tag.ToString();//读标签得到当前需要操作的阀门信息
                 // The last two characters of the Tag give the valve number. "IntakeValve03" gives
                 // 3, which is used as IntakeValveStatus[2]. A Tag that does not end in two digits
                 // makes int.Parse throw, and the handler shows the message box.
@@ -407,8 +407,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         {
             try
             {
-                Image s = (Image)sender;
-                string tag= s.Tag.ToString();//读标签得到当前需要操作的阀门信息
+                Image img = (Image)sender;
+                string tag= img.Tag.ToString();//读标签得到当前需要操作的阀门信息
                 switch (tag)
                 {
                     case "AirBlowingValveForLiquid":
