@@ -450,8 +450,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                     {
                         // The localized resource A591 is used when it exists. Otherwise the
                         // built-in text is shown.
-                        string mssage = Application.Current.FindResource("A591") == null ? "请先关闭其他打开的吸风阀" : Application.Current.FindResource("A591").ToString();
-                        MessageBox.Show(mssage);
+                        string strShowMessage = Application.Current.FindResource("A591") == null ? "请先关闭其他打开的吸风阀" : Application.Current.FindResource("A591").ToString();
+                        MessageBox.Show(strShowMessage);
                         return;
                     }
                 }
