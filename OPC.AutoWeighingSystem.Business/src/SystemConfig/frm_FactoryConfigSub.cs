@@ -41,10 +41,10 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 dgvMenuLevel.AutoGenerateColumns = false;
                 dgvMenuLevel.DataSource = dtMenuLevels;
             }
-            catch (Exception P_exc)
+            catch (Exception ex)
             {
                 // When a load fails, the grid keeps its previous data source.
-                MessageBox.Show(P_exc.Message);
+                MessageBox.Show(ex.Message);
             }
 
         }
@@ -64,9 +64,9 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 if (FinishModified != null)
                     FinishModified();
             }
-            catch (Exception P_exc)
+            catch (Exception ex)
             {
-                MessageBox.Show(P_exc.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 
