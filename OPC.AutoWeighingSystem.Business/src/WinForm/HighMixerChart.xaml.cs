@@ -161,9 +161,9 @@ namespace OPC.AutoWeighingSystem.Business.WinForm
                     }
                     // sort++ runs before TimeSpan.FromSeconds(sort), so the first point's time is
                     // 1 s while its rank is 0.
-                    var d = new MixerRealTimeParameterNotify { OrderRank = sort++, OrderRankTimeSpan = TimeSpan.FromSeconds(sort), Current=this.mixerRealTimeParameterNotify.Current, Temperature=this.mixerRealTimeParameterNotify.Temperature };
+                    var mixerRealTimeParameterloop = new MixerRealTimeParameterNotify { OrderRank = sort++, OrderRankTimeSpan = TimeSpan.FromSeconds(sort), Current=this.mixerRealTimeParameterNotify.Current, Temperature=this.mixerRealTimeParameterNotify.Temperature };
                     //新增数据
-                    listmixerParams.Add(d);
+                    listmixerParams.Add(mixerRealTimeParameterloop);
                     //清除数据
                     pCurrent.Collection.Clear();
                     // Both sources are rebuilt in full from the list on each tick. This keeps them
