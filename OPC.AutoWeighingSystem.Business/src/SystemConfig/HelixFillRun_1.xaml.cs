@@ -331,13 +331,13 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                         }
                         if (t.GetType().Name == "BucketSettingNotify")
                         {
-                            BucketSettingNotify BucketSettingNotify = null;
-                            BucketSettingNotify = (BucketSettingNotify)t;
-                            if (BucketSettingNotify != null)
+                            BucketSettingNotify bucketSettingNotify = null;
+                            bucketSettingNotify = (BucketSettingNotify)t;
+                            if (bucketSettingNotify != null)
                             {
                                 // This runs for every slot, so a hopper that has stopped drawing
                                 // is cleared in the same pass that sets the new one.
-                                BucketSettingNotify.BucketDraw = suctionBucketNo.Contains(BucketSettingNotify.BucketNo);
+                                bucketSettingNotify.BucketDraw = suctionBucketNo.Contains(bucketSettingNotify.BucketNo);
                             }
                         }
                     }
@@ -379,16 +379,16 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                         }
                         if (t.GetType().Name == "BucketSettingNotify")
                         {
-                            BucketSettingNotify BucketSettingNotify = null;
-                            BucketSettingNotify = (BucketSettingNotify)t;
-                            if (BucketSettingNotify != null)
+                            BucketSettingNotify bucketSettingNotify = null;
+                            bucketSettingNotify = (BucketSettingNotify)t;
+                            if (bucketSettingNotify != null)
                             {
                                 // The search stops at the first match. If two slots in one group
                                 // share a BucketNo, only the first one found by reflection is
                                 // updated.
-                                if (BucketSettingNotify.BucketNo == ClientHandle)
+                                if (bucketSettingNotify.BucketNo == ClientHandle)
                                 {
-                                    BucketSettingNotify.BucketSetting = Value;
+                                    bucketSettingNotify.BucketSetting = Value;
                                     break;
                                 }
                             }
@@ -427,23 +427,23 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                     object t = pi.GetValue(MFeederSettingNotify, null);
                                     if (t.GetType().Name == "BucketSettingNotify")
                                     {
-                                        BucketSettingNotify BucketSettingNotify = (BucketSettingNotify)t;
-                                        if (BucketSettingNotify != null)
+                                        BucketSettingNotify bucketSettingNotify = (BucketSettingNotify)t;
+                                        if (bucketSettingNotify != null)
                                         {
                                             // int.Parse throws on an empty or non-numeric cell.
                                             // The catch below then stops the loop, so the
                                             // remaining rows are not applied.
-                                            if (BucketSettingNotify.BucketNo == int.Parse(ds.Tables[0].Rows[i]["ChannelNo"].ToString()))
+                                            if (bucketSettingNotify.BucketNo == int.Parse(ds.Tables[0].Rows[i]["ChannelNo"].ToString()))
                                             {
                                                 // The label joins the two columns with a hyphen. For
                                                 // example, BucketNo 5 and MaterialNo 100 give
                                                 // "5-100".
-                                                BucketSettingNotify.MaterialNo = ds.Tables[0].Rows[i]["BucketNo"].ToString() + "-" + ds.Tables[0].Rows[i]["MaterialNo"].ToString();
+                                                bucketSettingNotify.MaterialNo = ds.Tables[0].Rows[i]["BucketNo"].ToString() + "-" + ds.Tables[0].Rows[i]["MaterialNo"].ToString();
                                                 // PLCBucketNo and AreaNo are stored here so that a
                                                 // hopper click can write them back to the controller
                                                 // at handles BucketNo+80 and BucketNo+60.
-                                                BucketSettingNotify.PLCBucketNo = int.Parse(ds.Tables[0].Rows[i]["PLCBucketNo"].ToString());
-                                                BucketSettingNotify.AreaNo = int.Parse(ds.Tables[0].Rows[i]["AreaNo"].ToString());
+                                                bucketSettingNotify.PLCBucketNo = int.Parse(ds.Tables[0].Rows[i]["PLCBucketNo"].ToString());
+                                                bucketSettingNotify.AreaNo = int.Parse(ds.Tables[0].Rows[i]["AreaNo"].ToString());
                                                 break;
                                             }
                                         }
@@ -462,14 +462,14 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                                     object t = pi.GetValue(AFeederSettingNotify, null);
                                     if (t.GetType().Name == "BucketSettingNotify")
                                     {
-                                        BucketSettingNotify BucketSettingNotify = (BucketSettingNotify)t;
-                                        if (BucketSettingNotify != null)
+                                        BucketSettingNotify bucketSettingNotify = (BucketSettingNotify)t;
+                                        if (bucketSettingNotify != null)
                                         {
-                                            if (BucketSettingNotify.BucketNo == int.Parse(ds.Tables[0].Rows[i]["ChannelNo"].ToString()))
+                                            if (bucketSettingNotify.BucketNo == int.Parse(ds.Tables[0].Rows[i]["ChannelNo"].ToString()))
                                             {
-                                                BucketSettingNotify.MaterialNo = ds.Tables[0].Rows[i]["BucketNo"].ToString() + "-" + ds.Tables[0].Rows[i]["MaterialNo"].ToString();
-                                                BucketSettingNotify.PLCBucketNo = int.Parse(ds.Tables[0].Rows[i]["PLCBucketNo"].ToString());
-                                                BucketSettingNotify.AreaNo = int.Parse(ds.Tables[0].Rows[i]["AreaNo"].ToString());
+                                                bucketSettingNotify.MaterialNo = ds.Tables[0].Rows[i]["BucketNo"].ToString() + "-" + ds.Tables[0].Rows[i]["MaterialNo"].ToString();
+                                                bucketSettingNotify.PLCBucketNo = int.Parse(ds.Tables[0].Rows[i]["PLCBucketNo"].ToString());
+                                                bucketSettingNotify.AreaNo = int.Parse(ds.Tables[0].Rows[i]["AreaNo"].ToString());
                                                 break;
                                             }
                                         }
@@ -822,21 +822,21 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                         object t = pi.GetValue(MFeederSettingNotify, null);
                         if (t.GetType().Name == "BucketSettingNotify")
                         {
-                            BucketSettingNotify BucketSettingNotify = null;
-                            BucketSettingNotify = (BucketSettingNotify)t;
-                            if (BucketSettingNotify != null)
+                            BucketSettingNotify bucketSettingNotify = null;
+                            bucketSettingNotify = (BucketSettingNotify)t;
+                            if (bucketSettingNotify != null)
                             {
                                 // Only the first slot with this BucketNo is used. If no slot
                                 // matches, nothing is written.
-                                if (BucketSettingNotify.BucketNo == BucketNo)
+                                if (bucketSettingNotify.BucketNo == BucketNo)
                                 {
-                                    flag = !BucketSettingNotify.BucketSetting;
+                                    flag = !bucketSettingNotify.BucketSetting;
                                     //输出料斗
                                     dicValue.Add(ClientHanle, flag);
                                     //区号
-                                    dicValue.Add(BucketNo + 60, BucketSettingNotify.AreaNo);
+                                    dicValue.Add(BucketNo + 60, bucketSettingNotify.AreaNo);
                                     //plc料斗号
-                                    dicValue.Add(BucketNo + 80, BucketSettingNotify.PLCBucketNo);
+                                    dicValue.Add(BucketNo + 80, bucketSettingNotify.PLCBucketNo);
                                     break;
                                 }
                             }
@@ -898,19 +898,19 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                         object t = pi.GetValue(AFeederSettingNotify, null);
                         if (t.GetType().Name == "BucketSettingNotify")
                         {
-                            BucketSettingNotify BucketSettingNotify = null;
-                            BucketSettingNotify = (BucketSettingNotify)t;
-                            if (BucketSettingNotify != null)
+                            BucketSettingNotify bucketSettingNotify = null;
+                            bucketSettingNotify = (BucketSettingNotify)t;
+                            if (bucketSettingNotify != null)
                             {
-                                if (BucketSettingNotify.BucketNo == BucketNo)
+                                if (bucketSettingNotify.BucketNo == BucketNo)
                                 {
-                                    flag = !BucketSettingNotify.BucketSetting;
+                                    flag = !bucketSettingNotify.BucketSetting;
                                     //输出料斗
                                     dicValue.Add(ClientHanle, flag);
                                     //区号
-                                    dicValue.Add(BucketNo + 60, BucketSettingNotify.AreaNo);
+                                    dicValue.Add(BucketNo + 60, bucketSettingNotify.AreaNo);
                                     //plc料斗号
-                                    dicValue.Add(BucketNo + 80, BucketSettingNotify.PLCBucketNo);
+                                    dicValue.Add(BucketNo + 80, bucketSettingNotify.PLCBucketNo);
                                     break;
                                 }
                             }
