@@ -110,10 +110,10 @@ namespace OPC.AutoWeighingSystem.Business.WinForm
         {
             try
             {
-                (TimeSpanAxis as TimeSpanAxis).FixedStep = systemSetting.ChartXYMaximum.Count() > 3 ? systemSetting.ChartXYMaximum[3] : 1;
-                (TimeSpanAxis1 as TimeSpanAxis).FixedStep = systemSetting.ChartXYMaximum.Count() > 3 ? systemSetting.ChartXYMaximum[3] : 1;
-                (VerticalTimeSpanAxis1 as IntegerAxis).FixedStep = systemSetting.ChartXYMaximum.Count() > 4 ? systemSetting.ChartXYMaximum[4] : 20;
-                (VerticalTimeSpanAxis as IntegerAxis).FixedStep = systemSetting.ChartXYMaximum.Count() > 5 ? systemSetting.ChartXYMaximum[5] : 20;
+                TimeSpanAxis.FixedStep = systemSetting.ChartXYMaximum.Count() > 3 ? systemSetting.ChartXYMaximum[3] : 1;
+                TimeSpanAxis1.FixedStep = systemSetting.ChartXYMaximum.Count() > 3 ? systemSetting.ChartXYMaximum[3] : 1;
+                VerticalTimeSpanAxis1.FixedStep = systemSetting.ChartXYMaximum.Count() > 4 ? systemSetting.ChartXYMaximum[4] : 20;
+                VerticalTimeSpanAxis.FixedStep = systemSetting.ChartXYMaximum.Count() > 5 ? systemSetting.ChartXYMaximum[5] : 20;
 
                 // The MaxY and MaxY2 graphs are drawn with zero thickness. They exist only so
                 // FitToView keeps the vertical range from 0 up to the configured maximum:
