@@ -454,7 +454,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                     //写入值（新建）
                     List<DeviceServiceEx.Device.Item> lstDI = new List<DeviceServiceEx.Device.Item>();
                     //list用来缓存要写入的数据（客户端句柄，用于写入位控）
-                    foreach (var v in IOPCGroupManualP.DeviceGroup.ListItems.Where(n => n.Byte == (byte)0))
+                    foreach (var v in IOPCGroupManualP.DeviceGroup.ListItems.Where(n => n.Byte == 0))
                     {
                         DeviceServiceEx.Device.Item deviceItem = new DeviceServiceEx.Device.Item();
                         deviceItem.ClientHandle = v.ClientHandle;
