@@ -524,7 +524,7 @@ namespace OPC.AutoWeighingSystem.Business.ScanBarcodeProofing
                             MaterialBarcodeModel mModel = new MaterialBarcodeModel();
                             mModel.Barcode = data;
                             mModel.op1 = systemSetting.OperatorID;
-                            mModel.BucketNo = BucketNo.ToString();
+                            mModel.BucketNo = BucketNo;
 
                             bm.AddBarcodeToBucket(mModel);
 
