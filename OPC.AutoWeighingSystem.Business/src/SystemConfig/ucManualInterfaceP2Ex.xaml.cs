@@ -529,8 +529,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         }
 
         /// <summary>
-        /// Removes the manual-mode group from the server. Unloaded calls this, so when the control
-        /// is shown again the group is created anew in InitLoad.
+        /// Removes the manual-mode group from the server. Unloaded and the manual window's
+        /// Window_Unloaded call this when the window closes; InitLoad runs only from the constructor.
         /// </summary>
         public void Closed()
         {
