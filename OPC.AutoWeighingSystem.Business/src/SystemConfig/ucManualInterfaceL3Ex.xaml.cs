@@ -341,7 +341,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
 
                 List<Item> writeLit = new List<Item>();
                 //当前进料阀是打开的
-                bool blnStatus = HasWorkingIntakeValve && IntakeValveStatus[i - 1] == true ? false : true;
+                bool blnStatus = !closing;
                 //说明要关闭进料阀门
                 if (!blnStatus)
                 {

@@ -322,7 +322,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 //写入值（新建）
                 List<DeviceServiceEx.Device.Item> lstDI = new List<DeviceServiceEx.Device.Item>();
                 //True:打开进料阀；False:关闭进料阀；
-                bool target = (HasWorkingIntakeValve && IntakeValveStatus[i - 1]) ? false : true;
+                bool target = !closing;
                 // target is false only when the clicked valve is the one already open. Closing
                 // writes 0 to both AreaNo and BucketNo.
                 if (!target)

@@ -377,7 +377,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 // bl_flag is the value written to the valve, so true opens it and false closes it.
                 // The click closes the valve only when this valve is the open one; otherwise it
                 // opens.
-                bool bl_flag = !(HasWorkingIntakeValve && IntakeValveStatus[i - 1]);
+                bool bl_flag = !closing;
 
                 // When closing, AreaNo and BucketNo are written as 0, so the controller gets no
                 // target bucket with the close command.

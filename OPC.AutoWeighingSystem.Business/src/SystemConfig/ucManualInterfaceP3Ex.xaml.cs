@@ -347,7 +347,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 {
                     // target is the new valve state: false only when this valve is already open, and in
                     // that case area and bucket are sent as 0.
-                    var target = (HasWorkingIntakeValve && IntakeValveStatus[i - 1]) ? false : true;
+                    var target = !closing;
                     if (!target)
                     {
                         areaNo = 0;
