@@ -17,6 +17,7 @@ using OPC.AutoWeighingSystem.Business.CustomModel;
 using OPC.AutoWeighingSystem.Business.CustomScale;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 using OPC.AutoWeighingSystem.Business.ScanBarcodeProofing;
+using OPC.AutoWeighingSystem.Business.SystemConfig;
 using Xunit;
 
 namespace AutoWeighingSystem.Tests
@@ -380,6 +381,56 @@ namespace AutoWeighingSystem.Tests
             {
                 BusinessFormTests.Execute("DELETE FROM MaterialBarcode WHERE Barcode IN (@own, @other); DELETE FROM WeighingRecord WHERE WorkOrderNo = @workOrderNo; DELETE FROM RubberBarcodeRecord WHERE WorkOrderNo = @workOrderNo", new { own, other, workOrderNo });
             }
+        }
+
+        [Fact]
+        public void DeviceParametersAreArchivedFromTheControllersReadAndNotFromTheFirstZeroBinding()
+        {
+            var line = Connect();
+            server.SetDeviceValue("Line2.IOConfig_Main.StableTime", 25);
+            string archive = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ParameterXml", "Main Scale.xml");
+            File.Delete(archive);
+            Exception error = null;
+            var ui = new Thread(() =>
+            {
+                try
+                {
+                    using (var form = new frm_SystemConfig())
+                    {
+                        // What frm_SystemConfig(SystemSetting) takes from OPCSystemSetting and the setting before InitLoad.
+                        foreach (var field in new Dictionary<string, object>() { { "IOPCServer", server }, { "IDeviceChannel", line }, { "systemSetting", new SystemSetting() { MachineID = 2, MachineType = "0", ScaleType = "P".ToCharArray() } }, { "MasterScaleType", "P" } })
+                        {
+                            typeof(frm_SystemConfig).GetField(field.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, field.Value);
+                        }
+                        typeof(frm_SystemConfig).GetMethod("InitLoad", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+                        var rows = (List<SystemConfig>)Field(form, "listIOConfigMain");
+                        Assert.True(WaitFor(() => { System.Windows.Forms.Application.DoEvents(); return rows.Any(r => r.ClientHandle == 1 && 2.5.Equals(r.Value)); }));
+                    }
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(15000));
+            Assert.Null(error);
+            // The read's binding archives on the worker that delivered it.
+            string archived = null;
+            Assert.True(WaitFor(() =>
+            {
+                try
+                {
+                    var ds = new System.Data.DataSet();
+                    ds.ReadXml(archive);
+                    archived = ds.Tables[0].Select("ClientHandle = 1")[0]["Value"].ToString();
+                }
+                catch (Exception)
+                {
+                }
+                return archived == "2.5";
+            }), "archived " + archived);
         }
 
         /// <summary>

@@ -118,6 +118,11 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         /// </summary>
         DataTable dtOt = new DataTable();
 
+        /// <summary>
+        /// 已发出读取的参数组：其表格中为控制器读回的值时才存档，ShowConfig 先绑定的零值不存档
+        /// </summary>
+        private List<string> ltReadBack = new List<string>();
+
         #endregion
 
         /// <summary>
@@ -550,7 +555,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
         #region  主磅OPC ReadComplete、WriteComplete
         /// <summary>
         /// Each write completion triggers a fresh read. The grid then shows the values the
-        /// controller actually holds, and SetDgvDataSource archives them again.
+        /// controller actually holds, and SetDgvDataSource archives them when no archive exists yet.
         /// </summary>
         private void IOPCGroupIOConfigMain_AsyncWriteComplete(Item[] ItemValues, object requestHandle)
         {
@@ -695,6 +700,9 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             {
                 // With an empty list the grid keeps its old source and nothing is archived.
                 if (listConfig.Count <= 0) return;
+                bool isReadBack;
+                lock (ltReadBack)
+                    isReadBack = ltReadBack.Contains(groupName);
 
                 switch (groupName)
                 {
@@ -719,7 +727,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             // It is archived under a fixed key, with the tab text that SetLanguage
                             // may have translated.
                             dtMS = ToDataTableTow(listConfig);
-                            bc.SaveToXmL("Main Scale", dtMS, tabPage1.Text);
+                            if (isReadBack)
+                                bc.SaveToXmL("Main Scale", dtMS, tabPage1.Text);
                         }
                         break;
                     // 辅磅参数
@@ -733,7 +742,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             this.dgvA.AutoGenerateColumns = false;
                             this.dgvA.DataSource = listConfig.ToArray();
                             dtAS = ToDataTableTow(listConfig);
-                            bc.SaveToXmL("Assistant Scale", dtAS, tabPage2.Text);
+                            if (isReadBack)
+                                bc.SaveToXmL("Assistant Scale", dtAS, tabPage2.Text);
                         }
                         break;
                     // 液磅参数
@@ -747,7 +757,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             this.dgvL.AutoGenerateColumns = false;
                             this.dgvL.DataSource = listConfig.ToArray();
                             dtLS = ToDataTableTow(listConfig);
-                            bc.SaveToXmL("Liquid Scale", dtLS, tabPage3.Text);
+                            if (isReadBack)
+                                bc.SaveToXmL("Liquid Scale", dtLS, tabPage3.Text);
                         }
                         break;
                     // 胶料秤参数
@@ -761,7 +772,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             this.dgvR.AutoGenerateColumns = false;
                             this.dgvR.DataSource = listConfig.ToArray();
                             dtRS = ToDataTableTow(listConfig);
-                            bc.SaveToXmL("Rubber Scale", dtRS, tabPage4.Text);
+                            if (isReadBack)
+                                bc.SaveToXmL("Rubber Scale", dtRS, tabPage4.Text);
                         }
                         break;
                     // 密炼机参数
@@ -775,7 +787,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             this.dgvB.AutoGenerateColumns = false;
                             this.dgvB.DataSource = listConfig.ToArray();
                             dtIM = ToDataTableTow(listConfig);
-                            bc.SaveToXmL("Mixer", dtIM, tabPage5.Text);
+                            if (isReadBack)
+                                bc.SaveToXmL("Mixer", dtIM, tabPage5.Text);
                         }
                         break;
                     // 高低速混合机参数
@@ -789,7 +802,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             this.dgvHighMxier.AutoGenerateColumns = false;
                             this.dgvHighMxier.DataSource = listConfig.ToArray();
                             dtMR = ToDataTableTow(listConfig);
-                            bc.SaveToXmL("HLMixer", dtMR, tabHLMixer.Text);
+                            if (isReadBack)
+                                bc.SaveToXmL("HLMixer", dtMR, tabHLMixer.Text);
                         }
                         break;
                     /*加料顺序配置参数绑定*/
@@ -805,7 +819,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             dtOt = ToDataTableTow(listConfig);
                             // This tab is archived with a fixed caption rather than the tab page
                             // text.
-                            bc.SaveToXmL("Other", dtOt, "其他");
+                            if (isReadBack)
+                                bc.SaveToXmL("Other", dtOt, "其他");
                         }
                         break;
 
@@ -922,6 +937,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                             }
                             // This first binding shows zeros. The read issued at the end of this
                             // method replaces them when it completes.
+                            // Only that read is archived.
                             SetDgvDataSource(listIOConfigMain, groupName);
                         }
                         break;
@@ -1096,6 +1112,8 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
                 }
                 // The read is issued only after the list has been rebuilt. The completion handler
                 // can only fill rows that already exist, matched by ClientHandle.
+                lock (ltReadBack)
+                    ltReadBack.Add(groupName);
                 GetSystemParameter(groupName);
             }
             catch (Exception ex)
