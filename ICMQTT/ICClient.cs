@@ -10,7 +10,8 @@ namespace ICMQTT
     /// MQTT 3.1.1 client over TCP. The constructor starts a background thread that connects to the
     /// broker in the options, subscribes to the topic (QoS 0) and raises MessageReceived with the text
     /// of each message; PINGREQ keeps the session alive. A lost or refused connection raises
-    /// Disconnected and is tried again after a pause.
+    /// Disconnected and is tried again after a pause. Close ends the connection and the thread until
+    /// Open starts them again.
     /// </summary>
     public class ICClient
     {
@@ -31,6 +32,10 @@ namespace ICMQTT
         private readonly string topic;
         private readonly object writeLock = new object();
         private NetworkStream stream;
+        private readonly object stateLock = new object();
+        private Thread thread;
+        private TcpClient tcp;
+        private bool closed;
 
         /// <summary>
         /// Connects without subscribing; only Connected and Disconnected are raised.
@@ -43,18 +48,54 @@ namespace ICMQTT
         {
             this.options = options;
             this.topic = topic;
-            new Thread(Run) { IsBackground = true }.Start();
+            Open();
+        }
+
+        /// <summary>
+        /// Starts the connection thread again after Close; does nothing while it runs.
+        /// </summary>
+        public void Open()
+        {
+            lock (stateLock)
+            {
+                closed = false;
+                if (thread == null)
+                {
+                    thread = new Thread(Run) { IsBackground = true };
+                    thread.Start();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Drops the connection without raising Disconnected; the thread ends instead of connecting again.
+        /// </summary>
+        public void Close()
+        {
+            lock (stateLock)
+            {
+                closed = true;
+                tcp?.Close();
+            }
         }
 
         private void Run()
         {
             while (true)
             {
-                TcpClient tcp = null;
+                lock (stateLock)
+                {
+                    if (closed)
+                    {
+                        thread = null;
+                        return;
+                    }
+                    tcp = new TcpClient();
+                }
                 Timer ping = null;
                 try
                 {
-                    tcp = new TcpClient(options.IP, options.port);
+                    tcp.Connect(options.IP, options.port);
                     stream = tcp.GetStream();
                     Send(0x10, ConnectBody());
                     int type;
@@ -89,8 +130,11 @@ namespace ICMQTT
                     ping?.Dispose();
                     tcp?.Close();
                 }
-                Disconnected?.Invoke();
-                Thread.Sleep(RetryMilliseconds);
+                if (!closed)
+                {
+                    Disconnected?.Invoke();
+                    Thread.Sleep(RetryMilliseconds);
+                }
             }
         }
 

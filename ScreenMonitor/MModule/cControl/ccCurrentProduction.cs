@@ -194,6 +194,13 @@ namespace ScreenMonitor.MModule.cControl
             // supplies the template instead of the plain Control one.
             DefaultStyleKeyProperty.OverrideMetadata(typeof(ccCurrentProduction), new FrameworkPropertyMetadata(typeof(ccCurrentProduction)));
         }
+
+        public ccCurrentProduction()
+        {
+            // 卸载时断开 MQTT 连接，再次加载时重新连接
+            Loaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Open(); };
+            Unloaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Close(); };
+        }
         public override void OnApplyTemplate()
         {
             //application of the control template has now taken place
@@ -218,6 +225,9 @@ namespace ScreenMonitor.MModule.cControl
                 try
                 {
                     #region ICMQTT Client
+                    // 模板再次应用时先断开原连接
+                    if (icmqttRealTime != null)
+                        icmqttRealTime.Close();
                     //实时
                     icmqttRealTime = new ICMQTT.ICClient(new ICMQTT.ClientOptions
                     {

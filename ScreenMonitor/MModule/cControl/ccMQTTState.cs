@@ -20,6 +20,13 @@ namespace ScreenMonitor.MModule.cControl
             DefaultStyleKeyProperty.OverrideMetadata(typeof(ccMQTTState), new FrameworkPropertyMetadata(typeof(ccMQTTState)));
         }
 
+        public ccMQTTState()
+        {
+            // 卸载时断开 MQTT 连接，再次加载时重新连接
+            Loaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Open(); };
+            Unloaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Close(); };
+        }
+
         private ICClient icmqttRealTime;
 
         /// <summary>
@@ -107,6 +114,9 @@ namespace ScreenMonitor.MModule.cControl
                     // Lets template bindings read ImageSourceMqtt and MqttStateImg from the
                     // control itself.
                     this.DataContext = this;
+                    // 模板再次应用时先断开原连接
+                    if (icmqttRealTime != null)
+                        icmqttRealTime.Close();
                     // Created without a topic, because this client is used only to follow
                     // connection state. The new GUID keeps its id distinct from the other
                     // controls' clients.

@@ -122,6 +122,13 @@ namespace ScreenMonitor.MModule.cControl
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(ccMaterialStock), new FrameworkPropertyMetadata(typeof(ccMaterialStock)));
         }
+
+        public ccMaterialStock()
+        {
+            // 卸载时断开 MQTT 连接，再次加载时重新连接
+            Loaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Open(); };
+            Unloaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Close(); };
+        }
         #region 原材料库存
         /// <summary>
         /// One bucket slot. BucketNo and MaterialStock are kept as the strings received; no parsing
@@ -218,6 +225,9 @@ namespace ScreenMonitor.MModule.cControl
                 try
                 {
                     #region ICMQTT Client
+                    // 模板再次应用时先断开原连接
+                    if (icmqttRealTime != null)
+                        icmqttRealTime.Close();
                     //实时
                     icmqttRealTime = new ICMQTT.ICClient(new ICMQTT.ClientOptions
                     {

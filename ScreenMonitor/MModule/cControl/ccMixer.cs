@@ -166,6 +166,13 @@ namespace ScreenMonitor.MModule.cControl
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(ccMixer), new FrameworkPropertyMetadata(typeof(ccMixerState)));
         }
 
+        public ccMixer()
+        {
+            // 卸载时断开 MQTT 连接，再次加载时重新连接
+            Loaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Open(); };
+            Unloaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Close(); };
+        }
+
         public override void OnApplyTemplate()
         {
             //application of the control template has now taken place
@@ -189,6 +196,9 @@ namespace ScreenMonitor.MModule.cControl
                     base.SetBinding(ccMixerState.PaiLiaoProperty, "M_PaiLiao");
                     base.SetBinding(ccMixerState.ShangDingShuanProperty, "M_ShangDingShuan");
                     base.SetBinding(ccMixerState.RuJiaoMenProperty, "M_RuJiaoMen");
+                    // 模板再次应用时先断开原连接
+                    if (icmqttRealTime != null)
+                        icmqttRealTime.Close();
                     //实时
                     icmqttRealTime = new ICMQTT.ICClient(new ICMQTT.ClientOptions
                     {

@@ -27,6 +27,13 @@ namespace ScreenMonitor.MModule.cControl
             DefaultStyleKeyProperty.OverrideMetadata(typeof(ccMixerMonitor), new FrameworkPropertyMetadata(typeof(ccMixerMonitor)));
         }
 
+        public ccMixerMonitor()
+        {
+            // 卸载时断开 MQTT 连接，再次加载时重新连接
+            Loaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Open(); };
+            Unloaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Close(); };
+        }
+
         /// <summary>
         /// Read once, in OnApplyTemplate, to build the subscribed topic. Changing it after the
         /// template is applied does not change the subscription.
@@ -246,6 +253,9 @@ namespace ScreenMonitor.MModule.cControl
 
                 try
                 {
+                    // 模板再次应用时先断开原连接
+                    if (icmqttRealTime != null)
+                        icmqttRealTime.Close();
                     // A fresh GUID gives each control its own client id. Under MQTT, a second
                     // client connecting with the same id takes over the session and the first one
                     // is dropped. For example, with LineNo 2 the topic is

@@ -112,6 +112,13 @@ namespace ScreenMonitor.MModule.cControl
             DefaultStyleKeyProperty.OverrideMetadata(typeof(ccProcess), new FrameworkPropertyMetadata(typeof(ccProcess)));
         }
 
+        public ccProcess()
+        {
+            // 卸载时断开 MQTT 连接，再次加载时重新连接
+            Loaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Open(); };
+            Unloaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Close(); };
+        }
+
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
@@ -135,6 +142,9 @@ namespace ScreenMonitor.MModule.cControl
                     options.pwd = pwd;
                     options.uid = uid;
 
+                    // 模板再次应用时先断开原连接
+                    if (icmqttRealTime != null)
+                        icmqttRealTime.Close();
                     // With LineNo 2 the topic is "monitor/json/M/2/ProcessType".
                     icmqttRealTime = new ICClient(options, string.Format("monitor/json/M/{0}/ProcessType", LineNo));
                     icmqttRealTime.MessageReceived += icmqttSystem_MessageReceived;

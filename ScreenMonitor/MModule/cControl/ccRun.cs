@@ -55,6 +55,13 @@ namespace ScreenMonitor.MModule.cControl
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(ccRun), new FrameworkPropertyMetadata(typeof(ccSRun)));
         }
 
+        public ccRun()
+        {
+            // 卸载时断开 MQTT 连接，再次加载时重新连接
+            Loaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Open(); };
+            Unloaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Close(); };
+        }
+
 
         public int LineNo
         {
@@ -184,6 +191,9 @@ namespace ScreenMonitor.MModule.cControl
                     // The PLC and the PC error indicators both bind to the one combined Error
                     // flag, so either source lights both.
                     base.SetBinding(CustomControl.ccSRun.PCErrorProperty, "Error");
+                    // 模板再次应用时先断开原连接
+                    if (icmqttRealTime != null)
+                        icmqttRealTime.Close();
                     // IP, port, uid and pwd are copied into the options once, when the template is
                     // applied; changing them later does not affect this client. A new GUID per
                     // instance keeps client ids distinct, since an MQTT broker drops an existing

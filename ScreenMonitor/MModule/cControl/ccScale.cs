@@ -49,6 +49,13 @@ namespace ScreenMonitor.MModule.cControl
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(ccScale), new FrameworkPropertyMetadata(typeof(ccPLScale)));
         }
 
+        public ccScale()
+        {
+            // 卸载时断开 MQTT 连接，再次加载时重新连接
+            Loaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Open(); };
+            Unloaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Close(); };
+        }
+
 
         public int LineNo
         {
@@ -162,6 +169,9 @@ namespace ScreenMonitor.MModule.cControl
                     base.SetBinding(CustomControl.ccPLScale.MaterialNoProperty, "M_MaterialNo");
                     base.SetBinding(CustomControl.ccPLScale.StockProperty, "M_Stock");
 
+                    // 模板再次应用时先断开原连接
+                    if (icmqttRealTime != null)
+                        icmqttRealTime.Close();
                     // Connection settings are copied once, when the template is applied. ScaleNo
                     // comes from the base control. Topic example: LineNo 2 and ScaleNo 5 give
                     // "monitor/json/M/2/ScaleRealTime/5".

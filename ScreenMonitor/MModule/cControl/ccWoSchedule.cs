@@ -44,6 +44,13 @@ namespace ScreenMonitor.MModule.cControl
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(ccWoSchedule), new FrameworkPropertyMetadata(typeof(ccWoSchedule)));
         }
 
+        public ccWoSchedule()
+        {
+            // 卸载时断开 MQTT 连接，再次加载时重新连接
+            Loaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Open(); };
+            Unloaded += (s, e) => { if (icmqttRealTime != null) icmqttRealTime.Close(); };
+        }
+
 
         public int LineNo
         {
@@ -199,6 +206,9 @@ namespace ScreenMonitor.MModule.cControl
                 this.DataContext = this;
                 try
                 {
+                    // 模板再次应用时先断开原连接
+                    if (icmqttRealTime != null)
+                        icmqttRealTime.Close();
                     // Connection settings are copied once, when the template is applied. Topic
                     // example: LineNo 4 gives "monitor/json/M/4/WoSchedule".
                     this.icmqttRealTime = new ICClient(new ClientOptions
